@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MBlobb : MonoBehaviour {
+	void Update () {
+		// Moves right at 7 units per second with no other steering.
+		var nice = transform.position.x+7f*Time.deltaTime;
+		var pos = transform.position;pos.x = nice;transform.position = pos;
+
+		// Removed once it is 40 units right of the camera. The one-second grace keeps it from
+		// being removed at level start, before the camera has settled.
+		if(transform.position.x > M.cam.position.x+40 && Time.timeSinceLevelLoad > 1)Destroy(gameObject);
+	}
+}

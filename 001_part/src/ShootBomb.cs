@@ -1,0 +1,220 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ShootBomb : MonoBehaviour {
+	public float dist = 14;
+	public float tim;
+	public float tmulti = 1.0f;
+	public Transform create;
+	public int type;
+	public int top = 1;
+	public int bottom;
+	public int nobombnear;
+	public float btime = 1.0f;
+
+public void Awake () {
+	// Starts at 50, so a launcher reaches 59 after about 0.45 s near the player at tmulti 1.
+	tim = 50;
+}
+
+public void Update () {
+	// The timer only advances while the player is within dist. Once it reaches 59 it keeps running
+	// anyway, so a started wind-up always finishes.
+	if (Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y),new Vector2(transform.position.x,transform.position.y)) < dist || tim >= 59){
+		tim += Time.deltaTime * 20 * tmulti;
+	}
+
+	Transform cpc = null;
+	CharacterMotor bomb2 = null;
+	Bomb bscript2 = null;
+	Transform cpc2 = null;
+	CharacterMotor bomb3 = null;
+	Bomb bscript3 = null;
+
+	// With nobombnear set, any Bomb-tagged object within 12 units resets the timer to 0–15.
+	// Otherwise the timer is set to 61.2, which leaves the 59–61 window and keeps the check from
+	// repeating.
+	if (tim >= 59) if (tim < 61) if (nobombnear == 1) {
+		tim = 61.2f;
+		GameObject[] fActors = null;
+		fActors = GameObject.FindGameObjectsWithTag("Bomb");
+		foreach (GameObject fActor in fActors){
+			if (Vector2.Distance(new Vector2(fActor.transform.position.x,fActor.transform.position.y),new Vector2(transform.position.x,transform.position.y)) < 12) tim = Random.Range(0,15);
+		}
+	}
+	
+	// Jitters the launcher between 179° and 181° as a wind-up shake once tim reaches 60.
+	if (tim >= 60) transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Random.Range(179,181));
+	
+	// Type 0 and type 2 differ only in the order of assignments. Type 1 spawns bombs with explode
+	// set to 0. Each shot resets the timer to 0–20, so about 3.5 to 4.5 s pass between volleys at
+	// tmulti 1.
+	if (tim >= 90) if (type == 0){
+		tim = Random.Range(0,20);
+		if (top == 1){
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
+			cpc = (Transform)Instantiate(create, transform.position, transform.rotation);
+		
+			// Spawns at the top edge of the launcher's collider, with its rotation cleared to 0.
+			cpc.position = new Vector3(cpc.position.x, cpc.position.y + collider.bounds.size.y / 2, cpc.position.z);
+			
+			cpc.eulerAngles = new Vector3(cpc.eulerAngles.x, cpc.eulerAngles.y, 0);
+			
+			bomb2 = (CharacterMotor)cpc.GetComponent("CharacterMotor");
+			bscript2 = (Bomb)cpc.GetComponent("Bomb");
+			
+			// A top bomb is thrown up with djump 16, while a bottom bomb drops with djump -4.
+			// Integer Random.Range(-3,3) gives a drift of -3 to 2.
+			bomb2.djump = 16;
+			bomb2.grounded = false;
+			bomb2.jumping.jumping = true;
+			
+			bscript2.explode = 1;
+			bscript2.timey = btime;
+			
+			bomb2.movement.velocity.x = Random.Range(-3,3);
+			
+			// Collision is ignored both ways so a bomb just spawned never pushes the player.
+			Physics.IgnoreCollision(cpc.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, cpc.collider );
+			
+		}
+		if (bottom == 1){
+			tim = Random.Range(0,20);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
+			cpc2 = (Transform)Instantiate(create, transform.position, transform.rotation);
+			
+			cpc2.position = new Vector3(cpc2.position.x, cpc2.position.y - collider.bounds.size.y / 2, cpc2.position.z);
+			
+			cpc2.eulerAngles = new Vector3(cpc2.eulerAngles.x, cpc2.eulerAngles.y, 0);
+			
+			bomb3 = (CharacterMotor)cpc2.GetComponent("CharacterMotor");
+			bscript3 = (Bomb)cpc2.GetComponent("Bomb");
+			
+			bomb3.djump = -4;
+			bomb3.grounded = false;
+			bomb3.jumping.jumping = true;
+			
+			bscript3.explode = 1;
+			bscript3.timey = btime;
+			
+			bomb3.movement.velocity.x = Random.Range(-1,1);
+			
+			Physics.IgnoreCollision(cpc2.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, cpc2.collider );
+			
+		}
+	}
+	
+	if (tim >= 90) if (type == 1){
+		tim = Random.Range(0,20);
+		if (top == 1){
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
+			cpc = (Transform)Instantiate(create, transform.position, transform.rotation);
+		
+			cpc.position = new Vector3(cpc.position.x, cpc.position.y + collider.bounds.size.y / 2, cpc.position.z);
+			
+			cpc.eulerAngles = new Vector3(cpc.eulerAngles.x, cpc.eulerAngles.y, 0);
+			
+			bomb2 = (CharacterMotor)cpc.GetComponent("CharacterMotor");
+			bscript2 = (Bomb)cpc.GetComponent("Bomb");
+			
+			bomb2.djump = 16;
+			bomb2.grounded = false;
+			bomb2.jumping.jumping = true;
+			
+			bscript2.explode = 0;
+			bscript2.timey = btime;
+			
+			bomb2.movement.velocity.x = Random.Range(-3,3);
+			
+			Physics.IgnoreCollision(cpc.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, cpc.collider );
+			
+		}
+		if (bottom == 1){
+			tim = Random.Range(0,20);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
+			cpc2 = (Transform)Instantiate(create, transform.position, transform.rotation);
+			
+			cpc2.position = new Vector3(cpc2.position.x, cpc2.position.y - collider.bounds.size.y / 2, cpc2.position.z);
+			
+			cpc2.eulerAngles = new Vector3(cpc2.eulerAngles.x, cpc2.eulerAngles.y, 0);
+			
+			bomb3 = (CharacterMotor)cpc2.GetComponent("CharacterMotor");
+			bscript3 = (Bomb)cpc2.GetComponent("Bomb");
+			
+			bomb3.djump = -4;
+			bomb3.grounded = false;
+			bomb3.jumping.jumping = true;
+			
+			bscript3.explode = 0;
+			bscript3.timey = btime;
+			
+			bomb3.movement.velocity.x = Random.Range(-1,1);
+			
+			Physics.IgnoreCollision(cpc2.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, cpc2.collider );
+			
+		}
+	}
+	
+	if (tim >= 90) if (type == 2){
+		tim = Random.Range(0,20);
+		if (top == 1){
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
+			cpc = (Transform)Instantiate(create, transform.position, transform.rotation);
+		
+			cpc.position = new Vector3(cpc.position.x, cpc.position.y + collider.bounds.size.y / 2, cpc.position.z);
+			
+			cpc.eulerAngles = new Vector3(cpc.eulerAngles.x, cpc.eulerAngles.y, 0);
+			
+			bomb2 = (CharacterMotor)cpc.GetComponent("CharacterMotor");
+			bscript2 = (Bomb)cpc.GetComponent("Bomb");
+			
+			bomb2.djump = 16;
+			bomb2.grounded = false;
+			bomb2.jumping.jumping = true;
+			
+			bscript2.explode = 1;
+			
+			bomb2.movement.velocity.x = Random.Range(-3,3);
+			bscript2.timey = btime;
+			
+			Physics.IgnoreCollision(cpc.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, cpc.collider );
+			
+		}
+		if (bottom == 1){
+			tim = Random.Range(0,20);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
+			cpc2 = (Transform)Instantiate(create, transform.position, transform.rotation);
+			
+			cpc2.position = new Vector3(cpc2.position.x, cpc2.position.y - collider.bounds.size.y / 2, cpc2.position.z);
+			
+			cpc2.eulerAngles = new Vector3(cpc2.eulerAngles.x, cpc2.eulerAngles.y, 0);
+			
+			bomb3 = (CharacterMotor)cpc2.GetComponent("CharacterMotor");
+			bscript3 = (Bomb)cpc2.GetComponent("Bomb");
+			
+			bomb3.djump = -4;
+			bomb3.grounded = false;
+			bomb3.jumping.jumping = true;
+			
+			bscript3.explode = 1;
+			
+			bomb3.movement.velocity.x = Random.Range(-1,1);
+			bscript3.timey = btime;
+			
+			Physics.IgnoreCollision(cpc2.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, cpc2.collider );
+			
+		}
+	}
+	
+}
+
+public void Main(){
+	tim = 0;
+}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Parastat : MonoBehaviour {
+	
+	public int sx;
+	public int sy;
+	public int yoff;
+	public int xoff;
+	
+	/// <summary>
+	/// Each axis is camera/divisor plus offset, and a divisor of 0 turns that axis off. sx 4,
+	/// camera x 40 and xoff 2 give 12.
+	/// </summary>
+	public virtual void LateUpdate () {
+		if(sx!=0){
+			float x = M.cam.position.x/sx+xoff;
+			Vector3 newPosition = transform.position;
+			newPosition.x = x;
+			transform.position = newPosition;
+		}
+		if(sy!=0){
+			float x = M.cam.position.y/sy+yoff;
+			Vector3 newPosition = transform.position;
+			newPosition.y = x;
+			transform.position = newPosition;
+		}
+	}
+	virtual public void Main () {}
+}
