@@ -24,11 +24,11 @@ public class ABGet : MonoBehaviour
 			{
 				UnityEngine.Object.Destroy(gameObject);
 			}
-			if (M.hp1 >= 1 && abil == "hp1")
+			if (M.HpSlot1 >= 1 && abil == "hp1")
 			{
 				UnityEngine.Object.Destroy(gameObject);
 			}
-			if (M.hp2 >= 1 && abil == "hp2")
+			if (M.HpSlot2 >= 1 && abil == "hp2")
 			{
 				UnityEngine.Object.Destroy(gameObject);
 			}
@@ -53,15 +53,15 @@ public class ABGet : MonoBehaviour
 			}
 			if (abil == "hp1")
 			{
-				M.hp1 = 1;
+				M.HpSlot1 = 1;
 				// checked: hpmax throws OverflowException rather than wrapping.
-				M.hpmax = checked(M.hpmax + 1);
+				M.HpMax = checked(M.HpMax + 1);
 				M.diag = 50;
 			}
 			if (abil == "hp2")
 			{
-				M.hp2 = 1;
-				M.hpmax = checked(M.hpmax + 1);
+				M.HpSlot2 = 1;
+				M.HpMax = checked(M.HpMax + 1);
 				M.diag = 50;
 			}
 			M.Effect("poof1", transform.position, 0);

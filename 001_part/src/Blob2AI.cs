@@ -348,7 +348,7 @@ ani.transform.rotation = pasty;
                 // Mirror case: player on the right, so the blob is knocked left.
                 M.mspeed = 0.7f;
                 
-                    M.motor.velocity.x = 8;
+                    M.motor.movement.velocity.x = 8;
                 
                 
                 M.Effect("whack1", new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), 0);

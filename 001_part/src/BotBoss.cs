@@ -108,7 +108,7 @@ public void Update () {
 					M.SetVal("boss2", 1);
 					M.diag = 80;
 					M.dtimer = 80;
-					M.bhpmax = 4;
+					M.BossHpMax = 4;
 				}
 			}
 		}
@@ -210,7 +210,7 @@ public void Update () {
 					if (M.player.position.x < transform.position.x + 1.9f) {
 						if (M.player.position.y > transform.position.y + 1) {
 							if (M.player.position.y < transform.position.y + 4.2f) {
-								M.bhpmax --;
+								M.BossHpMax --;
 								
 								M .Effect("whack1" , new Vector3 (transform.position.x, transform.position.y + 1, transform.position.z) , 0);
 								PlaySFX.Play(M.player , "bang1");
@@ -258,7 +258,7 @@ public void Update () {
 		}
 		// This is checked every frame of ouch, so the boss switches to dying as soon as hit points
 		// reach zero.
-		if (M.bhpmax <= 0) {
+		if (M.BossHpMax <= 0) {
 			cmov = -2;
 		}
 		// Integer range gives 8 to 11.
@@ -285,12 +285,12 @@ public void Update () {
 	if (t2 > 4) {
 		t2 = 0;
 	}
-	if (M.bhpmax > 0) {
+	if (M.BossHpMax > 0) {
 		anio.renderer.enabled = true;
 	}
 	if (hitblink > 0) {
 		if (t2 > 2) {
-			if (M.bhpmax > 0) {
+			if (M.BossHpMax > 0) {
 				anio.renderer.enabled = false;
 			}
 		}

@@ -37,7 +37,7 @@ bd = -1000;
  if ( ( iny == 0 ) ) 
  if ( !( ( M.player.position.x <= ( transform.position.x - inx ) ) ) )
   if ( !( ( M.player.position.x >= ( transform.position.x + inx ) ) ) ) {
-   M.gox = transform.position.x;
+   M.GoX = transform.position.x;
     M.overstop = 2;
   }
  
@@ -50,7 +50,7 @@ bd = -1000;
  if ( ( inx == 0 ) ) 
  if ( !( ( M.player.position.y <= ( transform.position.y - iny ) ) ) )
   if ( !( ( M.player.position.y >= ( transform.position.y + iny ) ) ) ) {
-   M.goy = transform.position.y;
+   M.GoY = transform.position.y;
     M.overstop = 2;
   }
  
@@ -65,8 +65,8 @@ bd = -1000;
  if ( !( ( M.player.position.y >= ( transform.position.y + iny ) ) ) )
  if ( !( ( M.player.position.x <= ( transform.position.x - inx ) ) ) )
   if ( !( ( M.player.position.x >= ( transform.position.x + inx ) ) ) ) {
-   M.goy = transform.position.y;
-    M.gox = transform.position.x;
+   M.GoY = transform.position.y;
+    M.GoX = transform.position.x;
     M.overstop = 2;
   }
 

@@ -19,11 +19,11 @@ public float iny = 8f ;
  if ( ( iny == 0 ) ) 
  if ( !( ( M.player.position.x <= ( transform.position.x - inx ) ) ) )
  if ( !( ( M.player.position.x >= ( transform.position.x + inx ) ) ) ) {
-  Vector3 camPos = M.cam.position;
+  Vector3 camPos = M.MainCamera.position;
 float newX = transform.position.x ;
  camPos.x = newX;
   Vector3 newPos = camPos;
-M.cam.position = newPos ;
+M.MainCamera.position = newPos ;
   M.overstop = 2;
  }
  
@@ -33,11 +33,11 @@ M.cam.position = newPos ;
  if ( ( inx == 0 ) ) 
  if ( !( ( M.player.position.y <= ( transform.position.y - iny ) ) ) )
  if ( !( ( M.player.position.y >= ( transform.position.y + iny ) ) ) ) {
- Vector3 camPos = M.cam.position;
+ Vector3 camPos = M.MainCamera.position;
 float newY = transform.position.y ;
  camPos.y = newY;
   Vector3 newPos = camPos;
- M.cam.position = newPos;
+ M.MainCamera.position = newPos;
   M.overstop = 2;
   }
  
@@ -49,17 +49,17 @@ float newY = transform.position.y ;
  if ( !( ( M.player.position.y >= ( transform.position.y + iny ) ) ) )
  if ( !( ( M.player.position.x <= ( transform.position.x - inx ) ) ) )
  if ( !( ( M.player.position.x >= ( transform.position.x + inx ) ) ) ) {
-  Vector3 camPosY = M.cam.position;
+  Vector3 camPosY = M.MainCamera.position;
 float newY = transform.position.y ;
 camPosY.y = newY;
   Vector3 newPosY = camPosY;
- M.cam.position = newPosY;
+ M.MainCamera.position = newPosY;
   // Re-reads the camera position so the x write keeps the y just set.
-  Vector3 camPosX = M.cam.position;
+  Vector3 camPosX = M.MainCamera.position;
 float newX = transform.position.x ;
  camPosX.x = newX;
 Vector3 newPosX = camPosX;
- M.cam.position = newPosX;
+ M.MainCamera.position = newPosX;
   M.overstop = 2;
  }
  }

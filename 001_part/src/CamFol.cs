@@ -92,32 +92,32 @@ public class CamFol : MonoBehaviour
         else {
             // Vector3.Lerp clamps its factor to 1. At 60 fps this closes about 22% of the gap per
             // frame, and below 13 fps it snaps straight onto the player.
-            if ( M.gox == 0 && M.goy == 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.player.position.x,M.player.position.y,transform.position.z), 13* Time.deltaTime);
+            if ( M.GoX == 0 && M.GoY == 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.player.position.x,M.player.position.y,transform.position.z), 13* Time.deltaTime);
 
             
             // gox and goy are cleared every frame, so they must be set again each frame. Zero
             // means unset. Overriding both axes eases slower (7) than overriding one (11).
-            if ( M.gox != 0 || M.goy != 0 ) {
-                if ( M.gox != 0 && M.goy == 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.gox,M.player.position.y,transform.position.z), 11* Time.deltaTime);
-                if ( M.goy != 0 && M.gox == 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.player.position.x,M.goy,transform.position.z), 11* Time.deltaTime);
-                if ( M.goy != 0 && M.gox != 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.gox,M.goy,transform.position.z), 7* Time.deltaTime);
+            if ( M.GoX != 0 || M.GoY != 0 ) {
+                if ( M.GoX != 0 && M.GoY == 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.GoX,M.player.position.y,transform.position.z), 11* Time.deltaTime);
+                if ( M.GoY != 0 && M.GoX == 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.player.position.x,M.GoY,transform.position.z), 11* Time.deltaTime);
+                if ( M.GoY != 0 && M.GoX != 0 )transform.position =  Vector3.Lerp (new Vector3(transform.position.x,transform.position.y,transform.position.z), new Vector3(M.GoX,M.GoY,transform.position.z), 7* Time.deltaTime);
             }
             // Bounds run after the easing, so they win. A zero bound disables that side. The
             // center stays 14 inside x1/x2 and 9 inside y1 (top) and y2 (bottom).
-            if ( transform.position.x < M.x1 + 14 && M.x1 != 0 ){
-                SetX(transform, M.x1 + 14);
+            if ( transform.position.x < M.LevelMinX + 14 && M.LevelMinX != 0 ){
+                SetX(transform, M.LevelMinX + 14);
             }
-            if ( transform.position.x > M.x2 - 14 && M.x2 != 0 ){
-                SetX(transform, M.x2 - 14);
+            if ( transform.position.x > M.LevelMaxX - 14 && M.LevelMaxX != 0 ){
+                SetX(transform, M.LevelMaxX - 14);
             }
-            if ( transform.position.y > M.y1 - 9 && M.y1 != 0 ){
-                SetY(transform, M.y1 - 9);
+            if ( transform.position.y > M.LevelMinY - 9 && M.LevelMinY != 0 ){
+                SetY(transform, M.LevelMinY - 9);
             }
-            if ( transform.position.y < M.y2 + 9 && M.y2 != 0 ){
-                SetY(transform, M.y2 + 9);
+            if ( transform.position.y < M.LevelMaxY + 9 && M.LevelMaxY != 0 ){
+                SetY(transform, M.LevelMaxY + 9);
             }
-            M.gox = 0;
-            M.goy = 0;
+            M.GoX = 0;
+            M.GoY = 0;
             // Layers are placed after clamping, so they use this frame's final camera position.
             if ( para1 != null ){
                 SetX(para1.transform, transform.position.x / 1.3f);

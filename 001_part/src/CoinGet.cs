@@ -8,7 +8,7 @@ public class CoinGet : MonoBehaviour
     {
         // Taken coins are removed only between 0.2 and 1.2 seconds after load; the slot index is
         // lvl * 20 + id, so id must stay below 20 or it reads another level's coin.
-        if (Time.timeSinceLevelLoad > 0.2f && Time.timeSinceLevelLoad < 1.2f && M.coins[checked(M.lvl * 20 + this.id)] >= 1)
+        if (Time.timeSinceLevelLoad > 0.2f && Time.timeSinceLevelLoad < 1.2f && M.coins[checked(M.CurrentLevel * 20 + this.id)] >= 1)
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }
@@ -21,7 +21,7 @@ public class CoinGet : MonoBehaviour
         // Pickup compares only x and y, ignoring depth, within a radius of about 1.3 units.
         if ((double) Vector2.Distance(v1, v2) < 1.29999995231628)
         {
-            M.coins[checked(M.lvl * 20 + this.id)] = 1;
+            M.coins[checked(M.CurrentLevel * 20 + this.id)] = 1;
             M.Effect("poof1", this.transform.position, 0);
             PlaySFX.Play(M.player, "coin1");
             M.money = checked(M.money + 1);

@@ -150,8 +150,8 @@ public class Control : MonoBehaviour
 			transform.position = pos;
 		}
 		
-		// Wind decays toward 0 at 11 per second. While M.inn is set, the ±0.8 snap to 0 is
-		// skipped; M.inn is cleared every frame, so a wind source must set it again each frame.
+		// Wind decays toward 0 at 11 per second. While M.InnFlag is set, the ±0.8 snap to 0 is
+		// skipped; M.InnFlag is cleared every frame, so a wind source must set it again each frame.
 		if (!(M.blowy <= 0))
 		{
 			M.blowy -= 11 * Time.deltaTime;
@@ -172,17 +172,17 @@ public class Control : MonoBehaviour
 			M.blowx += 11 * Time.deltaTime;
 		}
 		
-		if ((!(M.blowx >= 0.8f) && !(M.blowx <= -0.8f) && M.inn == 0))
+		if ((!(M.blowx >= 0.8f) && !(M.blowx <= -0.8f) && M.InnFlag == 0))
 		{
 			M.blowx = 0;
 		}
 		
-		if ((!(M.blowy >= 0.8f) && !(M.blowy <= -0.8f) && M.inn == 0))
+		if ((!(M.blowy >= 0.8f) && !(M.blowy <= -0.8f) && M.InnFlag == 0))
 		{
 			M.blowy = 0;
 		}
 		
-		M.inn = 0;
+		M.InnFlag = 0;
 		
 		// Wind, water and gravity above are still applied while paused.
 		if (M.pause >= 1)
@@ -216,7 +216,7 @@ public class Control : MonoBehaviour
 		}
 		
 		
-		if (((Input.GetButton(fire1) || M.b2p > 0)))
+		if (((Input.GetButton(fire1) || M.Button2Press > 0)))
 		{
 			if ((!(runny > 11) && motor.grounded && M.cont == 0))
 			{
@@ -244,11 +244,11 @@ public class Control : MonoBehaviour
 		// The charge drains at 20 per second once fire is released.
 		if ((M.cmov == 0 && !(runny >= 3)))
 		{
-			if ((M.cont == 0 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.b1i == 1)))
+			if ((M.cont == 0 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
 			{
 				PlaySFX.Play(transform, "jump1");
-				M.b1i = 3;
-				M.b1p = 3;
+				M.Button1Hold = 3;
+				M.Button1Press = 3;
 				motor.djump = 21.3f;
 				motor.jumping.jumping = true;
 				motor.grounded = false;
@@ -256,7 +256,7 @@ public class Control : MonoBehaviour
 			}
 			// Releasing jump early while rising faster than 7 cuts the rise to 7, giving a
 			// variable jump height. fulljump exempts jumps that must reach full height.
-			if ((!Input.GetButton("Jump") && M.b1i == 0 && !motor.grounded && !motor.IsSliding() && !(motor.isvel.y <= 7) && M.fulljump == 0))
+			if ((!Input.GetButton("Jump") && M.Button1Hold == 0 && !motor.grounded && !motor.IsSliding() && !(motor.isvel.y <= 7) && M.fulljump == 0))
 			{
 				motor.djump = 7;
 			}
@@ -339,17 +339,17 @@ public class Control : MonoBehaviour
 		
 		else if ((M.cmov == 0 && !(runny < 3) && M.cont == 0))
 		{
-			if ((M.cont == 0 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.b1i == 1)))
+			if ((M.cont == 0 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
 			{
 				PlaySFX.Play(transform, "jump1");
-				M.b1i = 3;
-				M.b1p = 3;
+				M.Button1Hold = 3;
+				M.Button1Press = 3;
 				motor.djump = 21.3f;
 				motor.jumping.jumping = true;
 				motor.grounded = false;
 				jumpy = 3;
 			}
-			if ((!Input.GetButton("Jump") && M.b1i == 0 && !motor.grounded && !motor.IsSliding() && !(motor.isvel.y <= 7) && M.fulljump == 0))
+			if ((!Input.GetButton("Jump") && M.Button1Hold == 0 && !motor.grounded && !motor.IsSliding() && !(motor.isvel.y <= 7) && M.fulljump == 0))
 			{
 				motor.djump = 7;
 			}
@@ -450,24 +450,24 @@ public class Control : MonoBehaviour
 		{
 			if ((!motor.grounded && !(motor.isvel.y < -3)))
 			{
-				M.Animate(M.ani, 0.25f, 0.15f, "jumping");
+				M.Animate(M.HerbObject, 0.25f, 0.15f, "jumping");
 			}
 			
 			if ((!motor.grounded && !(motor.isvel.y >= -3)))
 			{
-				M.Animate(M.ani, 0.25f, 0.35f, "falling");
+				M.Animate(M.HerbObject, 0.25f, 0.35f, "falling");
 			}
 			
 			if ((motor.grounded && !motor.IsSliding() && M.mspeed == 0 && M.gospd == 0))
 			{
-				M.Animate(M.ani, 0.2f, 0.2f, "stopped");
+				M.Animate(M.HerbObject, 0.2f, 0.2f, "stopped");
 			}
 			
 			if ((motor.grounded && !motor.IsSliding()))
 			{
 				if ((((M.mspeed != 0 && !(M.mspeed <= -0.68f) && M.mspeed < 0.68f) || M.gospd != 0)))
 				{
-					M.Animate(M.ani, 0.75f, 0.2f, "walking");
+					M.Animate(M.HerbObject, 0.75f, 0.2f, "walking");
 				}
 			}
 			
@@ -475,7 +475,7 @@ public class Control : MonoBehaviour
 			{
 				if ((M.mspeed <= -0.68f || !(M.mspeed < 0.68f)))
 				{
-					M.Animate(M.ani, 0.85f, 0.2f, "running");
+					M.Animate(M.HerbObject, 0.85f, 0.2f, "running");
 				}
 			}
 		}
@@ -485,22 +485,22 @@ public class Control : MonoBehaviour
 		{
 			if ((!motor.grounded && !(motor.isvel.y < -3)))
 			{
-				M.Animate(M.ani, 0.25f, 0.55f, "carryjumping");
+				M.Animate(M.HerbObject, 0.25f, 0.55f, "carryjumping");
 			}
 			
 			if ((!motor.grounded && !(motor.isvel.y >= -3)))
 			{
-				M.Animate(M.ani, 0.25f, 0.55f, "carryjumping");
+				M.Animate(M.HerbObject, 0.25f, 0.55f, "carryjumping");
 			}
 			
 			if ((motor.grounded && !motor.IsSliding() && M.mspeed == 0))
 			{
-				M.Animate(M.ani, 0.2f, 0.2f, "carrystopped");
+				M.Animate(M.HerbObject, 0.2f, 0.2f, "carrystopped");
 			}
 			
 			if ((motor.grounded && !motor.IsSliding() && M.mspeed != 0))
 			{
-				M.Animate(M.ani, 0.65f, 0.2f, "carrywalking");
+				M.Animate(M.HerbObject, 0.65f, 0.2f, "carrywalking");
 			}
 		}
 		
@@ -520,7 +520,7 @@ public class Control : MonoBehaviour
 		
 		if (M.cdir == -15)
 		{
-			M.ani.transform.rotation = Quaternion.Lerp(M.ani.transform.rotation, backy, 12 * Time.deltaTime);
+			M.HerbObject.transform.rotation = Quaternion.Lerp(M.HerbObject.transform.rotation, backy, 12 * Time.deltaTime);
 			jumpy = 5;
 			djumped = 0;
 			runny = 6;
@@ -535,19 +535,19 @@ public class Control : MonoBehaviour
 		{
 			if (M.dir == 1)
 			{
-				M.ani.transform.rotation = Quaternion.Lerp(M.ani.transform.rotation, righty, 12 * Time.deltaTime);
+				M.HerbObject.transform.rotation = Quaternion.Lerp(M.HerbObject.transform.rotation, righty, 12 * Time.deltaTime);
 			}
 			
 			if (M.dir == 0)
 			{
-				M.ani.transform.rotation = Quaternion.Lerp(M.ani.transform.rotation, lefty, 12 * Time.deltaTime);
+				M.HerbObject.transform.rotation = Quaternion.Lerp(M.HerbObject.transform.rotation, lefty, 12 * Time.deltaTime);
 			}
 		}
 		
 		
 		if (((M.cont == 0 && M.aglide >= 1 && M.cani == 1)))
 		{
-			if (((Input.GetButton(fire1) || M.b2p == 1 || M.b1p == 1 || Input.GetButton("Jump"))))
+			if (((Input.GetButton(fire1) || M.Button2Press == 1 || M.Button1Press == 1 || Input.GetButton("Jump"))))
 			{
 				if (!(motor.isvel.y >= -5))
 				{
@@ -570,7 +570,7 @@ public class Control : MonoBehaviour
 		}
 		
 		
-		if ((M.ani.animation.IsPlaying("spin") && fromground >= 1 && M.cani == 1 && M.cmov == 0 && !(spin > 0)))
+		if ((M.HerbObject.animation.IsPlaying("spin") && fromground >= 1 && M.cani == 1 && M.cmov == 0 && !(spin > 0)))
 		{
 			M.cani = 0;
 			M.cdir = 0;
@@ -596,12 +596,12 @@ public class Control : MonoBehaviour
 			// Air spin: a fresh press triggers it only if no jump countdown is running and the
 			// body is airborne. A held press (b1p) triggers it too, but only while falling faster
 			// than 4 with adjump enabled.
-			if ((M.cont == 0 && M.climby == 0 && ((Input.GetButtonDown("Jump") || M.b1i == 1 || M.b1p > 0 && !(motor.isvel.y >= -4) && M.adjump > 0) && (M.cmov == 0 && M.cani == 0 && grounded2 == 0 && !motor.grounded && !motor.IsSliding() && jumpy == 0)) || grounded2 == 0 && !motor.grounded && M.b1p > 0 && !(motor.isvel.y >= -4) && M.adjump > 0))
+			if ((M.cont == 0 && M.climby == 0 && ((Input.GetButtonDown("Jump") || M.Button1Hold == 1 || M.Button1Press > 0 && !(motor.isvel.y >= -4) && M.adjump > 0) && (M.cmov == 0 && M.cani == 0 && grounded2 == 0 && !motor.grounded && !motor.IsSliding() && jumpy == 0)) || grounded2 == 0 && !motor.grounded && M.Button1Press > 0 && !(motor.isvel.y >= -4) && M.adjump > 0))
 			{
 				djumped = 1;
 				fromground = 0;
-				M.b1i = 3;
-				M.b1p = 3;
+				M.Button1Hold = 3;
+				M.Button1Press = 3;
 				PlaySFX.Play(transform, "woosh1");
 				
 				// Only airborne spins with adjump get the 12.5 lift.
@@ -613,7 +613,7 @@ public class Control : MonoBehaviour
 				M.cmov = 1;
 				M.cani = 1;
 				M.cdir = -1;
-				M.Animate(M.ani, 0.7f, 0.2f, "spin");
+				M.Animate(M.HerbObject, 0.7f, 0.2f, "spin");
 				
 				if (M.dir == 1)
 				{
@@ -630,16 +630,16 @@ public class Control : MonoBehaviour
 		}
 		
 		
-		if (M.cont == 0 && (Input.GetButtonDown(fire1) || (M.b2i == 1)) && M.cmov == 0 && M.cani == 0)
+		if (M.cont == 0 && (Input.GetButtonDown(fire1) || (M.Button2Hold == 1)) && M.cmov == 0 && M.cani == 0)
 		{
 			fromground = 0;
-			M.b2i = 3;
-			M.b2p = 3;
+			M.Button2Hold = 3;
+			M.Button2Press = 3;
 			PlaySFX.Play(transform, "woosh1");
 			M.cmov = 1;
 			M.cani = 1;
 			M.cdir = -1;
-			M.Animate(M.ani, 0.7f, 0.2f, "spin");
+			M.Animate(M.HerbObject, 0.7f, 0.2f, "spin");
 			
 			if (M.dir == 1)
 			{
@@ -730,10 +730,10 @@ public class Control : MonoBehaviour
 			
 			runny = 6;
 			
-			if ((!(M.mspeed > 0.6f) && !(M.mspeed < -0.6f) && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.b1i == 1)))
+			if ((!(M.mspeed > 0.6f) && !(M.mspeed < -0.6f) && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
 			{
-				M.b1i = 3;
-				M.b1p = 3;
+				M.Button1Hold = 3;
+				M.Button1Press = 3;
 				motor.djump = 21.3f;
 				motor.jumping.jumping = true;
 				motor.grounded = false;
@@ -747,10 +747,10 @@ public class Control : MonoBehaviour
 			{
 				if ((motor.grounded == g && !motor.IsSliding()))
 				{
-					if ((Input.GetButtonDown("Jump") || (M.b1i == 1)))
+					if ((Input.GetButtonDown("Jump") || (M.Button1Hold == 1)))
 					{
-						M.b1i = 3;
-						M.b1p = 3;
+						M.Button1Hold = 3;
+						M.Button1Press = 3;
 						motor.djump = 21.3f;
 						motor.jumping.jumping = true;
 						motor.grounded = false;
@@ -798,7 +798,7 @@ public class Control : MonoBehaviour
 					M.cani = 2;
 					M.cdir = -2;
 					M.btimer = 29;
-					M.Animate(M.ani, 0.75f, 0.3f, "spin");
+					M.Animate(M.HerbObject, 0.75f, 0.3f, "spin");
 				}
 			}
 		}
@@ -824,7 +824,7 @@ public class Control : MonoBehaviour
 		if ((M.cmov == 2 && !(M.btimer <= 10)))
 		{
 			motor.djump = 0.1f;
-			M.ani.transform.rotation = Quaternion.Lerp(M.ani.transform.rotation, fronty, 14 * Time.deltaTime);
+			M.HerbObject.transform.rotation = Quaternion.Lerp(M.HerbObject.transform.rotation, fronty, 14 * Time.deltaTime);
 			
 			if (!(M.mspeed <= 0))
 			{
@@ -888,7 +888,7 @@ public class Control : MonoBehaviour
 			}
 			
 			motor.djump = -24;
-			M.ani.transform.Rotate(0, 900 * Time.deltaTime, 0);
+			M.HerbObject.transform.Rotate(0, 900 * Time.deltaTime, 0);
 			
 			// From btimer 4 the bubble is dropped and downbash is raised for 4 frames.
 			if (!(M.btimer > 4))
@@ -946,18 +946,18 @@ public class Control : MonoBehaviour
 			M.cani = 3;
 			M.cmov = 3;
 			
-			if ((M.cont == 0 && M.cdir != -4 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || (M.b1i == 1))))
+			if ((M.cont == 0 && M.cdir != -4 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || (M.Button1Hold == 1))))
 			{
 				PlaySFX.Play(transform, "jump1");
-				M.b1i = 3;
-				M.b1p = 3;
+				M.Button1Hold = 3;
+				M.Button1Press = 3;
 				motor.djump = 14;
 				motor.jumping.jumping = true;
 				motor.grounded = false;
 				jumpy = 3;
 			}
 			
-			if ((!Input.GetButton("Jump") && M.b1i == 0 && !motor.grounded && !motor.IsSliding() && !(motor.isvel.y <= 7) && M.fulljump == 0))
+			if ((!Input.GetButton("Jump") && M.Button1Hold == 0 && !motor.grounded && !motor.IsSliding() && !(motor.isvel.y <= 7) && M.fulljump == 0))
 			{
 				motor.djump = 7;
 			}
@@ -1057,7 +1057,7 @@ public class Control : MonoBehaviour
 			// The carried object is positioned using the facing of the model, then its own
 			// rotation is restored; LateUpdate repositions it again after animation.
 			Quaternion temp_curr_rot = M.carry.rotation;
-			M.carry.rotation = M.ani.transform.rotation;
+			M.carry.rotation = M.HerbObject.transform.rotation;
 			M.carry.position = bone3.transform.position;
 			M.carry.Translate(0, 0.3f + _obj2.cyoff, 0.7f + _obj2.czoff);
 			
@@ -1065,11 +1065,11 @@ public class Control : MonoBehaviour
 			
 			if (M.cont == 0 && M.cdir != -4)
 			{
-				if ((Input.GetButtonDown(fire1) || (M.b2i == 1)))
+				if ((Input.GetButtonDown(fire1) || (M.Button2Hold == 1)))
 				{
-					M.b2i = 3;
-					M.b2p = 3;
-					M.carry.rotation = M.ani.transform.rotation;
+					M.Button2Hold = 3;
+					M.Button2Press = 3;
+					M.carry.rotation = M.HerbObject.transform.rotation;
 					M.carry.position = bone3.transform.position;
 					
 					
@@ -1190,7 +1190,7 @@ public class Control : MonoBehaviour
 			M.cani = -10;
 			M.cmov = -10;
 			M.cdir = 1;
-			M.Animate(M.ani, 0.6f, 0.2f, "ouch");
+			M.Animate(M.HerbObject, 0.6f, 0.2f, "ouch");
 			
 			if (M.dir == 1)
 			{
@@ -1236,14 +1236,14 @@ public class Control : MonoBehaviour
 		if (!(M.ouch <= 200))
 		{
 			M.cdir = -10;
-			M.ani.transform.Rotate(390 * Time.deltaTime, 600 * Time.deltaTime, 240 * Time.deltaTime);
+			M.HerbObject.transform.Rotate(390 * Time.deltaTime, 600 * Time.deltaTime, 240 * Time.deltaTime);
 		}
 		
 		if ((!(M.ouch <= 200) && !(M.ouch >= 380)))
 		{
-			if (!(M.ani.transform.localScale.x <= 0))
+			if (!(M.HerbObject.transform.localScale.x <= 0))
 			{
-				M.ani.transform.localScale = M.ani.transform.localScale - M.ani.transform.localScale * Time.deltaTime * 3;
+				M.HerbObject.transform.localScale = M.HerbObject.transform.localScale - M.HerbObject.transform.localScale * Time.deltaTime * 3;
 			}
 		}
 		
@@ -1252,7 +1252,7 @@ public class Control : MonoBehaviour
 		// no further hit can land on this path.
 		if ((!(M.ouch <= 200) && !(M.ouch >= 350)))
 		{
-			M.hpis = M.hpmax;
+			M.hpis = M.HpMax;
 			M.ouch = 0;
 			M.cani = 0;
 			M.cdir = 0;
@@ -1415,7 +1415,7 @@ public class Control : MonoBehaviour
 			_obj4 = M.carry.GetComponent("Picky") as Picky;
 			
 			
-			M.carry.rotation = M.ani.transform.rotation;
+			M.carry.rotation = M.HerbObject.transform.rotation;
 			M.carry.position = bone3.transform.position;
 			M.carry.Translate(0, 0.3f + _obj4.cyoff, 0.7f + _obj4.czoff);
 			
@@ -1432,14 +1432,14 @@ public class Control : MonoBehaviour
 		if ((!Application.isLoadingLevel && M.loaded > 0))
 		{
 			float  ppx = M.player.position.x;
-			Vector3 camPos = M.cam.position;
+			Vector3 camPos = M.MainCamera.position;
 			camPos.x = ppx;
-			M.cam.position = camPos;
+			M.MainCamera.position = camPos;
 			
 			float  ppy = M.player.position.y;
-			camPos = M.cam.position;
+			camPos = M.MainCamera.position;
 			camPos.y = ppy;
-			M.cam.position = camPos;
+			M.MainCamera.position = camPos;
 			
 			transform.position = PlayerPrefsX.GetVector3("pos");
 			M.loaded--;
@@ -1459,7 +1459,7 @@ public class Control : MonoBehaviour
 			windnum = 0;
 			while (windnum < 1)
 			{
-				M.Effect("windup", new Vector3(M.cam.position.x + UnityEngine.Random.Range((-20), 20), M.cam.position.y + UnityEngine.Random.Range((-16), 16), -1), 0);
+				M.Effect("windup", new Vector3(M.MainCamera.position.x + UnityEngine.Random.Range((-20), 20), M.MainCamera.position.y + UnityEngine.Random.Range((-16), 16), -1), 0);
 				windnum++;
 			}
 		}
@@ -1469,7 +1469,7 @@ public class Control : MonoBehaviour
 			windnum = 0;
 			while (windnum < 1)
 			{
-				M.Effect("winddown", new Vector3(M.cam.position.x + UnityEngine.Random.Range((-20), 20), M.cam.position.y + UnityEngine.Random.Range((-16), 16), -1), 0);
+				M.Effect("winddown", new Vector3(M.MainCamera.position.x + UnityEngine.Random.Range((-20), 20), M.MainCamera.position.y + UnityEngine.Random.Range((-16), 16), -1), 0);
 				windnum++;
 			}
 		}
@@ -1495,17 +1495,17 @@ public class Control : MonoBehaviour
 		if ((bl1 < 4 && blink > 1))
 		{
 			int  bla = -1000;
-			Vector3 aniPos = M.ani.transform.localPosition;
+			Vector3 aniPos = M.HerbObject.transform.localPosition;
 			aniPos.x = bla;
-			M.ani.transform.localPosition = aniPos;
+			M.HerbObject.transform.localPosition = aniPos;
 		}
 		
 		if ((bl1 >= 4 && blink > 1))
 		{
 			int  bla1 = 0;
-			Vector3 aniPos = M.ani.transform.localPosition;
+			Vector3 aniPos = M.HerbObject.transform.localPosition;
 			aniPos.x = bla1;
-			M.ani.transform.localPosition = aniPos;
+			M.HerbObject.transform.localPosition = aniPos;
 		}
 		
 		if (blink == 1)
@@ -1513,9 +1513,9 @@ public class Control : MonoBehaviour
 			blink = 0;
 			
 			int  bla2 = 0;
-			Vector3 aniPos = M.ani.transform.localPosition;
+			Vector3 aniPos = M.HerbObject.transform.localPosition;
 			aniPos.x = bla2;
-			M.ani.transform.localPosition = aniPos;
+			M.HerbObject.transform.localPosition = aniPos;
 		}
 	}
 	

@@ -71,9 +71,9 @@ public class Door : MonoBehaviour
         M.cmov = -4;
         M.cani = -4;
         M.cdir = -4;
-        M.Animate(M.ani,0.75f,0.2f,"walking");
+        M.Animate(M.HerbObject,0.75f,0.2f,"walking");
         if (M.carry != null)
-        M.Animate(M.ani,0.65f,0.2f,"carrywalking");
+        M.Animate(M.HerbObject,0.65f,0.2f,"carrywalking");
         // entering drops 15 per second from 20. The player turns toward backy until 10 (about 0.67
         // s), the fade runs between 12 and 7, and control returns at 1.
         entering = 20;
@@ -92,7 +92,7 @@ public class Door : MonoBehaviour
         entering = entering - 15 * Time.deltaTime;
         if (entering > 10)
         {
-         M.ani.transform.rotation = Quaternion.Lerp (M.ani.transform.rotation,backy,8*Time.deltaTime);
+         M.HerbObject.transform.rotation = Quaternion.Lerp (M.HerbObject.transform.rotation,backy,8*Time.deltaTime);
          setcam = 0;
         }
         if (entering > 7 && entering < 12)
@@ -105,9 +105,9 @@ public class Door : MonoBehaviour
           if (enterlevel == 0)
          {
          enterlevel = 0;
-         M.lvl6 = 2;
-         if (M.lvl7 <= 0)
-          M.lvl7 = 1;
+         M.LevelCleared6 = 2;
+         if (M.LevelCleared7 <= 0)
+          M.LevelCleared7 = 1;
          }
          Application.LoadLevel (golvl);
          entering = 0;
@@ -122,19 +122,19 @@ public class Door : MonoBehaviour
         ppos.y = M.player.position.y+1;
         M.player.position = ppos;
         int thingnow = 180;
-        Quaternion arot = M.ani.transform.rotation;
+        Quaternion arot = M.HerbObject.transform.rotation;
         Vector3 aeul = arot.eulerAngles;
         aeul.y = thingnow;
         arot.eulerAngles = aeul;
-        M.ani.transform.rotation = arot;
+        M.HerbObject.transform.rotation = arot;
         if (setcam == 0)
         {
-        Vector3 cpos = M.cam.position;
+        Vector3 cpos = M.MainCamera.position;
         cpos.x = M.player.position.x;
-        M.cam.position = cpos;
-        cpos = M.cam.position;
+        M.MainCamera.position = cpos;
+        cpos = M.MainCamera.position;
         cpos.y = M.player.position.y;
-        M.cam.position = cpos;
+        M.MainCamera.position = cpos;
         setcam = 1;
         }
        }

@@ -81,8 +81,8 @@ public class EleBoss : MonoBehaviour
          M.SetVal ("boss1",1);
           M.diag = 60;
           M.dtimer = 60;
-          M.bhpmax = 4;
-          M.bhpmax = 4;
+          M.BossHpMax = 4;
+          M.BossHpMax = 4;
          }
 
         Transform a = transform;
@@ -153,7 +153,7 @@ public class EleBoss : MonoBehaviour
      if (M.cmov >= 1)
      if (M.cmov <= 2)
         {
-         M.bhpmax = M.bhpmax-1;
+         M.BossHpMax = M.BossHpMax-1;
         if (M.player.position.x <= hit.transform.position.x)
          {
           M.mspeed = -0.7f;
@@ -186,7 +186,7 @@ public class EleBoss : MonoBehaviour
        ai1 = 0;
       }
        // Checked after the recovery, so zero health still ends in defeat.
-       if (M.bhpmax <= 0)
+       if (M.BossHpMax <= 0)
         cmov = -2;
      }
      if (cmov == -2)

@@ -28,8 +28,8 @@ public class EnterLVL : MonoBehaviour
         {
             if (put < 4)
             {
-                M.cam.position = new Vector3(M.cam.position.x, M.player.position.y, M.cam.position.z);
-                M.cam.position = new Vector3(M.player.position.x, M.cam.position.y, M.cam.position.z);
+                M.MainCamera.position = new Vector3(M.MainCamera.position.x, M.player.position.y, M.MainCamera.position.z);
+                M.MainCamera.position = new Vector3(M.player.position.x, M.MainCamera.position.y, M.MainCamera.position.z);
             }
             M.motor.djump = -1;
             M.player.position = new Vector3(transform.position.x, M.player.position.y, M.player.position.z);

@@ -45,7 +45,7 @@ public class FallBye : MonoBehaviour
         { if (xx > 0) xx *= -1; M.shake = 4; PlaySFX.Play(M.player, "bang1"); }
 
         // Removed once it is 20 units below the camera.
-        if (transform.position.y < M.cam.position.y-20) Destroy(gameObject);
+        if (transform.position.y < M.MainCamera.position.y-20) Destroy(gameObject);
     }
 
 	public void Main ()

@@ -15,7 +15,7 @@ public class GetBell : MonoBehaviour
         
         // Bells already collected in this level are removed at load; the index is lvl*10+bellid,
         // so bellid should stay 0..9.
-        if (Time.timeSinceLevelLoad <= 1) if (M.lvl >= 0) if (M.lvl < 60) if (M.bells[M.lvl*10+bellid] >= 1) Destroy(gameObject);
+        if (Time.timeSinceLevelLoad <= 1) if (M.CurrentLevel >= 0) if (M.CurrentLevel < 60) if (M.bells[M.CurrentLevel*10+bellid] >= 1) Destroy(gameObject);
         
         transform.Rotate(0, 0, 100 * Time.deltaTime);
 
@@ -46,7 +46,7 @@ public class GetBell : MonoBehaviour
         {
             // Recorded only after the animation finishes, so leaving the level early does not
             // collect it.
-            M.bells[M.lvl*10+bellid] = 1;
+            M.bells[M.CurrentLevel*10+bellid] = 1;
             Destroy(gameObject);
         }
 

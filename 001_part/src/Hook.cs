@@ -34,21 +34,21 @@ public class Hook : MonoBehaviour
             M.player.position = Vector2.Lerp(new Vector2(M.player.position.x, M.player.position.y), new Vector2(transform.position.x,transform.position.y-0.5f), 60 * Time.deltaTime);
             M.mspeed = 0;
             M.motor.djump = 0.001f; M.cani = -15; M.cdir = -15; M.cmov = -15;
-            M.Animate(M.ani,.75f,.2f,"carrystopped");
+            M.Animate(M.HerbObject,.75f,.2f,"carrystopped");
 
             // The hero's tilt is half the hook's angle, offset by 270.
             float playRot = transform.rotation.eulerAngles.z/2+270;
-            Quaternion playrot = M.ani.transform.rotation;
+            Quaternion playrot = M.HerbObject.transform.rotation;
             Vector3 playetempvect = playrot.eulerAngles;
             playetempvect.z = playRot;
             playrot.eulerAngles = playetempvect;
-            M.ani.transform.rotation = playrot;
+            M.HerbObject.transform.rotation = playrot;
         }
 
-        if (@is > 0) if (Input.GetButtonDown("Jump") || M.b1i == 1)
+        if (@is > 0) if (Input.GetButtonDown("Jump") || M.Button1Hold == 1)
         {
             // wtim = 5 blocks regrabbing for about 0.7 s, at 7 per second.
-            M.cani = 0; M.cmov = 0; M.cdir = 0; @is = 0; M.b1i = 3; M.b1p = 3; wtim = 5;
+            M.cani = 0; M.cmov = 0; M.cdir = 0; @is = 0; M.Button1Hold = 3; M.Button1Press = 3; wtim = 5;
             
             float playRot = 0;
             Quaternion playrot = M.player.rotation;

@@ -35,11 +35,11 @@ public class LVLgo : MonoBehaviour
 	/// </summary>
 	private static void SetAniRotationY(float y)
 	{
-		Quaternion rot = M.ani.transform.rotation;
+		Quaternion rot = M.HerbObject.transform.rotation;
 		Vector3 euler = rot.eulerAngles;
 		euler.y = y;
 		rot.eulerAngles = euler;
-		M.ani.transform.rotation = rot;
+		M.HerbObject.transform.rotation = rot;
 	}
 	
 	private static void SetPlayerX(float x)
@@ -64,11 +64,11 @@ public class LVLgo : MonoBehaviour
 	
 	public void  FixedUpdate()
 	{
-		// This runs on the first fixed step only. The autosave countdown starts only if `M.lvl1`
+		// This runs on the first fixed step only. The autosave countdown starts only if `M.LevelCleared1`
 		// is already 2 or more.
 		if (first == 0)
 		{
-			if (M.lvl1 >= 2) savetim = 60;
+			if (M.LevelCleared1 >= 2) savetim = 60;
 			first = 1;
 		}
 		if (savetim > 0) savetim--;
@@ -91,23 +91,23 @@ public class LVLgo : MonoBehaviour
 		
 		// A value of 0 means level 1 has not been reached yet. It is raised to 1 and the player is
 		// placed on marker 1.
-		if (M.lvl1 == 0) {M.fromlvl = 1; M.lvl1 = 1;}
+		if (M.LevelCleared1 == 0) {M.FromLevel = 1; M.LevelCleared1 = 1;}
 		// Placement happens once. The player stands 0.5 units above the marker, which is the same
 		// offset every walk target uses. A `fromlvl` of 0 or below also falls back to marker 1.
 		if (put == 0) 
 		{
 			SetAniRotationY(180);
-			id = M.fromlvl;
-			if (M.fromlvl <= 0) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f);}
-			if (M.fromlvl == 1) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f);}
-			if (M.fromlvl == 2) {SetPlayerX(lvl2.position.x); SetPlayerY(lvl2.position.y+0.5f);}
-			if (M.fromlvl == 3) {SetPlayerX(lvl3.position.x); SetPlayerY(lvl3.position.y+0.5f);}
-			if (M.fromlvl == 4) {SetPlayerX(lvl4.position.x); SetPlayerY(lvl4.position.y+0.5f);}
-			if (M.fromlvl == 5) {SetPlayerX(lvl5.position.x); SetPlayerY(lvl5.position.y+0.5f);}
-			if (M.fromlvl == 6) {SetPlayerX(lvl6.position.x); SetPlayerY(lvl6.position.y+0.5f);}
-			if (M.fromlvl == 7) {SetPlayerX(lvl7.position.x); SetPlayerY(lvl7.position.y+0.5f);}
-			if (M.fromlvl == 8) {SetPlayerX(lvl8.position.x); SetPlayerY(lvl8.position.y+0.5f);}
-			if (M.fromlvl == 9) {SetPlayerX(lvl9.position.x); SetPlayerY(lvl9.position.y+0.5f);}
+			id = M.FromLevel;
+			if (M.FromLevel <= 0) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f);}
+			if (M.FromLevel == 1) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f);}
+			if (M.FromLevel == 2) {SetPlayerX(lvl2.position.x); SetPlayerY(lvl2.position.y+0.5f);}
+			if (M.FromLevel == 3) {SetPlayerX(lvl3.position.x); SetPlayerY(lvl3.position.y+0.5f);}
+			if (M.FromLevel == 4) {SetPlayerX(lvl4.position.x); SetPlayerY(lvl4.position.y+0.5f);}
+			if (M.FromLevel == 5) {SetPlayerX(lvl5.position.x); SetPlayerY(lvl5.position.y+0.5f);}
+			if (M.FromLevel == 6) {SetPlayerX(lvl6.position.x); SetPlayerY(lvl6.position.y+0.5f);}
+			if (M.FromLevel == 7) {SetPlayerX(lvl7.position.x); SetPlayerY(lvl7.position.y+0.5f);}
+			if (M.FromLevel == 8) {SetPlayerX(lvl8.position.x); SetPlayerY(lvl8.position.y+0.5f);}
+			if (M.FromLevel == 9) {SetPlayerX(lvl9.position.x); SetPlayerY(lvl9.position.y+0.5f);}
 			put = 1;
 		}
 		before = M.player.position;
@@ -115,70 +115,70 @@ public class LVLgo : MonoBehaviour
 		// The Lerp moves the player a fraction of the remaining gap each frame. At 60 fps
 		// 4*deltaTime is about 0.067, so roughly 6.7% of the gap is covered per frame and the
 		// target is only approached, never exactly reached. For that reason every arrival test
-		// below uses a distance threshold. `M.fromlvl` follows `id` every frame, so the last
+		// below uses a distance threshold. `M.FromLevel` follows `id` every frame, so the last
 		// marker walked to is the one used for placement next time.
-		if (id == 1)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl1.position.x,lvl1.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 1;}
-		if (id == 2)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl2.position.x,lvl2.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 2;}
-		if (id == 3)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl3.position.x,lvl3.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 3;}
-		if (id == 4)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl4.position.x,lvl4.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 4;}
-		if (id == 5)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 5;}	
-		if (id == 6)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 6;}
-		if (id == 7)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl7.position.x,lvl7.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 7;}
-		if (id == 8)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 8;}	
-		if (id == 9)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl9.position.x,lvl9.position.y+0.5f), 4*Time.deltaTime); M.fromlvl = 9;}	
+		if (id == 1)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl1.position.x,lvl1.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 1;}
+		if (id == 2)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl2.position.x,lvl2.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 2;}
+		if (id == 3)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl3.position.x,lvl3.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 3;}
+		if (id == 4)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl4.position.x,lvl4.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 4;}
+		if (id == 5)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 5;}	
+		if (id == 6)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 6;}
+		if (id == 7)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl7.position.x,lvl7.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 7;}
+		if (id == 8)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 8;}	
+		if (id == 9)					{newpos = Vector2.Lerp(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl9.position.x,lvl9.position.y+0.5f), 4*Time.deltaTime); M.FromLevel = 9;}	
 		
 		// Below 1.5 no confirm is in progress. The running or stopped clip is chosen from the
 		// remaining distance to the Lerp target.
 		if (etimer < 1.5f)
 		{
-			if (Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) > 0.0015f) M.Animate(M.ani,0.85f,0.2f,"running");
-			if (Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.0015f) M.Animate(M.ani,0.25f,0.2f,"stopped");
+			if (Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) > 0.0015f) M.Animate(M.HerbObject,0.85f,0.2f,"running");
+			if (Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.0015f) M.Animate(M.HerbObject,0.25f,0.2f,"stopped");
 		}
 		
 		if (etimer >= 1.5f)
 		{
 			SetAniRotationY(180);
-			M.Animate(M.ani,0.25f,0.2f,"stopped");
+			M.Animate(M.HerbObject,0.25f,0.2f,"stopped");
 		}
 		
-		// Navigation is held back until `keys` frames pass with no button held, `M.b1p <= 0` and
+		// Navigation is held back until `keys` frames pass with no button held, `M.Button1Press <= 0` and
 		// `M.input == " "`. A button still held on entry therefore cannot walk the player off the
 		// marker. With 4, at least four idle frames are needed.
-		if (keys > 0 && M.b1p <= 0 && Input.GetButton("Jump") == false && Input.GetButton("down") == false && Input.GetButton("up") == false && Input.GetButton("left") == false && Input.GetButton("right") == false && M.input == " ") keys--;
+		if (keys > 0 && M.Button1Press <= 0 && Input.GetButton("Jump") == false && Input.GetButton("down") == false && Input.GetButton("up") == false && Input.GetButton("left") == false && Input.GetButton("right") == false && M.input == " ") keys--;
 		// These checks run in order, and a later match overwrites `id` from an earlier one in the
 		// same frame. Each route needs its target's value to be at least 1. Leaving markers 7, 8
 		// and 9 needs a 0.01 radius instead of 0.1, so the player must have settled closer first.
 		if (keys <= 0)
 		{
-			if (M.lvl2 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl1.position.x,lvl1.position.y+0.5f)) <= 0.1f) id = 2; 
-			if (M.lvl3 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl2.position.x,lvl2.position.y+0.5f)) <= 0.1f) id = 3; 
-			if (M.lvl1 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl2.position.x,lvl2.position.y+0.5f)) <= 0.1f) id = 1; 
+			if (M.LevelCleared2 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl1.position.x,lvl1.position.y+0.5f)) <= 0.1f) id = 2; 
+			if (M.LevelCleared3 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl2.position.x,lvl2.position.y+0.5f)) <= 0.1f) id = 3; 
+			if (M.LevelCleared1 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl2.position.x,lvl2.position.y+0.5f)) <= 0.1f) id = 1; 
 		
-			if (M.lvl4 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl3.position.x,lvl3.position.y+0.5f)) <= 0.1f) id = 4; 
-			if (M.lvl2 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl3.position.x,lvl3.position.y+0.5f)) <= 0.1f) id = 2; 
+			if (M.LevelCleared4 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl3.position.x,lvl3.position.y+0.5f)) <= 0.1f) id = 4; 
+			if (M.LevelCleared2 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl3.position.x,lvl3.position.y+0.5f)) <= 0.1f) id = 2; 
 			
-			if (M.lvl5 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl4.position.x,lvl4.position.y+0.5f)) <= 0.1f) id = 5; 
-			if (M.lvl3 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl4.position.x,lvl4.position.y+0.5f)) <= 0.1f) id = 3; 
+			if (M.LevelCleared5 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl4.position.x,lvl4.position.y+0.5f)) <= 0.1f) id = 5; 
+			if (M.LevelCleared3 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl4.position.x,lvl4.position.y+0.5f)) <= 0.1f) id = 3; 
 		
-			if (M.lvl6 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f)) <= 0.1f) id = 6; 
-			if (M.lvl4 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f)) <= 0.1f) id = 4;
+			if (M.LevelCleared6 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f)) <= 0.1f) id = 6; 
+			if (M.LevelCleared4 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f)) <= 0.1f) id = 4;
 			
-			if (M.lvl8 >= 1 && (M.input == "up" || Input.GetButton("up")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f)) <= 0.1f) id = 8;	
+			if (M.LevelCleared8 >= 1 && (M.input == "up" || Input.GetButton("up")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl5.position.x,lvl5.position.y+0.5f)) <= 0.1f) id = 8;	
 			
-			if (M.lvl5 >= 1 && (M.input == "down" || Input.GetButton("down")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 5;
-			if (M.lvl7 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 7;
-			if (M.lvl7 >= 1 && (M.input == "up" || Input.GetButton("up")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 7;
-			if (M.lvl8 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 8;
-			
-			
-			if (M.lvl6 >= 1 && (M.input == "left" || Input.GetButton("left") || M.input == "down" || Input.GetButton("down")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl7.position.x,lvl7.position.y+0.5f)) <= 0.01f) id = 6;
-			
-			if (M.lvl9 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f)) <= 0.01f) id = 9;
-			if (M.lvl6 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f)) <= 0.01f) id = 6;
-			if (M.lvl5 >= 1 && (M.input == "down" || Input.GetButton("down")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f)) <= 0.01f) id = 5;
+			if (M.LevelCleared5 >= 1 && (M.input == "down" || Input.GetButton("down")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 5;
+			if (M.LevelCleared7 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 7;
+			if (M.LevelCleared7 >= 1 && (M.input == "up" || Input.GetButton("up")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 7;
+			if (M.LevelCleared8 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl6.position.x,lvl6.position.y+0.5f)) <= 0.1f) id = 8;
 			
 			
-			if (M.lvl8 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl9.position.x,lvl9.position.y+0.5f)) <= 0.01f) id = 8;
+			if (M.LevelCleared6 >= 1 && (M.input == "left" || Input.GetButton("left") || M.input == "down" || Input.GetButton("down")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl7.position.x,lvl7.position.y+0.5f)) <= 0.01f) id = 6;
+			
+			if (M.LevelCleared9 >= 1 && (M.input == "left" || Input.GetButton("left")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f)) <= 0.01f) id = 9;
+			if (M.LevelCleared6 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f)) <= 0.01f) id = 6;
+			if (M.LevelCleared5 >= 1 && (M.input == "down" || Input.GetButton("down")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl8.position.x,lvl8.position.y+0.5f)) <= 0.01f) id = 5;
+			
+			
+			if (M.LevelCleared8 >= 1 && (M.input == "right" || Input.GetButton("right")) && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), new Vector2(lvl9.position.x,lvl9.position.y+0.5f)) <= 0.01f) id = 8;
 			
 		}
 		
@@ -196,38 +196,38 @@ public class LVLgo : MonoBehaviour
 		lvl9.renderer.enabled = false;
 		// A value of 2 or more shows the marker steadily. All markers are hidden first so that the
 		// blink rule below can switch the value-1 markers back on.
-		if (M.lvl1 >= 2) lvl1.renderer.enabled = true;
-		if (M.lvl2 >= 2) lvl2.renderer.enabled = true;
-		if (M.lvl3 >= 2) lvl3.renderer.enabled = true;
-		if (M.lvl4 >= 2) lvl4.renderer.enabled = true;
-		if (M.lvl5 >= 2) lvl5.renderer.enabled = true;
-		if (M.lvl6 >= 2) lvl6.renderer.enabled = true;
-		if (M.lvl7 >= 2) lvl7.renderer.enabled = true;
-		if (M.lvl8 >= 2) lvl8.renderer.enabled = true;
-		if (M.lvl9 >= 2) lvl9.renderer.enabled = true;
+		if (M.LevelCleared1 >= 2) lvl1.renderer.enabled = true;
+		if (M.LevelCleared2 >= 2) lvl2.renderer.enabled = true;
+		if (M.LevelCleared3 >= 2) lvl3.renderer.enabled = true;
+		if (M.LevelCleared4 >= 2) lvl4.renderer.enabled = true;
+		if (M.LevelCleared5 >= 2) lvl5.renderer.enabled = true;
+		if (M.LevelCleared6 >= 2) lvl6.renderer.enabled = true;
+		if (M.LevelCleared7 >= 2) lvl7.renderer.enabled = true;
+		if (M.LevelCleared8 >= 2) lvl8.renderer.enabled = true;
+		if (M.LevelCleared9 >= 2) lvl9.renderer.enabled = true;
 		
 		// t1 grows by 30 per second and wraps above 5, so one cycle lasts about 1/6 s. Markers
 		// with a value of exactly 1 show only while t1 > 2, which makes them blink and visible for
 		// about 60% of each cycle.
 		t1 += Time.deltaTime*30;
 		if (t1 > 5) t1 = 0;
-		if (M.lvl1 == 1 && t1 > 2) lvl1.renderer.enabled = true;
-		if (M.lvl2 == 1 && t1 > 2) lvl2.renderer.enabled = true;
-		if (M.lvl3 == 1 && t1 > 2) lvl3.renderer.enabled = true;
-		if (M.lvl4 == 1 && t1 > 2) lvl4.renderer.enabled = true;
-		if (M.lvl5 == 1 && t1 > 2) lvl5.renderer.enabled = true;
-		if (M.lvl6 == 1 && t1 > 2) lvl6.renderer.enabled = true;
-		if (M.lvl7 == 1 && t1 > 2) lvl7.renderer.enabled = true;
-		if (M.lvl8 == 1 && t1 > 2) lvl8.renderer.enabled = true;
-		if (M.lvl9 == 1 && t1 > 2) lvl9.renderer.enabled = true;
+		if (M.LevelCleared1 == 1 && t1 > 2) lvl1.renderer.enabled = true;
+		if (M.LevelCleared2 == 1 && t1 > 2) lvl2.renderer.enabled = true;
+		if (M.LevelCleared3 == 1 && t1 > 2) lvl3.renderer.enabled = true;
+		if (M.LevelCleared4 == 1 && t1 > 2) lvl4.renderer.enabled = true;
+		if (M.LevelCleared5 == 1 && t1 > 2) lvl5.renderer.enabled = true;
+		if (M.LevelCleared6 == 1 && t1 > 2) lvl6.renderer.enabled = true;
+		if (M.LevelCleared7 == 1 && t1 > 2) lvl7.renderer.enabled = true;
+		if (M.LevelCleared8 == 1 && t1 > 2) lvl8.renderer.enabled = true;
+		if (M.LevelCleared9 == 1 && t1 > 2) lvl9.renderer.enabled = true;
 		
 		// Confirming needs a fully settled player: within 0.001 of the target, the "stopped" clip
 		// playing, more than 0.6 s since load, no pending key lock and no confirm already running.
-		if (etimer == 0 && keys <= 0 && M.ani.animation.IsPlaying("stopped") && Time.timeSinceLevelLoad > 0.6f && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.001f && (M.b1i == 1 || Input.GetButtonDown("Jump")))
+		if (etimer == 0 && keys <= 0 && M.HerbObject.animation.IsPlaying("stopped") && Time.timeSinceLevelLoad > 0.6f && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.001f && (M.Button1Hold == 1 || Input.GetButtonDown("Jump")))
 		{
 			etimer = 1;
-			M.b1i = 4;
-			M.b1p = 4;
+			M.Button1Hold = 4;
+			M.Button1Press = 4;
 		}
 		// After confirm, `etimer` rises 10 per second. On the first frame above 1 the click plays
 		// once and `etimer` jumps to 1.5, which also freezes facing and animation above. The level
@@ -310,13 +310,13 @@ public class LVLgo : MonoBehaviour
 	{
 		Matrix4x4 temp = GUI.matrix;
 		// calc the real offset yoffset
-		float yoffset = (Screen.height - M.cam.camera.pixelHeight)/2;
+		float yoffset = (Screen.height - M.MainCamera.camera.pixelHeight)/2;
 		// scale back to original yoffset
-		yoffset /= M.f1;
+		yoffset /= M.ScaleX;
 		
 		// The GUI is scaled around the top-left corner, so the rect coordinates below are in
 		// unscaled units.
-		GUIUtility.ScaleAroundPivot(new Vector2(M.f1, M.f1),new Vector2(0, 0));
+		GUIUtility.ScaleAroundPivot(new Vector2(M.ScaleX, M.ScaleX),new Vector2(0, 0));
 		
 		
 		GUI.skin.label.font = font;

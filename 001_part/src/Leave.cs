@@ -14,28 +14,28 @@ public class Leave : MonoBehaviour {
 						// Progress is written and fromlvl is set before the map scene loads, so
 						// the map sees the new state.
 						Lvl(was,next);
-						M.fromlvl = was;
+						M.FromLevel = was;
 						Application.LoadLevel("map");
 					}
 				}
 				if(dir == "left"){
 					if(M.player.position.x < transform.position.x){
 						Lvl(was,next);
-						M.fromlvl = was;
+						M.FromLevel = was;
 						Application.LoadLevel("map");
 					}
 				}
 				if(dir == "up"){
 					if(M.player.position.y > transform.position.y){
 						Lvl(was,next);
-						M.fromlvl = was;
+						M.FromLevel = was;
 						Application.LoadLevel("map");
 					}
 				}
 				if(dir == "down"){
 					if(M.player.position.y < transform.position.y){
 						Lvl(was,next);
-						M.fromlvl = was;
+						M.FromLevel = was;
 						Application.LoadLevel("map");
 					}
 				}
@@ -48,25 +48,25 @@ public class Leave : MonoBehaviour {
 	/// </summary>
 	public void Lvl(int wwas,int nnext){
 		if(nnext > 0){
-			if(wwas == 1)M.lvl1 = 2;
-			if(wwas == 2)M.lvl2 = 2;
-			if(wwas == 3)M.lvl3 = 2;
-			if(wwas == 4)M.lvl4 = 2;
-			if(wwas == 5)M.lvl5 = 2;
-			if(wwas == 6)M.lvl6 = 2;
-			if(wwas == 7)M.lvl7 = 2;
-			if(wwas == 8)M.lvl8 = 2;
-			if(wwas == 9)M.lvl9 = 2;
+			if(wwas == 1)M.LevelCleared1 = 2;
+			if(wwas == 2)M.LevelCleared2 = 2;
+			if(wwas == 3)M.LevelCleared3 = 2;
+			if(wwas == 4)M.LevelCleared4 = 2;
+			if(wwas == 5)M.LevelCleared5 = 2;
+			if(wwas == 6)M.LevelCleared6 = 2;
+			if(wwas == 7)M.LevelCleared7 = 2;
+			if(wwas == 8)M.LevelCleared8 = 2;
+			if(wwas == 9)M.LevelCleared9 = 2;
 		}
 		// The <= 1 check keeps a level that is already cleared at 2.
-		if(nnext == 1 && M.lvl1 <= 1)M.lvl1 = 1;
-		if(nnext == 2 && M.lvl2 <= 1)M.lvl2 = 1;
-		if(nnext == 3 && M.lvl3 <= 1)M.lvl3 = 1;
-		if(nnext == 4 && M.lvl4 <= 1)M.lvl4 = 1;
-		if(nnext == 5 && M.lvl5 <= 1)M.lvl5 = 1;
-		if(nnext == 6 && M.lvl6 <= 1)M.lvl6 = 1;
-		if(nnext == 7 && M.lvl7 <= 1)M.lvl7 = 1;
-		if(nnext == 8 && M.lvl8 <= 1)M.lvl8 = 1;
-		if(nnext == 9 && M.lvl9 <= 1)M.lvl9 = 1;
+		if(nnext == 1 && M.LevelCleared1 <= 1)M.LevelCleared1 = 1;
+		if(nnext == 2 && M.LevelCleared2 <= 1)M.LevelCleared2 = 1;
+		if(nnext == 3 && M.LevelCleared3 <= 1)M.LevelCleared3 = 1;
+		if(nnext == 4 && M.LevelCleared4 <= 1)M.LevelCleared4 = 1;
+		if(nnext == 5 && M.LevelCleared5 <= 1)M.LevelCleared5 = 1;
+		if(nnext == 6 && M.LevelCleared6 <= 1)M.LevelCleared6 = 1;
+		if(nnext == 7 && M.LevelCleared7 <= 1)M.LevelCleared7 = 1;
+		if(nnext == 8 && M.LevelCleared8 <= 1)M.LevelCleared8 = 1;
+		if(nnext == 9 && M.LevelCleared9 <= 1)M.LevelCleared9 = 1;
 	}
 }

@@ -9,6 +9,6 @@ public class MBlobb : MonoBehaviour {
 
 		// Removed once it is 40 units right of the camera. The one-second grace keeps it from
 		// being removed at level start, before the camera has settled.
-		if(transform.position.x > M.cam.position.x+40 && Time.timeSinceLevelLoad > 1)Destroy(gameObject);
+		if(transform.position.x > M.MainCamera.position.x+40 && Time.timeSinceLevelLoad > 1)Destroy(gameObject);
 	}
 }

@@ -20,9 +20,9 @@ public class MusPlayScript : MonoBehaviour {
 	void Update(){
 		// The clip is switched only when the requested track changes. mis is updated first, so
 		// this runs once per request.
-		if(M.mwish != M.mis){
+		if(M.mwish != M.MusicState){
 			
-			M.mis = M.mwish;
+			M.MusicState = M.mwish;
 			M.musey.Stop();
 
 			// A request outside 1..13 keeps the current clip, but playback still stops and

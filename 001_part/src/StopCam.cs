@@ -32,18 +32,18 @@ if(M.overstop >0)
 }
 
 // around location
-if(M.cam.position.x < xl)
+if(M.MainCamera.position.x < xl)
 {	return;}
 
 // Together with the test above, this keeps the marker active only while the camera is inside
 // xl..xr and yd..yu (default ±1000).
-if(M.cam.position.x > xr)
+if(M.MainCamera.position.x > xr)
 {	return;}
 
-if(M.cam.position.y > yu)
+if(M.MainCamera.position.y > yu)
 {	return;}
 
-if(M.cam.position.y < yd)
+if(M.MainCamera.position.y < yd)
 {	return;}
 
 
@@ -57,26 +57,26 @@ if(nogopast == 0)
 if(left == 1)
  if(M.player.position.x <= transform.position.x)
   if(M.player.position.x > transform.position.x-14)
-    M.gox = transform.position.x-14;
+    M.GoX = transform.position.x-14;
 
 
 // right side
 if(right == 1)
  if(M.player.position.x >= transform.position.x)
   if(M.player.position.x < transform.position.x+14)
-    M.gox = transform.position.x+14;
+    M.GoX = transform.position.x+14;
   
  // top side
 if(up == 1)
  if(M.player.position.y >= transform.position.y)
   if(M.player.position.y <= transform.position.y+8)
-    M.goy = transform.position.y+8;
+    M.GoY = transform.position.y+8;
  
  // bottom side
 if(down == 1)
  if(M.player.position.y <= transform.position.y)
   if(M.player.position.y >= transform.position.y-8)
-    M.goy = transform.position.y-8;
+    M.GoY = transform.position.y-8;
 
 }
 
@@ -91,23 +91,23 @@ if(nogopast == 1)
 // left side
 if(left == 1)
   if(M.player.position.x > transform.position.x-14)
-    M.gox = transform.position.x-14;
+    M.GoX = transform.position.x-14;
 
 
 // right side
 if(right == 1)
   if(M.player.position.x < transform.position.x+14)
-    M.gox = transform.position.x+14;
+    M.GoX = transform.position.x+14;
   
  // top side
 if(up == 1)
   if(M.player.position.y <= transform.position.y + 8)
-    M.goy = transform.position.y+ 8;
+    M.GoY = transform.position.y+ 8;
  
  // bottom side
 if(down == 1)
   if(M.player.position.y >= transform.position.y-8)
-    M.goy = transform.position.y-8;
+    M.GoY = transform.position.y-8;
 
 }
 

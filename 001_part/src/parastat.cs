@@ -14,13 +14,13 @@ public class Parastat : MonoBehaviour {
 	/// </summary>
 	public virtual void LateUpdate () {
 		if(sx!=0){
-			float x = M.cam.position.x/sx+xoff;
+			float x = M.MainCamera.position.x/sx+xoff;
 			Vector3 newPosition = transform.position;
 			newPosition.x = x;
 			transform.position = newPosition;
 		}
 		if(sy!=0){
-			float x = M.cam.position.y/sy+yoff;
+			float x = M.MainCamera.position.y/sy+yoff;
 			Vector3 newPosition = transform.position;
 			newPosition.y = x;
 			transform.position = newPosition;

@@ -1,3 +1,4 @@
+global using M = GameController;
 using System;
 using UnityEngine;
 
@@ -20,7 +21,7 @@ public class GameController : MonoBehaviour
 	
 	public Texture2D border;
 	
-	public static object customcam;
+	public static int customcam;
 	
 	public static float blowx;
 	
