@@ -37,8 +37,10 @@ public static class Scenes
 	public static GameController Level(string name)
 	{
 		int id = name.Length > 3 && char.IsDigit(name[3]) ? name[3] - '0' : 0;
+		// lvl1's intro puts the player in its bed at y -5.61, so the floor there is lower.
+		float ground = name == "lvl1" ? -6.61f : 2;
 		var player = new GameObject("Player") { layer = 8 };
-		player.transform.position = new Vector3(0, 3, 0);
+		player.transform.position = new Vector3(0, ground + 1, 0);
 		player.AddComponent<CharacterController>();
 		player.AddComponent<CharacterMotor>();
 		var control = player.AddComponent<Control>();
@@ -58,7 +60,7 @@ public static class Scenes
 		cam.AddComponent<CamFol>();
 		foreach (var fx in new[] { "Poof", "Poof2", "Whack" }) new GameObject(fx).AddComponent<ParticleEmitter>();
 		var floor = new GameObject("Floor");
-		floor.transform.position = new Vector3(250, 1.5f, 0);
+		floor.transform.position = new Vector3(250, ground - 0.5f, 0);
 		floor.AddComponent<BoxCollider>().size = new Vector3(1000, 1, 4);
 		Blank(player);
 		return gc;

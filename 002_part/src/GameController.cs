@@ -1509,7 +1509,7 @@ public class GameController : MonoBehaviour
 		{
 			dtext = "Herbert:\nI think I can use my attack to get higher for a bit now! What a nice idea!";
 		}
-		if (diag == 22)
+		if ((diag == 22) || (diag == 40) || (diag == 50))
 		{
 			cont = 0;
 			cdir = 0;
