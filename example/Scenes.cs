@@ -68,7 +68,8 @@ public static class Scenes
 
 	public static void Map()
 	{
-		Level("map");
+		// LVLgo walks the player on the map, not Control.
+		Level("map").GetComponent<Control>().enabled = false;
 		var go = new GameObject("LVLgo").AddComponent<LVLgo>();
 		for (int i = 1; i <= 9; i++)
 		{

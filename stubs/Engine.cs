@@ -23,6 +23,8 @@ namespace UnityEngine
 
 		/// <summary>Texts that GUI.Label drew in the last frame.</summary>
 		public static readonly List<string> labels = new List<string>();
+		/// <summary>Textures that GUI.DrawTexture drew in the last frame.</summary>
+		public static readonly List<Texture> textures = new List<Texture>();
 		/// <summary>Exceptions that scripts threw, as the engine's console would show them.</summary>
 		public static readonly List<Exception> errors = new List<Exception>();
 		public static bool quit;
@@ -152,6 +154,7 @@ namespace UnityEngine
 			Each("Update");
 			Each("LateUpdate");
 			labels.Clear();
+			textures.Clear();
 			Event.current = new Event { keyCode = Input.pressedKey, isMouse = Input.GetMouseButtonDown(0) };
 			Each("OnGUI");
 			EndFrame();

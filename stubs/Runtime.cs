@@ -1,5 +1,5 @@
 // Stand-in for the Unity 4 engine's input, GUI, physics, PlayerPrefs and Resources: input is set by
-// the host; the GUI keeps the labels of the frame instead of drawing; physics is boxes only;
+// the host; the GUI keeps the labels and textures of the frame instead of drawing; physics is boxes only;
 // PlayerPrefs lives in a file; Resources are the blank placeholder files under Resources/ beside
 // the program. Only the members that the game's scripts call.
 using System;
@@ -80,7 +80,7 @@ namespace UnityEngine
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static GUISkin skin = new GUISkin();
 		public static Color contentColor = Color.white;
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image) => Engine.textures.Add(image);
 		/// <summary>Keeps the text for the host to print.</summary>
 		public static void Label(Rect position, string text) => Engine.labels.Add(text);
 	}
