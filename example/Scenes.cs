@@ -40,7 +40,6 @@ public static class Scenes
 		// lvl1's intro puts the player in its bed at y -5.61, so the floor there is lower.
 		float ground = name == "lvl1" ? -6.61f : 2;
 		var player = new GameObject("Player") { layer = 8 };
-		player.transform.position = new Vector3(0, ground + 1, 0);
 		player.AddComponent<CharacterController>();
 		player.AddComponent<CharacterMotor>();
 		var control = player.AddComponent<Control>();
@@ -54,6 +53,7 @@ public static class Scenes
 		control.bone3 = new GameObject("bone3").transform;
 		control.bone3.parent = herb.transform;
 		control.bone3.localPosition = new Vector3(0, 0.5f, 0);
+		player.transform.position = new Vector3(0, ground + 1, 0);
 		var cam = new GameObject("Main Camera");
 		cam.transform.position = new Vector3(0, 3, -10);
 		cam.AddComponent<Camera>();

@@ -186,4 +186,119 @@ public class FlowTests : Play
 		Assert.Equal(saved.x, Pos.x, 1);
 		Assert.Empty(Engine.errors);
 	}
+
+	static Door Door(string name, float x)
+	{
+		var door = new GameObject(name);
+		door.transform.position = new Vector3(x, 3, 0);
+		foreach (var part in new[] { "DoorClosed", "DoorOpen" })
+		{
+			var p = new GameObject(part);
+			p.transform.parent = door.transform;
+			p.AddComponent<Renderer>();
+		}
+		return door.AddComponent<Door>();
+	}
+
+	static GameObject Key(float x)
+	{
+		var key = new GameObject("Key") { layer = 8 };
+		key.transform.position = new Vector3(x, 3, 0);
+		key.AddComponent<CharacterController>();
+		key.AddComponent<CharacterMotor>();
+		key.AddComponent<Renderer>();
+		key.AddComponent<Picky>();
+		key.AddComponent<KeyDis>();
+		return key;
+	}
+
+	[Fact]
+	public void UpAtAnOpenDoorWalksThroughToItsGoal()
+	{
+		GameController.ClearVal();
+		Level("lvl2", () => Door("A", 3).goal = Door("B", 40).transform);
+		Hold("right", 30);
+		Frames(30);
+		Hold("up", 60);
+		Frames(30);
+		Assert.Equal(40, Pos.x, 1);
+		Assert.Equal(0, GameController.cmov);
+	}
+
+	[Fact]
+	public void ADoorToAnotherLevelLoadsItAtItsEntry()
+	{
+		GameController.ClearVal();
+		Level("lvl2", () => { var d = Door("A", 3); d.golvl = "lvl3"; d.enterlevel = 2; });
+		Hold("right", 30);
+		Frames(30);
+		Hold("up", 60);
+		Assert.Equal("lvl3", Application.loadedLevelName);
+		Assert.Equal(2, GameController.enterlvl);
+	}
+
+	[Fact]
+	public void TheKeyOpensALockedDoorAndSetsItsFlag()
+	{
+		GameController.ClearVal();
+		Door locked = null;
+		Level("lvl2", () => { Key(2); locked = Door("Locked", 9); locked.open = 0; locked.saveval = "gate"; });
+		Frames(40);
+		Assert.Equal(0, locked.open);
+		Hold("right", 16);
+		Hold("up", 3);
+		Assert.Equal("Key", GameController.carry.name);
+		Frames(10);
+		Hold("right", 100);
+		Frames(10);
+		Assert.InRange(Pos.x, 7.5f, 10.5f);
+		Hold("up", 3);
+		Frames(3);
+		Assert.Equal(1, locked.open);
+		Assert.Equal(1, GameController.GetVal("gate"));
+		Assert.False(GameObject.Find("Key"));
+	}
+
+	[Fact]
+	public void AKeyLeftAwayFromItsStartGoesBackAfterSixSeconds()
+	{
+		GameController.ClearVal();
+		Level("lvl2", () => Key(20));
+		Frames(10);
+		GameObject.Find("Key").transform.position = new Vector3(30, 3, 0);
+		Frames(300);
+		Assert.Equal(30, GameObject.Find("Key").transform.position.x, 1);
+		Frames(80);
+		Assert.Equal(20, GameObject.Find("Key").transform.position.x, 1);
+	}
+
+	[Fact]
+	public void EscapeOpensThePauseReturnResumesAndSpaceLeavesForTheMenu()
+	{
+		GameController.ClearVal();
+		Level("lvl2");
+		Frames(10);
+		Input.keys.Add(KeyCode.Escape);
+		Frames(10);
+		Input.keys.Clear();
+		Frames(3);
+		Assert.Equal(1, GameController.pause);
+		Assert.True(Time.timeScale < 0.001f);
+		Assert.Contains("What? Back to Main Menu?! HIT SPACE.", Engine.labels);
+		Input.keys.Add(KeyCode.Return);
+		Frames(1);
+		Input.keys.Clear();
+		Assert.Equal(0, GameController.pause);
+		Assert.Equal(1, Time.timeScale);
+		Frames(40);
+		Input.keys.Add(KeyCode.Escape);
+		Frames(10);
+		Input.keys.Clear();
+		Frames(3);
+		Assert.Equal(1, GameController.pause);
+		Input.keys.Add(KeyCode.Space);
+		Frames(2);
+		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.Equal(1, Time.timeScale);
+	}
 }
