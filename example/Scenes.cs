@@ -83,11 +83,12 @@ public static class Scenes
 		Blank(go.gameObject);
 	}
 
+	/// <summary>The ending: a camera that Ending moves through its points, with the credits. No GameController
+	/// here, whose Awake would ask for track 1 over the ending's track 10.</summary>
 	public static void End()
 	{
-		Level("end");
-		var cam = GameObject.Find("Main Camera");
-		cam.GetComponent<CamFol>().enabled = false;
+		var cam = new GameObject("Main Camera");
+		cam.AddComponent<Camera>();
 		var end = cam.AddComponent<Ending>();
 		end.cred = new GameObject("cred").transform;
 		for (int i = 1; i <= 5; i++)

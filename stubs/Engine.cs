@@ -126,9 +126,10 @@ namespace UnityEngine
 				if (m.enabled && !m.destroyed) Call(m, name, args);
 		}
 
+		/// <summary>Sends a frame message to every enabled script, the newest objects first, as the engine tends to.</summary>
 		static void Each(string name)
 		{
-			foreach (var m in SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+			foreach (var m in SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Reverse().ToList())
 			{
 				if (!m.enabled || m.destroyed || !m.gameObject.activeInHierarchy) continue;
 				if (!m.started) { m.started = true; Call(m, "Start"); }

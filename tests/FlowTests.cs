@@ -301,4 +301,211 @@ public class FlowTests : Play
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
 	}
+
+	static NPC Npc(string model, int page, float x)
+	{
+		var npc = new GameObject("NPC");
+		npc.transform.position = new Vector3(x, 3, 0);
+		var m = new GameObject(model);
+		m.transform.parent = npc.transform;
+		m.AddComponent<Animation>();
+		var n = npc.AddComponent<NPC>();
+		n.aniname = model;
+		n.diag = page;
+		return n;
+	}
+
+	/// <summary>Waits out each page and turns it with Jump, until the dialogue ends or the page is reached.</summary>
+	static void Pages(int until = 0)
+	{
+		for (int i = 0; i < 20 && GameController.diag > 0 && GameController.diag != until; i++)
+		{
+			Frames(75);
+			Hold("Jump", 1);
+		}
+	}
+
+	[Fact]
+	public void ASignShowsItsTextInTheDialogueBox()
+	{
+		GameController.ClearVal();
+		Level("lvl2", () => { var s = new GameObject("Sign").AddComponent<Sign>(); s.transform.position = new Vector3(3, 3, 0); s.texty = "Beware of blobs"; });
+		Frames(10);
+		Assert.DoesNotContain("Beware of blobs", Engine.labels);
+		Hold("right", 25);
+		Frames(10);
+		Assert.Contains("Beware of blobs", Engine.labels);
+	}
+
+	[Fact]
+	public void TheHeartShopSellsAHeartForFifteen()
+	{
+		GameController.ClearVal();
+		GameController.money = 20;
+		Level("lvl2", () => Npc("heartguy", 90, 4));
+		Hold("right", 10);
+		Frames(20);
+		Assert.Contains("Press UP to talk!", Engine.labels);
+		Hold("up", 2);
+		Assert.Equal(90, GameController.diag);
+		Assert.Equal(1, GameController.cont);
+		Pages(92);
+		Frames(2);
+		Assert.Contains("Herbert:\nUm...!! \n\nLEFT: YES | RIGHT: NO", Engine.labels);
+		Hold("left", 2);
+		Assert.Equal(93, GameController.diag);
+		Pages();
+		Assert.Equal(5, GameController.money);
+		Assert.Equal(3, GameController.HpMax);
+		Assert.Equal(3, GameController.hpis);
+		Assert.Equal(1, GameController.GetVal("heart1"));
+		Assert.Equal(0, GameController.cont);
+	}
+
+	[Fact]
+	public void DecliningOrLackingMoneyBuysNothing()
+	{
+		GameController.ClearVal();
+		GameController.money = 40;
+		Level("lvl2", () => Npc("heartguy", 100, 4));
+		Hold("right", 10);
+		Frames(20);
+		Hold("up", 2);
+		Pages(102);
+		Hold("right", 2);
+		Assert.Equal(106, GameController.diag);
+		Pages();
+		Hold("up", 2);
+		Pages(102);
+		Hold("left", 2);
+		Pages();
+		Assert.Equal(40, GameController.money);
+		Assert.Equal(2, GameController.HpMax);
+		Assert.Equal(-1, GameController.GetVal("heart2"));
+	}
+
+	[Fact]
+	public void TheFairyTakesSixBellsAndLiftsHerBarrier()
+	{
+		GameController.ClearVal();
+		for (int i = 0; i < 6; i++) GameController.bells[10 + i] = 1;
+		NPC fairy = null;
+		Level("lvl4", () => { fairy = Npc("bigfairy", 70, 4); fairy.nogox = 6; fairy.nogoval = "paidfairy"; });
+		Hold("right", 10);
+		Frames(20);
+		Hold("up", 2);
+		Pages();
+		Assert.Equal(1, GameController.GetVal("paidfairy"));
+		Assert.Equal(6, GameController.bellpaid);
+		Hold("right", 120);
+		Assert.True(Pos.x > 8);
+	}
+
+	[Fact]
+	public void TheFairysBarrierHoldsAPlayerWhoHasNotPaid()
+	{
+		GameController.ClearVal();
+		Level("lvl4", () => { var f = Npc("bigfairy", 70, 30); f.nogox = 6; f.nogoval = "paidfairy"; });
+		Hold("right", 120);
+		Assert.InRange(Pos.x, 3.5f, 4.2f);
+	}
+
+	[Fact]
+	public void TheIntroRunsOnceInTheFirstLevel()
+	{
+		GameController.ClearVal();
+		Level("lvl1");
+		Frames(10);
+		Assert.Equal(5, GameController.diag);
+		Assert.Equal(1, GameController.GetVal("intro"));
+		Engine.Start("lvl1");
+		Frames(10);
+		Assert.Equal(0, GameController.diag);
+	}
+
+	[Fact]
+	public void TheHudShowsHeartsBellsMoneyAndSkulls()
+	{
+		GameController.ClearVal();
+		GameController.money = 12;
+		GameController.bells[21] = 1;
+		Level("lvl2");
+		var gc = GameController.player.GetComponent<GameController>();
+		Frames(120);
+		Assert.Equal(2, Engine.textures.Count(t => t == gc.heart1));
+		Assert.Equal(1, Engine.textures.Count(t => t == gc.bell1));
+		Assert.Equal(5, Engine.textures.Count(t => t == gc.bell2));
+		Assert.Contains("12", Engine.labels);
+		Assert.DoesNotContain(gc.skull, Engine.textures);
+		Assert.DoesNotContain(gc.win, Engine.textures);
+		GameController.BossHpMax = 3;
+		GameController.bgtimer = 50;
+		GameController.dtext = "A banner";
+		Frames(1);
+		Assert.Equal(3, Engine.textures.Count(t => t == gc.skull));
+		Assert.Contains(gc.win, Engine.textures);
+		Assert.Contains("A banner", Engine.labels);
+	}
+
+	[Fact]
+	public void TheMusicPlayerSwitchesToTheTrackThatEachSceneAsksFor()
+	{
+		Menu();
+		var player = GameObject.Find("MusPlay(Clone)");
+		var songs = player.GetComponent<MusPlayScript>();
+		Assert.Equal(3, GameController.MusicState);
+		Assert.Same(songs.mus3, player.audio.clip);
+		Assert.True(player.audio.isPlaying && player.audio.loop);
+		GameController.ClearVal();
+		Level("lvl3");
+		Frames(5);
+		player = GameObject.Find("MusPlay(Clone)");
+		Assert.Same(player.GetComponent<MusPlayScript>().mus6, player.audio.clip);
+		Engine.Start("lvl5");
+		Frames(5);
+		Assert.Equal(12, GameController.MusicState);
+	}
+
+	[Fact]
+	public void PassingTheEndMarkLoadsTheEndingWhichRollsTheCreditsAndQuits()
+	{
+		GameController.ClearVal();
+		Level("lvl9", () => { new GameObject("End").AddComponent<ToEnd>(); GameObject.Find("Player").transform.position = new Vector3(370, 3, 0); });
+		Frames(70);
+		Hold("right", 30);
+		Frames(2);
+		Assert.Equal("end", Application.loadedLevelName);
+		Frames(1);
+		var music = GameObject.Find("MusPlay(Clone)");
+		Assert.Same(music.GetComponent<MusPlayScript>().mus10, music.audio.clip);
+		var cam = GameObject.Find("Main Camera").transform;
+		Frames(60 * 30);
+		Assert.Equal(30, cam.position.x, 0);
+		Assert.False(Engine.quit);
+		Frames(60 * 40);
+		Assert.Equal(50, cam.position.x, 0);
+		Assert.True(Engine.quit);
+	}
+
+	[Fact]
+	public void TouchesOnThePadAndButtonsMoveJumpAndTurnPages()
+	{
+		GameController.ClearVal();
+		Application.platform = RuntimePlatform.Android;
+		Level("lvl2");
+		Frames(5);
+		Input.touches = new[] { new Touch { position = new Vector2(175, Screen.height - 357.5f), phase = TouchPhase.Stationary } };
+		Frames(30);
+		Assert.True(Pos.x > 1);
+		Input.touches = new[] { new Touch { position = new Vector2(710, Screen.height - 365), phase = TouchPhase.Began } };
+		Frames(10);
+		Assert.True(Pos.y > 3.5f);
+		Input.touches = new Touch[0];
+		Frames(60);
+		GameController.diag = 20;
+		Frames(75);
+		Input.touches = new[] { new Touch { position = new Vector2(710, Screen.height - 365), phase = TouchPhase.Began } };
+		Frames(2);
+		Assert.Equal(21, GameController.diag);
+	}
 }
