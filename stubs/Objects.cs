@@ -260,7 +260,8 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Matrix4x4 projectionMatrix = Matrix4x4.identity;
-		public float pixelHeight => Screen.height * rect.height;
+		/// <summary>The viewport's height in pixels; the engine clips the rect to the screen.</summary>
+		public float pixelHeight => Screen.height * (Math.Min(rect.y + rect.height, 1) - Math.Max(rect.y, 0));
 	}
 
 	public class AnimationState
