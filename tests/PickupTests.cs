@@ -60,6 +60,11 @@ public class PickupTests : Play
 		Assert.Null(GameObject.Find("orb"));
 		Frames(2);
 		Assert.Contains(Engine.labels, l => l.Contains("hippobility"));
+		Assert.Equal(1, GameController.cont);
+		for (int page = 0; page < 2; page++) { Frames(80); Hold("Jump", 1); }
+		Frames(2);
+		Assert.Equal(0, GameController.diag);
+		Assert.Equal(0, GameController.cont);
 		Level("lvl2", () => Put<ABGet>("orb", new Vector3(40, 3, 0)).abil = "adjump");
 		Frames(60);
 		Assert.Null(GameObject.Find("orb"));
@@ -302,5 +307,90 @@ public class PickupTests : Play
 		Input.buttons.Remove("right");
 		Assert.True(far.active);
 		Assert.True(near.active);
+	}
+
+	[Fact]
+	public void HeartAndGlideOrbsSetTheirFlagAndEndTheirDialogueAtOnce()
+	{
+		GameController.ClearVal();
+		Level("lvl2", () =>
+		{
+			Put<ABGet>("heart", new Vector3(3, 3, 0)).abil = "hp1";
+			Put<ABGet>("glide", new Vector3(6, 3, 0)).abil = "aglide";
+		});
+		Input.buttons.Add("right");
+		for (int i = 0; i < 300 && GameObject.Find("heart"); i++) Frames(1);
+		Frames(2);
+		Assert.Equal(3, GameController.HpMax);
+		Assert.Equal(1, GameController.HpSlot1);
+		Assert.Equal(0, GameController.diag);
+		Assert.Equal(0, GameController.cont);
+		for (int i = 0; i < 300 && GameObject.Find("glide"); i++) Frames(1);
+		Input.buttons.Remove("right");
+		Frames(2);
+		Assert.Equal(1, GameController.aglide);
+		Assert.Equal(0, GameController.cont);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void OwnedOrbsAreGoneOnReturnAndOthersStay()
+	{
+		GameController.ClearVal();
+		GameController.HpSlot2 = 1;
+		GameController.abash = 1;
+		Level("lvl2", () =>
+		{
+			Put<ABGet>("hp2", new Vector3(40, 3, 0)).abil = "hp2";
+			Put<ABGet>("abash", new Vector3(44, 3, 0)).abil = "abash";
+			Put<ABGet>("aglide", new Vector3(48, 3, 0)).abil = "aglide";
+		});
+		Frames(80);
+		Assert.Null(GameObject.Find("hp2"));
+		Assert.Null(GameObject.Find("abash"));
+		Assert.NotNull(GameObject.Find("aglide"));
+		Assert.Equal(2, GameController.HpMax);
+	}
+
+	[Fact]
+	public void AFlagGateNeedsAllItsFlagsAndThePlayerNear()
+	{
+		GameController.ClearVal();
+		GameController.SetVal("gate1", 1);
+		GameController.SetVal("seen", 1);
+		Level("lvl2", () =>
+		{
+			var two = Put<ValCheck>("two", new Vector3(5, 4, 0));
+			two.val1 = "gate1";
+			two.val2 = "gate2";
+			Put<ValCheck>("far", new Vector3(20, 4, 0)).val1 = "gate1";
+			Put<AppearOnVal>("shown", new Vector3(8, 4, 0)).val = "seen";
+		});
+		Frames(60);
+		Assert.Equal(4, GameObject.Find("two").transform.position.y, 3);
+		Assert.Equal(4, GameObject.Find("far").transform.position.y, 3);
+		Assert.Equal(4, GameObject.Find("shown").transform.position.y);
+	}
+
+	[Fact]
+	public void ABellGateStaysShutForSpentBellsAndForAFarPlayer()
+	{
+		GameController.ClearVal();
+		for (int i = 0; i < 6; i++) GameController.bells[10 + i] = 1;
+		GameController.bellpaid = 2;
+		Return(() =>
+		{
+			Put<BCheck>("paid", new Vector3(6, 4, 0)).minbells = 5;
+			Put<BCheck>("far", new Vector3(9, 4, 0)).minbells = 4;
+			Put<PCheck>("percent", new Vector3(6, 4, 0)).minbells = 8;
+		});
+		Frames(60);
+		Assert.Equal(4, GameObject.Find("paid").transform.position.y, 3);
+		Assert.Equal(4, GameObject.Find("far").transform.position.y, 3);
+		Assert.Equal(6, GameObject.Find("percent").GetComponent<PCheck>().per);
+		Assert.Equal(4, GameObject.Find("percent").transform.position.y, 3);
+		Hold("right", 30);
+		Frames(30);
+		Assert.True(GameObject.Find("far").transform.position.y > 9);
 	}
 }
