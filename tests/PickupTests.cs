@@ -22,6 +22,7 @@ public class PickupTests : Play
 		Assert.Equal(1, GameController.money);
 		Assert.Equal(1, GameController.coins[43]);
 		Assert.Null(GameObject.Find("coin"));
+		Assert.Contains("1", Engine.labels);
 		Level("lvl2", () => Put<CoinGet>("coin", new Vector3(40, 3, 0)).id = 3);
 		Frames(60);
 		Assert.Null(GameObject.Find("coin"));
@@ -38,7 +39,16 @@ public class PickupTests : Play
 		var bell = GameObject.Find("bell");
 		Assert.NotNull(bell);
 		Assert.Equal(0, GameController.bells[22]);
-		Frames(80);
+		float top = 0, scale = 1;
+		for (int i = 0; i < 100 && bell; i++)
+		{
+			top = System.Math.Max(top, bell.transform.position.y);
+			scale = bell.transform.localScale.x;
+			Assert.Equal(0, GameController.bells[22]);
+			Frames(1);
+		}
+		Assert.True(top > 20);
+		Assert.InRange(scale, 0.5f, 0.8f);
 		Assert.Null(GameObject.Find("bell"));
 		Assert.Equal(1, GameController.bells[22]);
 		Assert.Equal(1, GameController.GetBells(2));
