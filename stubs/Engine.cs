@@ -253,7 +253,7 @@ namespace UnityEngine
 				return b;
 			}
 			if (v is Array p) return p.Clone();
-			if (v != null && v.GetType().IsClass && v.GetType().IsSerializable && !(v is string) && !(v is Delegate))
+			if (v != null && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is string) && !(v is Delegate))
 			{
 				var c = memberwise.Invoke(v, null);
 				Remap(c, map);
