@@ -136,4 +136,90 @@ public class SceneryTests : Play
 		Assert.True(M.motor.isvel.y < 10);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void APlatformGoesBetweenItsPointsWithThePlayerStandingOnIt()
+	{
+		BackForth plat = null;
+		Scene(new Vector3(0, 8, 0), () =>
+		{
+			plat = Solid("Plat", new Vector3(0, 6, 0), new Vector3(4, 1, 4), 0).AddComponent<BackForth>();
+			plat.p2 = new Vector3(8, 0, 0);
+		});
+		Assert.True(M.motor.grounded);
+		Frames(210);
+		Assert.True(plat.transform.position.x > 7);
+		Assert.Equal(1, plat.moveto);
+		Assert.Equal(plat.transform.position.x, M.player.position.x, 0.2);
+		Assert.Equal(7.5f, M.player.position.y, 2);
+		Frames(240);
+		Assert.True(plat.transform.position.x < 1.5f);
+		Assert.Equal(2, plat.moveto);
+		Assert.Equal(plat.transform.position.x, M.player.position.x, 0.2);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void PlatformsSlideLoopTurnAndSwingAsTheirFieldsSay()
+	{
+		PHBackForth slide = null, held = null;
+		DownAndTop drop = null;
+		PHRotate wheel = null;
+		Swing swing = null;
+		Transform seat = null, upright = null, follower = null;
+		Scene(new Vector3(0, 3, 0), () =>
+		{
+			slide = Solid("Slide", new Vector3(-20, 10, 0), Vector3.one, 0).AddComponent<PHBackForth>();
+			slide.gameObject.AddComponent<Rigidbody>();
+			slide.p2 = new Vector3(0, 6, 0);
+			slide.spdinc = 2;
+			held = Solid("Held", new Vector3(-25, 10, 0), Vector3.one, 0).AddComponent<PHBackForth>();
+			held.gameObject.AddComponent<Rigidbody>();
+			held.p2 = new Vector3(0, 6, 0);
+			held.condition = "boss1";
+			drop = Solid("Drop", new Vector3(20, 5, 0), Vector3.one, 0).AddComponent<DownAndTop>();
+			drop.ytop = 10;
+			drop.ybot = 2;
+			drop.speed = 1;
+			wheel = new GameObject("Wheel").AddComponent<PHRotate>();
+			wheel.transform.position = new Vector3(-10, 10, 0);
+			wheel.eulerAngleVelocity = new Vector3(0, 0, 90);
+			var point = new GameObject("Point").transform;
+			point.parent = wheel.transform;
+			point.localPosition = new Vector3(3, 0, 0);
+			var rot = new GameObject("Rot").AddComponent<RotPlats>();
+			rot.p1 = point;
+			rot.p1p = seat = Solid("Seat", new Vector3(-7, 10, 0), new Vector3(2, 0.5f, 1), 0).transform;
+			upright = new GameObject("Upright").transform;
+			upright.parent = wheel.transform;
+			upright.gameObject.AddComponent<StayStraight>();
+			var kept = new GameObject("Kept").transform;
+			kept.parent = wheel.transform;
+			kept.gameObject.AddComponent<KeepRot2>().angle = 30;
+			var fol = new GameObject("Follower").AddComponent<FollowTransform>();
+			fol.targetTransform = seat;
+			follower = fol.transform;
+			swing = Solid("Swing", new Vector3(10, 10, 0), new Vector3(1, 4, 1), 0).AddComponent<Swing>();
+		});
+		Frames(40);
+		Assert.Equal(90, wheel.transform.eulerAngles.z, 0.5);
+		Assert.True(Vector3.Distance(new Vector3(-10, 13, 0), seat.position) < 0.01f);
+		Assert.Equal(0, seat.eulerAngles.z);
+		Assert.Equal(30, GameObject.Find("Kept").transform.eulerAngles.z, 0.01);
+		Assert.True(upright.eulerAngles.z < 4);
+		Assert.Equal(seat.position, follower.position);
+		Assert.Equal(new Vector3(-25, 10, 0), held.transform.position);
+		Assert.True(slide.transform.position.y > 13);
+		Assert.True(drop.transform.position.y < 4);
+		Frames(10);
+		Assert.True(drop.transform.position.y > 9);
+		Frames(80);
+		Assert.Equal(1, slide.moveto);
+		Assert.InRange(swing.transform.eulerAngles.z, 14, 20);
+		Assert.Equal(0, swing.dir);
+		Frames(170);
+		Assert.Equal(1, swing.dir);
+		Assert.True(swing.transform.eulerAngles.z > 355);
+		Assert.Empty(Engine.errors);
+	}
 }
