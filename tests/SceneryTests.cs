@@ -222,4 +222,118 @@ public class SceneryTests : Play
 		Assert.True(swing.transform.eulerAngles.z > 355);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void PlatformsSinkShakeAndTipUnderThePlayer()
+	{
+		DownPlat plat = null;
+		Transform lk = null;
+		Scene(new Vector3(0, 8, 0), () =>
+		{
+			plat = Solid("Sinker", new Vector3(0, 6, 0), new Vector3(4, 1, 4), 0).AddComponent<DownPlat>();
+			lk = new GameObject("Lock").transform;
+			lk.position = new Vector3(10, 20, 0);
+		});
+		Assert.Equal(47, lk.position.y);
+		Frames(60);
+		Assert.True(plat.transform.position.y < 5.5f);
+		Assert.Equal(plat.transform.position.y + 1.5f, M.player.position.y, 0.05);
+		Frames(240);
+		Assert.Equal(1, plat.transform.position.y, 0.03);
+
+		DownStand stand = null;
+		Scene(new Vector3(0, 8, 0), () => { stand = Solid("Stand", new Vector3(0, 6, 0), new Vector3(4, 1, 4), 0).AddComponent<DownStand>(); stand.goback = 1; });
+		bool shook = false;
+		for (int i = 0; i < 60; i++) { Frames(1); shook |= stand.transform.position.x != 0; }
+		Assert.True(shook);
+		Assert.InRange(stand.transform.position.x, -0.05f, 0.05f);
+		Assert.True(stand.transform.position.y < 5);
+		Hold("right", 60);
+		Frames(100);
+		Assert.Equal(new Vector3(0, 6, 0), stand.transform.position);
+
+		StepSwing seesaw = null;
+		Scene(new Vector3(1.5f, 8, 0), () => seesaw = Solid("Seesaw", new Vector3(0, 6, 0), new Vector3(6, 0.5f, 4), 0).AddComponent<StepSwing>());
+		Frames(240);
+		Assert.Equal(340, seesaw.transform.eulerAngles.z, 1.0);
+		Hold("right", 60);
+		Frames(240);
+		Assert.True(seesaw.transform.eulerAngles.z > 359.5f);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void AStandThatKeepsGoingFallsAwayAndASeesawTipsToTheLeftToo()
+	{
+		DownStand stand = null;
+		Scene(new Vector3(0, 8, 0), () => { stand = Solid("Stand", new Vector3(0, 6, 0), new Vector3(4, 1, 4), 0).AddComponent<DownStand>(); stand.keepgoing = 1; });
+		Hold("right", 30);
+		Assert.NotEqual(stand.transform, M.lastplat);
+		Frames(60);
+		Assert.True(stand.transform.position.y < 3.5f);
+		Frames(2400);
+		Assert.True(stand.transform.position.y <= -50);
+
+		StepSwing seesaw = null;
+		Scene(new Vector3(-1.5f, 8, 0), () => seesaw = Solid("Seesaw", new Vector3(0, 6, 0), new Vector3(6, 0.5f, 4), 0).AddComponent<StepSwing>());
+		Frames(240);
+		Assert.Equal(20, seesaw.transform.eulerAngles.z, 1.0);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void ATowerShakesAndTopplesAsThePlayerPassesAndAPieceBouncesOnceAndFallsAway()
+	{
+		FallOver tower = null;
+		Scene(new Vector3(0, 3, 0), () =>
+		{
+			tower = Solid("Tower", new Vector3(12, 8, 0), new Vector3(2, 12, 2), 0).AddComponent<FallOver>();
+			tower.xl = 3;
+			tower.xr = 6;
+		});
+		var cam = M.MainCamera.camera;
+		Hold("right", 30);
+		Assert.Equal(0, tower.fall);
+		Hold("right", 15);
+		Assert.True(tower.fall >= 1);
+		var sizes = new System.Collections.Generic.HashSet<float>();
+		for (int i = 0; i < 60; i++) { Frames(1); sizes.Add(cam.orthographicSize); }
+		Assert.Equal(5, M.shake);
+		Assert.True(sizes.Count > 30);
+		Assert.Equal(new Vector3(12, 8, 0), tower.transform.position);
+		Frames(240);
+		Assert.True(tower.transform.position.y < 6);
+		Assert.InRange(tower.transform.eulerAngles.z, 300, 355);
+
+		FallBye piece = null;
+		Scene(new Vector3(0, 3, 0), () => { piece = Solid("Piece", new Vector3(5, 10, 0), Vector3.one, 0).AddComponent<FallBye>(); piece.xx = 3; });
+		for (int i = 0; i < 120 && piece.bonk == 0; i++) Frames(1);
+		Assert.Equal(1, piece.bonk);
+		Assert.Equal(4, M.shake, 0.2);
+		float y = piece.transform.position.y;
+		Assert.True(y > 2.5f);
+		Frames(10);
+		Assert.True(piece.transform.position.y > y);
+		Frames(60);
+		Assert.True(piece.transform.position.y < 2);
+		Frames(120);
+		Assert.False(piece);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void AFallingPieceTurnsAwayFromAWall()
+	{
+		FallBye piece = null;
+		Scene(new Vector3(0, 3, 0), () =>
+		{
+			Solid("Wall", new Vector3(8, 10, 0), new Vector3(1, 16, 4), 0);
+			piece = Solid("Piece", new Vector3(5, 12, 0), Vector3.one, 0).AddComponent<FallBye>();
+			piece.xx = 6;
+		});
+		Assert.Equal(-6, piece.xx);
+		Assert.Equal(0, piece.bonk);
+		Assert.True(M.shake > 0);
+		Assert.Empty(Engine.errors);
+	}
 }
