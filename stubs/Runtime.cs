@@ -108,21 +108,27 @@ namespace UnityEngine
 		static IEnumerable<Collider> Colliders() => Engine.SceneObjects().Where(g => g.activeInHierarchy)
 			.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 
-		/// <summary>The nearest enabled collider in the mask that the segment enters; one that holds the start is passed over.</summary>
+		/// <summary>The nearest enabled collider in the mask that the segment enters; one that holds the start is passed over.
+		/// A box is tested turned as its object is (a tilted box is a slope), so the normal is that of the face entered.</summary>
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = ~4)
 		{
 			hit = new RaycastHit();
 			float best = float.MaxValue;
-			var d = end - start;
+			var full = end - start;
 			foreach (var c in Colliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				var b = c.bounds;
+				var turn = c is CharacterController ? Quaternion.identity : c.transform.rotation;
+				var center = c is CharacterController ? c.bounds.center : c.transform.TransformPoint(c.localCenter);
+				var size = Vector3.Scale(c.localSize, c.transform.lossyScale);
+				var b = new Bounds(Vector3.zero, new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)));
+				var back = Quaternion.Inverse(turn);
+				Vector3 s0 = back * (start - center), d = back * full;
 				float tmin = 0, tmax = 1;
 				int axis = -1;
 				for (int i = 0; i < 3; i++)
 				{
-					float s = i == 0 ? start.x : i == 1 ? start.y : start.z, v = i == 0 ? d.x : i == 1 ? d.y : d.z;
+					float s = i == 0 ? s0.x : i == 1 ? s0.y : s0.z, v = i == 0 ? d.x : i == 1 ? d.y : d.z;
 					float lo = i == 0 ? b.min.x : i == 1 ? b.min.y : b.min.z, hi = i == 0 ? b.max.x : i == 1 ? b.max.y : b.max.z;
 					if (Math.Abs(v) < 1e-9f) { if (s <= lo || s >= hi) { tmin = 2; break; } continue; }
 					float t1 = (lo - s) / v, t2 = (hi - s) / v;
@@ -131,14 +137,14 @@ namespace UnityEngine
 					if (t2 < tmax) tmax = t2;
 				}
 				if (axis < 0 || tmin > tmax || tmin > 1) continue;
-				float dist = tmin * d.magnitude;
+				float dist = tmin * full.magnitude;
 				if (dist >= best) continue;
 				best = dist;
 				float sign = -Math.Sign(axis == 0 ? d.x : axis == 1 ? d.y : d.z);
 				hit = new RaycastHit
 				{
-					point = start + d * tmin, distance = dist, collider = c,
-					normal = new Vector3(axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0)
+					point = start + full * tmin, distance = dist, collider = c,
+					normal = turn * new Vector3(axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0)
 				};
 			}
 			return hit.collider != null;
