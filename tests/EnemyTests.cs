@@ -230,11 +230,12 @@ public class EnemyTests : Play
 		Assert.Equal(9, bombs[0].transform.position.y, 0.01f);
 		Assert.Equal(7, bombs[1].transform.position.y, 0.01f);
 		Assert.All(bombs, b => Assert.Equal(1, b.GetComponent<Bomb>().explode));
-		// The fuse runs 4.2 s; the launcher passes its wind-up meanwhile but throws nothing more.
+		// The fuse runs 4.2 s: the next wind-ups start while the bottom bomb lies near, so they throw nothing.
 		int most = 0;
-		Assert.True(Until(() => { most = Math.Max(most, GameObject.FindGameObjectsWithTag("Bomb").Length); return GameController.explode > 0; }, 300));
+		Until(() => { most = Math.Max(most, GameObject.FindGameObjectsWithTag("Bomb").Length); return false; }, 540);
 		Assert.Equal(2, most);
-		Assert.True(Until(() => GameObject.FindGameObjectsWithTag("Bomb").Length == 2 && !bombs[0] && !bombs[1], 400));
+		Assert.All(bombs, b => Assert.False(b));
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Bomb").Length);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -421,16 +422,35 @@ public class EnemyTests : Play
 		Assert.Empty(Engine.errors);
 	}
 
+	[Theory]
+	[InlineData("Blob2AI", 1.5f)]
+	[InlineData("Blob3", 3.5f)]
+	public void LandingOnAHoppingBlobBouncesThePlayer(string kind, float x)
+	{
+		GameController.ClearVal();
+		GameObject blob = null;
+		Level("lvl2", () => blob = Enemy(kind, x));
+		Hold("Jump", 15);
+		float top = 0;
+		Until(() => { top = Math.Max(top, Player.position.y); return false; }, 60);
+		Assert.True(top > 12, "bounced " + top);
+		Assert.Equal(2, Hp);
+		Assert.True(blob);
+		Assert.Empty(Engine.errors);
+	}
+
 	[Fact]
 	public void ABlastReachesItsRangeAndBlocksATenthFurther()
 	{
 		GameController.ClearVal();
 		GameObject inside = null, outside = null, block = null, past = null;
+		GameObject[] hoppers = null;
 		Level("lvl2", () =>
 		{
 			var bomb = Bomb(new GameObject("Bomb")).GetComponent<Bomb>();
 			bomb.transform.position = new Vector3(40, 3, 0);
 			bomb.explode = 80;
+			hoppers = new[] { Enemy("Blob2AI", 38), Enemy("Blob3", 42) };
 			inside = Body("JumpBlob", 36.7f, 2.6f, null, typeof(Animation), typeof(JumpBlob));
 			outside = Body("JumpBlob", 43.7f, 2.6f, null, typeof(Animation), typeof(JumpBlob));
 			block = Block(40, 6.8f);
@@ -438,6 +458,7 @@ public class EnemyTests : Play
 		});
 		Frames(60);
 		Assert.False(inside);
+		Assert.All(hoppers, h => Assert.False(h));
 		Assert.True(outside);
 		Assert.False(block);
 		Assert.True(past);
