@@ -1,5 +1,5 @@
 // Stand-in for CharacterMotor, the Unity engine's standard character script, with the game's own
-// fields djump and isvel. It drives the CharacterController on its object once a frame: sideways
+// fields djump and isvel. It drives the CharacterController on its object each physics step: sideways
 // speed toward inputMoveDirection, a pending djump, gravity, the move itself, and riding a platform.
 using System;
 using UnityEngine;
@@ -47,7 +47,7 @@ public class CharacterMotor : MonoBehaviour
 	/// <summary>There are no slopes on box colliders.</summary>
 	public bool IsSliding() => false;
 
-	void Update()
+	void FixedUpdate()
 	{
 		float dt = Time.deltaTime;
 		if (dt <= 0) return;

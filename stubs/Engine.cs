@@ -1,8 +1,8 @@
 // Stand-in for the run loop of the Unity 4 engine, with the host's side of it (Engine): scenes that
 // the host registers by name and builds in code, the messages to the scripts (Awake, Main, Start,
-// FixedUpdate, Update, LateUpdate, OnGUI), Instantiate and Destroy, level loads at the end of the
-// frame. Main() holds a converted script's top-level code, which UnityScript's runtime ran once,
-// right after Awake. A script that throws is logged and the frame goes on, as in the engine.
+// FixedUpdate, Update, LateUpdate, OnGUI; a scene's first frame starts with a physics step),
+// Instantiate and Destroy, level loads at the end of the frame. Main() holds a converted script's
+// top-level code, which UnityScript's runtime ran once, right after Awake. A script that throws is logged and the frame goes on, as in the engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -62,7 +62,7 @@ namespace UnityEngine
 			Application.loadedLevelName = scene;
 			Application.loadedLevel = order.IndexOf(scene);
 			Time.timeSinceLevelLoad = 0;
-			fixedTime = 0;
+			fixedTime = 0.02f;
 			building = true;
 			try { scenes[scene](); } finally { building = false; }
 			Wake(SceneObjects().ToList());

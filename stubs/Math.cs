@@ -164,8 +164,8 @@ namespace UnityEngine
 		static System.Random rng = new System.Random();
 		/// <summary>The seed of the generator; the host sets it for a repeatable run.</summary>
 		public static int seed { set { rng = new System.Random(value); } }
-		/// <summary>An int from min up to max, max left out; min when max is not above it.</summary>
-		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+		/// <summary>An int from min up to max, max left out; with max below min, from min down to max, max left out.</summary>
+		public static int Range(int min, int max) => max >= min ? (max == min ? min : rng.Next(min, max)) : min - rng.Next(min - max);
 		/// <summary>A float from min to max, both included, in either order.</summary>
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 	}

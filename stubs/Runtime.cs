@@ -108,51 +108,58 @@ namespace UnityEngine
 		static IEnumerable<Collider> Colliders() => Engine.SceneObjects().Where(g => g.activeInHierarchy)
 			.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 
-		/// <summary>The nearest enabled collider in the mask that the segment enters; one that holds the start is passed over.
-		/// A box is tested turned as its object is (a tilted box is a slope), so the normal is that of the face entered.</summary>
+		/// <summary>A collider's box: its centre, its three axes turned as its object is, and its half sizes. A
+		/// tilted box is a slope; a CharacterController stays upright.</summary>
+		static (Vector3 c, Vector3[] axes, float[] half) Shape(Collider col)
+		{
+			var turn = col is CharacterController ? Quaternion.identity : col.transform.rotation;
+			var center = col is CharacterController ? col.bounds.center : col.transform.TransformPoint(col.localCenter);
+			var size = Vector3.Scale(col.localSize, col.transform.lossyScale);
+			return (center, new[] { turn * new Vector3(1, 0, 0), turn * Vector3.up, turn * Vector3.forward },
+				new[] { Math.Abs(size.x) / 2, Math.Abs(size.y) / 2, Math.Abs(size.z) / 2 });
+		}
+
+		static float Radius((Vector3 c, Vector3[] axes, float[] half) box, Vector3 n) =>
+			box.half[0] * Math.Abs(Vector3.Dot(box.axes[0], n)) + box.half[1] * Math.Abs(Vector3.Dot(box.axes[1], n)) + box.half[2] * Math.Abs(Vector3.Dot(box.axes[2], n));
+
+		/// <summary>When box a, moved by d, first touches box b: the share of d and the axis that parts them last;
+		/// null when it never does or already sinks into it.</summary>
+		static (float t, Vector3 n)? Sweep((Vector3 c, Vector3[] axes, float[] half) a, (Vector3 c, Vector3[] axes, float[] half) b, Vector3 d)
+		{
+			float enter = float.MinValue, exit = float.MaxValue, depth = 0;
+			var normal = Vector3.zero;
+			foreach (var n in a.axes.Concat(b.axes).Concat(a.axes.SelectMany(x => b.axes.Select(y => Vector3.Cross(x, y).normalized))))
+			{
+				if (n == Vector3.zero) continue;
+				float gap = Radius(a, n) + Radius(b, n), at = Vector3.Dot(a.c - b.c, n), v = Vector3.Dot(d, n);
+				if (Math.Abs(v) < 1e-9f)
+				{
+					if (Math.Abs(at) >= gap - 1e-5f) return null;
+					continue;
+				}
+				float t0 = (-gap - at) / v, t1 = (gap - at) / v;
+				if (t0 > t1) (t0, t1) = (t1, t0);
+				if (t0 > enter) { enter = t0; depth = t0 * Math.Abs(v); normal = v > 0 ? -n : n; }
+				exit = Math.Min(exit, t1);
+				if (enter >= exit) return null;
+			}
+			return depth < -1e-3f || enter > 1 ? null : (Math.Max(enter, 0), normal);
+		}
+
+		/// <summary>The nearest enabled collider in the mask that the segment enters; one that holds the start is passed over.</summary>
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = ~4)
 		{
 			hit = new RaycastHit();
-			float best = float.MaxValue;
-			var full = end - start;
+			var point = (start, new[] { new Vector3(1, 0, 0), Vector3.up, Vector3.forward }, new float[3]);
 			foreach (var c in Colliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				var turn = c is CharacterController ? Quaternion.identity : c.transform.rotation;
-				var center = c is CharacterController ? c.bounds.center : c.transform.TransformPoint(c.localCenter);
-				var size = Vector3.Scale(c.localSize, c.transform.lossyScale);
-				var b = new Bounds(Vector3.zero, new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)));
-				var back = Quaternion.Inverse(turn);
-				Vector3 s0 = back * (start - center), d = back * full;
-				float tmin = 0, tmax = 1;
-				int axis = -1;
-				for (int i = 0; i < 3; i++)
-				{
-					float s = i == 0 ? s0.x : i == 1 ? s0.y : s0.z, v = i == 0 ? d.x : i == 1 ? d.y : d.z;
-					float lo = i == 0 ? b.min.x : i == 1 ? b.min.y : b.min.z, hi = i == 0 ? b.max.x : i == 1 ? b.max.y : b.max.z;
-					if (Math.Abs(v) < 1e-9f) { if (s <= lo || s >= hi) { tmin = 2; break; } continue; }
-					float t1 = (lo - s) / v, t2 = (hi - s) / v;
-					if (t1 > t2) (t1, t2) = (t2, t1);
-					if (t1 > tmin) { tmin = t1; axis = i; }
-					if (t2 < tmax) tmax = t2;
-				}
-				if (axis < 0 || tmin > tmax || tmin > 1) continue;
-				float dist = tmin * full.magnitude;
-				if (dist >= best) continue;
-				best = dist;
-				float sign = -Math.Sign(axis == 0 ? d.x : axis == 1 ? d.y : d.z);
-				hit = new RaycastHit
-				{
-					point = start + full * tmin, distance = dist, collider = c,
-					normal = turn * new Vector3(axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0)
-				};
+				var touch = Sweep(point, Shape(c), end - start);
+				if (touch == null || hit.collider != null && touch.Value.t * (end - start).magnitude >= hit.distance) continue;
+				hit = new RaycastHit { point = start + (end - start) * touch.Value.t, distance = touch.Value.t * (end - start).magnitude, collider = c, normal = touch.Value.n };
 			}
 			return hit.collider != null;
 		}
-
-		static bool Overlap(Bounds a, Bounds b) =>
-			a.min.x < b.max.x - 1e-4f && a.max.x > b.min.x + 1e-4f && a.min.y < b.max.y - 1e-4f && a.max.y > b.min.y + 1e-4f &&
-			a.min.z < b.max.z - 1e-4f && a.max.z > b.min.z + 1e-4f;
 
 		internal static CollisionFlags Move(CharacterController cc, Vector3 motion)
 		{
@@ -164,25 +171,21 @@ namespace UnityEngine
 				float m = axis == 0 ? motion.x : axis == 1 ? motion.y : motion.z;
 				if (m == 0) continue;
 				var step = new Vector3(axis == 0 ? m : 0, axis == 1 ? m : 0, axis == 2 ? m : 0);
-				var from = cc.bounds;
-				var to = new Bounds(from.center + step, from.size);
+				var self = Shape(cc);
 				Collider wall = null;
+				(float t, Vector3 n) first = (1, Vector3.zero);
 				foreach (var c in others)
 				{
-					var b = c.bounds;
-					if (Overlap(from, b) || !Overlap(to, b)) continue;
-					float lim = m > 0 ? (axis == 0 ? b.min.x - from.max.x : axis == 1 ? b.min.y - from.max.y : b.min.z - from.max.z)
-						: (axis == 0 ? b.max.x - from.min.x : axis == 1 ? b.max.y - from.min.y : b.max.z - from.min.z);
-					if (Math.Abs(lim) < Math.Abs(m)) { m = lim; wall = c; }
+					var touch = Sweep(self, Shape(c), step);
+					if (touch != null && touch.Value.t < first.t) { first = touch.Value; wall = c; }
 				}
-				cc.transform.position += new Vector3(axis == 0 ? m : 0, axis == 1 ? m : 0, axis == 2 ? m : 0);
+				cc.transform.position += step * first.t;
 				if (wall == null) continue;
 				flags |= axis == 1 ? (motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
-				float n = -Math.Sign(axis == 0 ? motion.x : axis == 1 ? motion.y : motion.z);
 				hits.Add(new ControllerColliderHit
 				{
 					controller = cc, collider = wall, point = cc.transform.position, moveDirection = motion.normalized, moveLength = motion.magnitude,
-					normal = new Vector3(axis == 0 ? n : 0, axis == 1 ? n : 0, axis == 2 ? n : 0)
+					normal = first.n
 				});
 			}
 			cc.collisionFlags = flags;

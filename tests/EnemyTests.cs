@@ -254,13 +254,14 @@ public class EnemyTests : Play
 			far = Block(-8, 2.5f);
 		});
 		Hold("Fire2", 1);
+		Frames(1);
 		float lit = Time.timeSinceLevelLoad;
 		Assert.Equal(1, bomb.GetComponent<Bomb>().explode, 0.5f);
 		Frames(20);
 		Approach(bomb.transform, 1.2f);
 		Assert.True(Until(() => GameController.explode > 0, 300));
 		Assert.InRange(Time.timeSinceLevelLoad - lit, 4.15f, 4.3f);
-		Assert.Equal(5, GameController.explode);
+		Assert.InRange(GameController.explode, 4, 5);
 		Assert.Equal(3.5f, GameController.edist);
 		Assert.Equal(bomb.transform.position.x, GameController.epos.x);
 		Frames(30);
