@@ -49,7 +49,6 @@ public static class Scenes
 		gc.bellmax = bells[id];
 		var herb = new GameObject("herb2");
 		herb.transform.parent = player.transform;
-		herb.transform.localPosition = Vector3.zero;
 		herb.AddComponent<Animation>();
 		control.bone3 = new GameObject("bone3").transform;
 		control.bone3.parent = herb.transform;

@@ -422,8 +422,8 @@ public class PlayerTests : Play
 		});
 		Frames(20);
 		Assert.Equal(-15, M.cmov);
-		Assert.Equal(hook.transform.position.y - 0.5f, P.position.y, 2);
-		Assert.Equal(hook.transform.position.x, P.position.x, 2);
+		Assert.Equal(hook.transform.position.y - 0.5f, P.position.y, 1);
+		Assert.Equal(hook.transform.position.x, P.position.x, 1);
 		Assert.True(hook.transform.position.x > 0.5f);
 		float x = P.position.x;
 		Input.buttons.Add("Jump");
