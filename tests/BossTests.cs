@@ -103,6 +103,28 @@ public class BossTests : Play
 		return boss;
 	}
 
+	/// <summary>lvl9d's last boss: "dad" on it with "Hurt" above, "HC1"/"HC2" for contact, "Block" under the entrance, "Block2" at the exit.</summary>
+	static LastBoss Last()
+	{
+		GameObject.Find("Player").transform.position = new Vector3(77, 3, 0);
+		var go = new GameObject("LastBoss");
+		go.transform.position = new Vector3(108, 12, 0);
+		Model(go, "dad", "Sphere01");
+		Child(go, "Cylinder01", new Vector3(0, -1, 0));
+		Child(go, "Hurt", new Vector3(0, 3.5f, 0));
+		Child(go, "HC1", new Vector3(0, 2, 0));
+		Child(go, "HC2", new Vector3(0, -4, 0));
+		Box("Block", new Vector3(74, -20, 0), new Vector3(2, 10, 4));
+		Box("Block2", new Vector3(136, 6, 0), new Vector3(2, 10, 4));
+		var boss = go.AddComponent<LastBoss>();
+		boss.shot1 = Prefab<Shoot>("Shot1");
+		boss.shot2 = Prefab<FallBye>("Shot2");
+		boss.bomb = BombPrefab().transform;
+		boss.el = 76;
+		boss.er = 120;
+		return boss;
+	}
+
 	/// <summary>Turns the dialogue's pages: each waits for dtimer to run down, then Jump.</summary>
 	static void Pages(int n)
 	{
@@ -213,6 +235,56 @@ public class BossTests : Play
 	}
 
 	[Fact]
+	public void Boss3LastBossIsBeatenByPoundsOnItsHurtPoint()
+	{
+		NewGame(4);
+		LastBoss boss = null;
+		Level("lvl9d", () => boss = Last());
+		Hold("right", 60);
+		Assert.Equal(1, GameController.GetVal("boss3"));
+		Assert.Equal(6, GameController.BossHpMax);
+		Pages(7);
+		Assert.Equal(2, GameController.GetVal("boss3"));
+		Assert.Equal(6, GameObject.Find("Block").transform.position.y);
+		var motor = GameController.motor;
+		var hurt = GameObject.Find("Hurt").transform;
+		var seen = new HashSet<string>();
+		// Pound it where it comes down (dives, bounces); keep clear of its contact points, its spray and its sweep.
+		Drive(20000, () => !boss, b =>
+		{
+			var p = GameController.player.position;
+			float dx = hurt.position.x - p.x, d = Math.Abs(dx), hy = hurt.position.y;
+			bool low = hy < 8.5f && boss.hitblink <= 0 && GameController.BossHpMax > 0 && boss.cmov != 3;
+			if (boss.transform.position.y < 4.5f) seen.Add("low" + boss.cmov);
+			foreach (var shot in new[] { "Shot1(Clone)", "Shot2(Clone)" }) if (GameObject.Find(shot)) seen.Add(shot);
+			if (GameController.cmov == 2) return;
+			if (!motor.grounded)
+			{
+				if (boss.hitblink > 0) { b.Add(Toward(-dx)); return; }
+				b.Add("Jump");
+				if (d > 0.3f) b.Add(Toward(dx));
+				if (d < 1.5f && p.y > hy + 1.1f && p.y < hy + 3.1f && motor.isvel.y < 0) b.Add("down");
+			}
+			else if (boss.cmov == 1 && boss.ai1 > 38 && hy > 8.5f) b.Add(Toward(-dx));
+			else if (low && d >= 4.8f && d < 5.8f && Math.Abs(boss.mspeed) < 3) { b.Add("Jump"); b.Add(Toward(dx)); }
+			else if (low) b.Add(Toward(d < 5.2f ? -dx : dx));
+			else
+			{
+				float side = Math.Sign(-dx), home = Math.Clamp(hurt.position.x + side * 7, 77, 133);
+				if (boss.cmov == 5 || boss.cmov == 3) home = boss.cmov == 5 ? 127 : p.x < 98 ? 82 : 114;
+				if (Math.Abs(home - hurt.position.x) < 6 && boss.transform.position.y > 13) home = hurt.position.x - side * 7;
+				if (Math.Abs(home - p.x) > 0.5f) b.Add(Toward(home - p.x));
+			}
+		});
+		Assert.Empty(Engine.errors);
+		Assert.Equal("lvl9d", Application.loadedLevelName);
+		Assert.Superset(new HashSet<string> { "low1", "low4", "Shot1(Clone)", "Shot2(Clone)" }, seen);
+		Assert.False(boss);
+		Assert.False(GameObject.Find("Block2"));
+		Assert.Contains("Victory", GameController.dtext);
+	}
+
+	[Fact]
 	public void Boss4WallOfBlobIsBeatenByBombBlastsAndEndsTheGame()
 	{
 		NewGame(4);
@@ -249,5 +321,165 @@ public class BossTests : Play
 		Frames(1200);
 		Assert.Empty(Engine.errors);
 		Assert.Equal("end2", Application.loadedLevelName);
+	}
+
+	// ---- the rules the fights rest on ----
+
+	[Fact]
+	public void ElephantSpinHitCountsWithinReachThenItIsStunnedAndImmune()
+	{
+		NewGame(2);
+		EleBoss boss = null;
+		Level("lvl3b", () => boss = Ele());
+		GameController.SetVal("boss1", 2);
+		GameController.BossHpMax = 4;
+		var hit = GameObject.Find("HCube2").transform;
+		Frames(1);
+		// Winding up a swipe, a spin counts from 4.6 away: one hit point, then the stun.
+		boss.cmov = 1;
+		boss.ai1 = 2;
+		boss.mspeed = 0;
+		GameController.player.position = new Vector3(hit.position.x - 4.4f, 3, 0);
+		Hold("Fire2", 1);
+		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(-1, boss.cmov);
+		Frames(10);
+		Assert.Equal(3, GameController.BossHpMax);
+		// Idle, 3 away is out of its 2.5 reach.
+		Frames(60);
+		Assert.Equal(0, boss.cmov);
+		boss.ai1 = 0;
+		boss.dir = 1;
+		GameController.player.position = new Vector3(hit.position.x - 3, 3, 0);
+		GameController.dir = 0;
+		Hold("Fire2", 1);
+		Assert.Equal(3, GameController.BossHpMax);
+	}
+
+	[Fact]
+	public void RobotTakesPoundsOnlyAndBlinksImmuneAfterEach()
+	{
+		NewGame(4);
+		BotBoss boss = null;
+		Level("lvl6", () => boss = Bot());
+		GameController.SetVal("boss2", 2);
+		GameController.BossHpMax = 4;
+		Frames(1);
+		var at = boss.transform.position;
+		// A spin into it does no harm: it starts spinning instead.
+		GameController.player.position = at + new Vector3(-3.4f, 0, 0);
+		Hold("Fire2", 1);
+		Assert.Equal(4, GameController.BossHpMax);
+		Assert.Equal(2, boss.cmov);
+		Frames(40);
+		// A pound above it counts once; while it blinks another pound does not.
+		void Pound()
+		{
+			GameController.player.position = boss.transform.position + new Vector3(0, 3, 0);
+			GameController.motor.grounded = false;
+			Hold("down", 1);
+		}
+		Pound();
+		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(-1, boss.cmov);
+		Assert.True(boss.hitblink > 0);
+		var mesh = boss.anio.renderer;
+		bool hidden = false;
+		for (int i = 0; i < 30; i++) { Frames(1); hidden |= !mesh.enabled; }
+		Assert.True(hidden);
+		Pound();
+		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void LastBossShrugsOffSpinsAndCountsFallingPoundsOnItsHurtPoint()
+	{
+		NewGame(4);
+		LastBoss boss = null;
+		Level("lvl9d", () => boss = Last());
+		Frames(70);
+		GameController.SetVal("boss3", 2);
+		GameController.BossHpMax = 6;
+		var hurt = GameObject.Find("Hurt").transform;
+		GameController.player.position = hurt.position + new Vector3(-2, 0, 0);
+		Hold("Fire2", 1);
+		Assert.Equal(6, GameController.BossHpMax);
+		Assert.Contains("Doesn't hurt", GameController.dtext);
+		GameController.player.position = new Vector3(60, 3, 0);
+		Frames(60);
+		// Rising through its box does not count; falling into it does.
+		GameController.player.position = hurt.position + new Vector3(0, 2, 0);
+		GameController.motor.grounded = false;
+		GameController.motor.djump = 5;
+		Hold("down", 1);
+		Assert.Equal(6, GameController.BossHpMax);
+		Frames(30);
+		GameController.player.position = hurt.position + new Vector3(0, 2, 0);
+		Frames(2);
+		Assert.Equal(5, GameController.BossHpMax);
+		Assert.Equal(-1, boss.cmov);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void BlobTakesOnlyBlastsAheadOfItWithACooldown()
+	{
+		NewGame(4);
+		SecBoss boss = null;
+		Level("lvl9f", () => boss = Sec());
+		Frames(40);
+		GameController.SetVal("boss4", 2);
+		GameController.BossHpMax = 5;
+		float x = boss.transform.position.x;
+		void Blast(float ahead)
+		{
+			GameController.explode = 5;
+			GameController.epos = new Vector2(boss.transform.position.x + ahead, 3);
+			GameController.edist = 3.5f;
+			Frames(1);
+		}
+		Blast(14);
+		Assert.Equal(5, GameController.BossHpMax);
+		Blast(17);
+		Assert.Equal(4, GameController.BossHpMax);
+		Blast(17);
+		Assert.Equal(4, GameController.BossHpMax);
+		Frames(90);
+		Blast(17);
+		Assert.Equal(3, GameController.BossHpMax);
+		Assert.True(boss.transform.position.x > x);
+	}
+
+	[Fact]
+	public void FlagsRemoveBeatenBossesAndTheLastLevelsResetTheirFights()
+	{
+		NewGame(2);
+		GameController.SetVal("boss1", 3);
+		GameController.SetVal("boss2", 3);
+		EleBoss ele = null;
+		Level("lvl3b", () => ele = Ele());
+		Frames(10);
+		Assert.False(ele);
+		BotBoss bot = null;
+		Level("lvl6", () => bot = Bot());
+		Frames(10);
+		Assert.False(bot);
+		// A fight left half way (flag 1 or 2) starts again on entering its level.
+		GameController.SetVal("boss3", 2);
+		GameController.SetVal("boss4", 1);
+		Level("lvl9d", () => Last());
+		Frames(10);
+		Assert.Equal(0, GameController.GetVal("boss3"));
+		Assert.Equal(0, GameController.GetVal("boss4"));
+		GameController.SetVal("boss4", 1);
+		Level("lvl9f", () => Sec());
+		GameController.player.position = new Vector3(251, 3, 0);
+		Frames(20);
+		Assert.Equal(0, GameController.GetVal("boss4"));
+		Assert.Equal(0, GameController.diag);
+		Frames(20);
+		Assert.Equal(1, GameController.GetVal("boss4"));
+		Assert.Equal(130, GameController.diag);
 	}
 }
