@@ -146,6 +146,13 @@ public class BossTests : Play
 
 	static string Toward(float dx) => dx > 0 ? "right" : "left";
 
+	/// <summary>A spin through Control; the boss, newer than the player, sees it in the next frame.</summary>
+	static void Spin()
+	{
+		Hold("Fire2", 1);
+		Frames(1);
+	}
+
 	static void NewGame(int hearts)
 	{
 		GameController.ClearVal();
@@ -240,7 +247,8 @@ public class BossTests : Play
 		NewGame(4);
 		LastBoss boss = null;
 		Level("lvl9d", () => boss = Last());
-		Hold("right", 60);
+		// The level clears boss3 through its first second, so the flag holds once that is past.
+		Hold("right", 70);
 		Assert.Equal(1, GameController.GetVal("boss3"));
 		Assert.Equal(6, GameController.BossHpMax);
 		Pages(7);
@@ -263,11 +271,11 @@ public class BossTests : Play
 				if (boss.hitblink > 0) { b.Add(Toward(-dx)); return; }
 				b.Add("Jump");
 				if (d > 0.3f) b.Add(Toward(dx));
-				if (d < 1.5f && p.y > hy + 1.1f && p.y < hy + 3.1f && motor.isvel.y < 0) b.Add("down");
+				if (d < 1.8f && p.y > hy + 1.1f && p.y < hy + 3.1f) b.Add("down");
 			}
 			else if (boss.cmov == 1 && boss.ai1 > 38 && hy > 8.5f) b.Add(Toward(-dx));
-			else if (low && d >= 4.8f && d < 5.8f && Math.Abs(boss.mspeed) < 3) { b.Add("Jump"); b.Add(Toward(dx)); }
-			else if (low) b.Add(Toward(d < 5.2f ? -dx : dx));
+			else if (low && d >= 4.6f && d < 5.2f && Math.Abs(boss.mspeed) < 3) { b.Add("Jump"); b.Add(Toward(dx)); }
+			else if (low) b.Add(Toward(d < 4.6f ? -dx : dx));
 			else
 			{
 				float side = Math.Sign(-dx), home = Math.Clamp(hurt.position.x + side * 7, 77, 133);
@@ -340,7 +348,7 @@ public class BossTests : Play
 		boss.ai1 = 2;
 		boss.mspeed = 0;
 		GameController.player.position = new Vector3(hit.position.x - 4.4f, 3, 0);
-		Hold("Fire2", 1);
+		Spin();
 		Assert.Equal(3, GameController.BossHpMax);
 		Assert.Equal(-1, boss.cmov);
 		Frames(10);
@@ -352,7 +360,7 @@ public class BossTests : Play
 		boss.dir = 1;
 		GameController.player.position = new Vector3(hit.position.x - 3, 3, 0);
 		GameController.dir = 0;
-		Hold("Fire2", 1);
+		Spin();
 		Assert.Equal(3, GameController.BossHpMax);
 	}
 
@@ -368,7 +376,7 @@ public class BossTests : Play
 		var at = boss.transform.position;
 		// A spin into it does no harm: it starts spinning instead.
 		GameController.player.position = at + new Vector3(-3.4f, 0, 0);
-		Hold("Fire2", 1);
+		Spin();
 		Assert.Equal(4, GameController.BossHpMax);
 		Assert.Equal(2, boss.cmov);
 		Frames(40);
@@ -378,6 +386,7 @@ public class BossTests : Play
 			GameController.player.position = boss.transform.position + new Vector3(0, 3, 0);
 			GameController.motor.grounded = false;
 			Hold("down", 1);
+			Frames(1);
 		}
 		Pound();
 		Assert.Equal(3, GameController.BossHpMax);
@@ -403,20 +412,22 @@ public class BossTests : Play
 		GameController.BossHpMax = 6;
 		var hurt = GameObject.Find("Hurt").transform;
 		GameController.player.position = hurt.position + new Vector3(-2, 0, 0);
-		Hold("Fire2", 1);
+		Spin();
 		Assert.Equal(6, GameController.BossHpMax);
 		Assert.Contains("Doesn't hurt", GameController.dtext);
 		GameController.player.position = new Vector3(60, 3, 0);
 		Frames(60);
-		// Rising through its box does not count; falling into it does.
+		// A pound rising through its box does not count; falling in it, a frame later, it does.
 		GameController.player.position = hurt.position + new Vector3(0, 2, 0);
 		GameController.motor.grounded = false;
-		GameController.motor.djump = 5;
 		Hold("down", 1);
+		GameController.motor.djump = 5;
+		Frames(1);
+		Assert.Equal(2, GameController.cmov);
+		Assert.True(GameController.motor.isvel.y > 0);
 		Assert.Equal(6, GameController.BossHpMax);
-		Frames(30);
-		GameController.player.position = hurt.position + new Vector3(0, 2, 0);
-		Frames(2);
+		Frames(1);
+		Assert.True(GameController.motor.isvel.y < 0);
 		Assert.Equal(5, GameController.BossHpMax);
 		Assert.Equal(-1, boss.cmov);
 		Assert.Empty(Engine.errors);
