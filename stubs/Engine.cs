@@ -2,7 +2,8 @@
 // the host registers by name and builds in code, the messages to the scripts (Awake, Main, Start,
 // FixedUpdate, Update, LateUpdate, OnGUI; a scene's first frame starts with a physics step),
 // Instantiate and Destroy, level loads at the end of the frame. Main() holds a converted script's
-// top-level code, which UnityScript's runtime ran once, right after Awake. A script that throws is logged and the frame goes on, as in the engine.
+// top-level code, which UnityScript's runtime ran once, right after Awake. A script that throws is
+// logged and the frame goes on, as in the engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +86,7 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
-			if (!building && c is MonoBehaviour m && c.gameObject.inScene && c.gameObject.activeInHierarchy)
+			if (!building && c is MonoBehaviour && c.gameObject.inScene && c.gameObject.activeInHierarchy)
 				Wake(new[] { c.gameObject });
 		}
 
@@ -278,7 +279,7 @@ namespace UnityEngine
 		public static void Quit() => Engine.quit = true;
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Time
 	{

@@ -18,14 +18,12 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public override string ToString() => $"({x:F2}, {y:F2})";
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
@@ -144,7 +142,6 @@ namespace UnityEngine
 			return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4, (r.y - u.x) / s2);
 		}
 
-		public override string ToString() => eulerAngles.ToString();
 	}
 
 	public static class Mathf

@@ -240,10 +240,8 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
 		public Collider collider;
 		public Vector3 point, normal, moveDirection;
-		public float moveLength;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 	}
@@ -303,19 +301,14 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public float minSize, maxSize;
+		public float minSize;
 		public Vector3 worldVelocity;
-		public int emitted;
-		public void Emit() => emitted++;
+		public void Emit() { }
 	}
 
 	/// <summary>Blank placeholder assets.</summary>
 	public class Texture : Object { }
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { }
-	}
+	public class Texture2D : Texture { }
 	public class AudioClip : Object { }
 	public class Font : Object { }
 }

@@ -62,7 +62,7 @@ namespace UnityEngine
 		public bool isMouse;
 	}
 
-	public enum TextAnchor { UpperLeft, MiddleCenter }
+	public enum TextAnchor { MiddleCenter }
 
 	public class GUIStyle
 	{
@@ -184,8 +184,7 @@ namespace UnityEngine
 				flags |= axis == 1 ? (motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
 				hits.Add(new ControllerColliderHit
 				{
-					controller = cc, collider = wall, point = cc.transform.position, moveDirection = motion.normalized, moveLength = motion.magnitude,
-					normal = first.n
+					collider = wall, point = cc.transform.position, moveDirection = motion.normalized, normal = first.n
 				});
 			}
 			cc.collisionFlags = flags;
@@ -227,7 +226,6 @@ namespace UnityEngine
 		public static int GetInt(string key) => int.TryParse(Get(key), out var v) ? v : 0;
 		public static void SetString(string key, string value) => Set(key, value);
 		public static string GetString(string key) => Get(key) ?? "";
-		public static void DeleteAll() { Prefs().Clear(); File.Delete(path); }
 	}
 
 	/// <summary>The files under Resources/ beside the program: .png loads as a blank Texture2D, .wav as a blank AudioClip.</summary>
