@@ -141,7 +141,6 @@ namespace UnityEngine
 			float s2 = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
 			return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4, (r.y - u.x) / s2);
 		}
-
 	}
 
 	public static class Mathf
