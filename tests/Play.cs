@@ -6,11 +6,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class Play
+public abstract class Play : IDisposable
 {
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
 	protected Play()
 	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		PlayerPrefs.path = prefs;
 		Scenes.Register();
 		Input.buttons.Clear();
 		Input.keys.Clear();
@@ -18,6 +20,11 @@ public abstract class Play
 		Input.touches = new Touch[0];
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		UnityEngine.Random.seed = 1;
+	}
+
+	public void Dispose()
+	{
+		foreach (var f in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(prefs) + "*")) File.Delete(f);
 	}
 
 	/// <summary>Builds a level scene with the start's builder, then the job's own objects.</summary>
