@@ -157,7 +157,7 @@ namespace UnityEngine
 			Each("LateUpdate");
 			labels.Clear();
 			textures.Clear();
-			Event.current = new Event { keyCode = Input.pressedKey, isMouse = Input.GetMouseButtonDown(0) };
+			Event.current = new Event { keyCode = Input.pressedKey, isMouse = Input.mouseDown };
 			Each("OnGUI");
 			EndFrame();
 		}

@@ -1,11 +1,12 @@
 // Stand-in for the Unity 4 engine's input, GUI, physics, PlayerPrefs and Resources: input is set by
-// the host; the GUI keeps the labels and textures of the frame instead of drawing; physics is boxes only;
-// PlayerPrefs lives in a file; Resources are the blank placeholder files under Resources/ beside
-// the program. Only the members that the game's scripts call.
+// the host; the GUI keeps the labels and textures of the frame instead of drawing; physics is boxes
+// only; PlayerPrefs lives in a file; Resources are the blank placeholder files under Resources/
+// beside the program. Only the members that the game's scripts call.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -50,7 +51,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => !reset && heldKeys.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => !reset && downKeys.Contains(key);
 		public static bool GetMouseButton(int button) => !reset && button == 0 && heldMouse;
-		internal static bool GetMouseButtonDown(int button) => !reset && button == 0 && downMouse;
+		internal static bool mouseDown => !reset && downMouse;
 		/// <summary>Every button and key reads as let go for the rest of the frame.</summary>
 		public static void ResetInputAxes() => reset = true;
 	}
@@ -120,7 +121,7 @@ namespace UnityEngine
 		}
 
 		static float Radius((Vector3 c, Vector3[] axes, float[] half) box, Vector3 n) =>
-			box.half[0] * Math.Abs(Vector3.Dot(box.axes[0], n)) + box.half[1] * Math.Abs(Vector3.Dot(box.axes[1], n)) + box.half[2] * Math.Abs(Vector3.Dot(box.axes[2], n));
+			Enumerable.Range(0, 3).Sum(i => box.half[i] * Math.Abs(Vector3.Dot(box.axes[i], n)));
 
 		/// <summary>When box a, moved by d, first touches box b: the share of d and the axis that parts them last;
 		/// null when it never does or already sinks into it.</summary>
@@ -194,7 +195,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>int, float and string keys, kept in a file (PLAYERPREFS, else playerprefs.txt in the working folder).</summary>
+	/// <summary>int and string keys, kept in a file (PLAYERPREFS, else playerprefs.txt in the working folder).</summary>
 	public static class PlayerPrefs
 	{
 		public static string path = Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "playerprefs.txt";
@@ -210,7 +211,7 @@ namespace UnityEngine
 				foreach (var line in File.ReadAllLines(path))
 				{
 					int tab = line.IndexOf('\t');
-					if (tab > 0) cache[line.Substring(0, tab)] = line.Substring(tab + 1).Replace("\\n", "\n").Replace("\\\\", "\\");
+					if (tab > 0) cache[line.Substring(0, tab)] = Regex.Replace(line.Substring(tab + 1), @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value);
 				}
 			return cache;
 		}
