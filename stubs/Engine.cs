@@ -217,7 +217,7 @@ namespace UnityEngine
 			map[src.transform] = t;
 			foreach (var c in src.components.Skip(1))
 			{
-				var k = (Component)c.Copy();
+				var k = (Component)memberwise.Invoke(c, null);
 				k.gameObject = go;
 				if (k is MonoBehaviour m) m.awoken = m.started = false;
 				go.components.Add(k);

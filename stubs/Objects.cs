@@ -21,8 +21,6 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Object u ? this == u : o is null && destroyed;
 		public override int GetHashCode() => base.GetHashCode();
 
-		internal Object Copy() => (Object)MemberwiseClone();
-
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
 		/// <summary>Removes a game object (with its children) or a component at the end of the frame.</summary>
