@@ -78,8 +78,8 @@ public class SceneryTests : Play
 		Breakme1 block = null;
 		Scene(new Vector3(0, 3, 0), () =>
 		{
-			block = Block(new Vector3(3, 2.5f, 0), 1);
-			var bomb = Box("Bomb", new Vector3(1.5f, 3, 0), Vector3.one);
+			block = Block(new Vector3(1.5f, 2.5f, 0), 1);
+			var bomb = Box("Bomb", new Vector3(-1, 3, 0), Vector3.one);
 			bomb.AddComponent<CharacterController>();
 			bomb.AddComponent<CharacterMotor>();
 			new GameObject("Flame").AddComponent<Renderer>().transform.parent = bomb.transform;
