@@ -434,6 +434,27 @@ public class BossTests : Play
 	}
 
 	[Fact]
+	public void LastBossBouncesAPlayerFallingOnItsTopAgainOnceItsCooldownIsOver()
+	{
+		NewGame(4);
+		Level("lvl9d", () => Last());
+		Frames(70);
+		GameController.SetVal("boss3", 2);
+		GameController.BossHpMax = 6;
+		var hurt = GameObject.Find("Hurt").transform;
+		for (int i = 0; i < 2; i++)
+		{
+			GameController.player.position = hurt.position + new Vector3(0, 1.5f, 0);
+			GameController.motor.grounded = false;
+			Frames(1);
+			Assert.Equal(15, GameController.motor.djump);
+			GameController.player.position = new Vector3(80, 3, 0);
+			Frames(60);
+		}
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void BlobTakesOnlyBlastsAheadOfItWithACooldown()
 	{
 		NewGame(4);

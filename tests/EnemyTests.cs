@@ -163,6 +163,30 @@ public class EnemyTests : Play
 	}
 
 	[Fact]
+	public void AHoppingBlobRidesAMovingLiftAndFallsStraightDownWhenItDropsAway()
+	{
+		GameController.ClearVal();
+		GameObject blob = null, lift = null;
+		Level("lvl2", () =>
+		{
+			lift = Box("Lift", new Vector3(20, 6, 0), new Vector3(4, 1, 4));
+			blob = Enemy("Blob2AI", 20);
+			blob.transform.position = new Vector3(20, 7.1f, 0);
+		});
+		for (int i = 0; i < 40; i++)
+		{
+			lift.transform.position += new Vector3(0.1f, 0, 0);
+			Frames(1);
+		}
+		Assert.InRange(blob.transform.position.x, 23.5f, 24.5f);
+		lift.transform.position += new Vector3(0, -100, 0);
+		float x = blob.transform.position.x;
+		Assert.True(Until(() => blob.transform.position.y < 3, 120));
+		Assert.InRange(blob.transform.position.x, x - 0.5f, x + 0.5f);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void TheSmallFairyChasesGlowsAndFiresAtThePlayerEveryTwoSeconds()
 	{
 		GameController.ClearVal();

@@ -95,6 +95,8 @@ public class FlowTests : Play
 		GameController.LevelCleared1 = 2;
 		Engine.Start("map");
 		Frames(30);
+		// No marker remembered yet: the player stands on marker 1.
+		Assert.Equal(new Vector3(0, 3, 0), Pos);
 		Assert.Equal(1, PlayerPrefs.GetInt("saved"));
 		Assert.Equal("map", PlayerPrefs.GetString("lvl"));
 		Assert.True(GameObject.Find("disk").renderer.enabled);

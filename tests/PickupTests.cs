@@ -289,6 +289,8 @@ public class PickupTests : Play
 			Frames(1);
 			Assert.Equal(0.119f, cam.rect.x, 3);
 			Assert.Equal(1920f / 2520, cam.rect.width, 4);
+			Assert.Equal(0, cam.rect.y);
+			Assert.Equal(1, cam.rect.height);
 			Assert.Equal(1080, cam.pixelHeight, 2);
 		}
 		finally { Screen.width = 800; Screen.height = 440; }

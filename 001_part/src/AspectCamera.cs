@@ -34,6 +34,7 @@ public class AspectCamera : MonoBehaviour
 			// 0.119.
 			float num7 = (float)Screen.height * (targetAspectWidth / targetAspectHeight);
 			num2 = num7 / width;
+			num3 = 1f;
 			num6 = ((1f - num2) / 2f);
 			num4 = num6;
 		}

@@ -344,9 +344,8 @@ M.nodown = 0;
 }
 }
 
-	// Contact damage stops only when hp falls below 0; at exactly 0 the blob still hurts the
-	// player.
-	if(hp >= 0 && M.ouch <= 0 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y - 0.3f),new Vector2(transform.position.x,transform.position.y)) < 1.2f)
+	// Contact damage stops once hp reaches 0, and waits out the stomp cooldown.
+	if(hp > 0 && M.ouch <= 0 && wtim <= 0 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y - 0.3f),new Vector2(transform.position.x,transform.position.y)) < 1.2f)
 	{
 	M.hurt = 1;
 M.Effect("whack1",  M.player.position,0);
@@ -477,7 +476,6 @@ fground = 0;
 whack = 0;
 wtim = 0;
 hp = 2;
-up = 0;
 ai1 = 0;
 wallkill = 0;
 

@@ -209,11 +209,11 @@ public class Blob1Fast : MonoBehaviour
 				}
 				if (cani == 0)
 				{
-					if (grounded && !(jumpy < -3))
+					if (!grounded && !(jumpy < -3))
 					{
 						M.Animate(ani, 0.25f, 0.15f, "jumping");
 					}
-					if (grounded && !(jumpy >= -3))
+					if (!grounded && !(jumpy >= -3))
 					{
 						M.Animate(ani, 0.25f, 0.35f, "jumping");
 					}
@@ -421,12 +421,12 @@ public class Blob1Fast : MonoBehaviour
 						}
 					}
 				}
-				if (!(hp < 0))
+				if (!(hp <= 0))
 				{
-					if (!(M.ouch > 0))
+					if (!(M.ouch > 0 || wtim > 0))
 					{
 						// Contact damage uses a 1.2 radius around a point 0.3 below the player's
-						// position.
+						// position, once the stomp cooldown is over.
 						if (!(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y - 0.3f), new Vector2(transform.position.x, transform.position.y)) >= 1.2f))
 						{
 							M.hurt = 1;
@@ -562,6 +562,5 @@ public class Blob1Fast : MonoBehaviour
 		whack = 0;
 		wtim = 0;
 		hp = 2;
-		up = 0;
 	}
 }

@@ -388,8 +388,9 @@ ani.transform.rotation = pasty;
 
 
         // Hurt you if you touch me
-        if (hp >= 0)
+        if (hp > 0)
         if (M.ouch <= 0)
+        if (wtim <= 0)
             if (Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y - 0.4f), new Vector2(transform.position.x, transform.position.y)) < 1.32f) {
             M.hurt = 1;
             M.Effect("whack1", M.player.position, 0);
@@ -480,6 +481,8 @@ ani.transform.rotation = pasty;
         // the ray misses, so a one-frame gap in the floor does not start a fall.
         if (grounded > 0)
             grounded = grounded - 1;
+        // No platform motion carries the blob unless the ray below finds the same one again.
+        vel = new Vector3((float) 0, (float) 0, (float) 0);
         // Downward ray snaps the feet to the hit point, kept 0.005 above it so the same ray still
         // hits next frame and grounded stays set.
         if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y - yray, transform.position.z), out hit, Layers)) {
@@ -497,7 +500,6 @@ ani.transform.rotation = pasty;
 
             // Move along with platforms
             if (lasttrans == hit.transform) {
-                vel = new Vector3((float) 0, (float) 0, (float) 0);
                 vel = hit.transform.position - last;
             }
 

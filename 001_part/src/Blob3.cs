@@ -450,13 +450,13 @@ public class Blob3 : MonoBehaviour {
 				}
 			}
 		}
-		if (hp < 0) {
+		if (hp <= 0) {
 		} else {
-			if (M.ouch > 0) {
+			if (M.ouch > 0 || wtim > 0) {
 			} else {
 				// Contact damage tests both the player's position and a point one unit above it
-				// against a 1.9 radius. It is skipped while the player's ouch timer runs or the
-				// blob's hp is below 0.
+				// against a 1.9 radius. It is skipped while the player's ouch timer or the blob's
+				// cooldown runs, or once the blob's hp is 0 or below.
 				if (Vector2.Distance (new Vector2 (M.player.position.x, M.player.position.y - 0), new Vector2 (transform.position.x, transform.position.y)) < 1.9f || Vector2.Distance (new Vector2 (M.player.position.x, M.player.position.y + 1), new Vector2 (transform.position.x, transform.position.y)) < 1.9f) {
 					M.hurt = 1;
 					M.Effect("whack1",M.player.position,0);
@@ -572,6 +572,8 @@ public class Blob3 : MonoBehaviour {
 		} else {
 			grounded -= 1;
 		}
+		// No platform motion carries the blob unless the ray below finds the same one again.
+		vel = new Vector3 (0f, 0f, 0f);
 		if (Physics.Linecast (transform.position, new Vector3 (transform.position.x, transform.position.y - yray, transform.position.z), out hit, layermask)) {
 			// Grounding is only recorded when not moving upward. The grounded value of 3 survives
 			// about two frames without a ground hit.
@@ -591,11 +593,9 @@ public class Blob3 : MonoBehaviour {
 				djump = -1;
 			}
 			// Platform motion is measured only when the same transform was under the blob last
-			// frame, so landing on a new object gives no jolt. vel is not cleared when the ground
-			// is lost.
+			// frame, so landing on a new object gives no jolt.
 			if (lasttrans != hit.transform) {
 			} else {
-				vel = new Vector3 (0f, 0f, 0f);
 				vel = hit.transform.position - last;
 			}
 			lasttrans = hit.transform;

@@ -21,7 +21,7 @@ var layerMask= 2048;
 // compared.
 if ( ( M.explode >= 1 ) )
 if ( !/*Explode collision*/( Vector2.Distance( new Vector2(transform.position.x , transform.position.y), new Vector2(M.epos.x , M.epos.y ) ) > ( M.edist * 1.1f ) ) )
-Destro ();
+{ Destro (); return; }
            
  // A non-zero justbomb leaves explosions as the only way to break this block.
  if ( justbomb == 0 ) {
@@ -40,6 +40,7 @@ if ( !( M.mspeed < 0 ) )
  M.Effect ( "whack1" , new Vector3( transform.position.x , ( transform.position.y + 1 ) , transform.position.z ) , 0 );
  PlaySFX.Play ( M.player , "ouch1" );
  Destro (  );
+ return;
   }
  
  if ( M.cmov == 1 )
@@ -53,6 +54,7 @@ if ( !( M.mspeed >= 0 ) )
  M.Effect ( "whack1" , new Vector3( transform.position.x , ( transform.position.y + 1 ) , transform.position.z ) , 0 );
  PlaySFX.Play ( M.player , "ouch1" );
  Destro (  );
+ return;
   }
 
  // Down-bash only counts within dist*dmulti, 3 units by default.

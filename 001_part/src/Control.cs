@@ -596,7 +596,7 @@ public class Control : MonoBehaviour
 			// Air spin: a fresh press triggers it only if no jump countdown is running and the
 			// body is airborne. A held press (b1p) triggers it too, but only while falling faster
 			// than 4 with adjump enabled.
-			if ((M.cont == 0 && M.climby == 0 && ((Input.GetButtonDown("Jump") || M.Button1Hold == 1 || M.Button1Press > 0 && !(motor.isvel.y >= -4) && M.adjump > 0) && (M.cmov == 0 && M.cani == 0 && grounded2 == 0 && !motor.grounded && !motor.IsSliding() && jumpy == 0)) || grounded2 == 0 && !motor.grounded && M.Button1Press > 0 && !(motor.isvel.y >= -4) && M.adjump > 0))
+			if ((M.cont == 0 && M.climby == 0 && (((Input.GetButtonDown("Jump") || M.Button1Hold == 1 || M.Button1Press > 0 && !(motor.isvel.y >= -4) && M.adjump > 0) && (M.cmov == 0 && M.cani == 0 && grounded2 == 0 && !motor.grounded && !motor.IsSliding() && jumpy == 0)) || grounded2 == 0 && !motor.grounded && M.Button1Press > 0 && !(motor.isvel.y >= -4) && M.adjump > 0)))
 			{
 				djumped = 1;
 				fromground = 0;

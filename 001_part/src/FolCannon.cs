@@ -9,6 +9,7 @@ public class FolCannon : MonoBehaviour
     {
         // Active while the hero is between x 188 and 316; past 316 the later check wins.
         if (M.player.position.x > 188) act = 1;
+        else act = 0;
 
         if (M.player.position.x > 316) act = 0;
     }

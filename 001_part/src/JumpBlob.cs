@@ -182,7 +182,7 @@ ai1 = 0;
 	}
 	}
 	
-	if (hp >= 0) {
+	if (hp > 0) {
 	if (M.ouch <= 0) {
 	if (Vector2.Distance(new Vector2 (M.player.position.x, M.player.position.y - 0.4f), new Vector2 (transform.position.x, transform.position.y)) < 1.82f) {
 		M.hurt = 1;
@@ -245,6 +245,8 @@ int viewMask = 256;
 		grounded --;
 	}
 	
+	// No platform motion carries the blob unless the ray below finds the same one again.
+	vel = new Vector3(0, 0, 0);
 	// Ground ray of length yray. The hit keeps grounded at 3 for a few frames so a single missed
 	// ray does not start the falling animation.
 	if (Physics.Linecast(transform.position, new Vector3(transform.position.x,  transform.position.y - yray, transform.position.z), out hity, viewMask)) {
@@ -265,7 +267,6 @@ int viewMask = 256;
 		// Only on the same platform as last frame is the position change a real motion. A new
 		// platform gives zero this frame and its movement is used from the next frame on.
 		if (lasttrans == hity.transform) {
-			vel = new Vector3(0, 0, 0);
 			vel = hity.transform.position - last;
 		}
 		lasttrans = hity.transform;

@@ -93,12 +93,13 @@ public class LVLgo : MonoBehaviour
 		// placed on marker 1.
 		if (M.LevelCleared1 == 0) {M.FromLevel = 1; M.LevelCleared1 = 1;}
 		// Placement happens once. The player stands 0.5 units above the marker, which is the same
-		// offset every walk target uses. A `fromlvl` of 0 or below also falls back to marker 1.
+		// offset every walk target uses. A `fromlvl` of 0 or below, or above 9, also falls back to
+		// marker 1.
 		if (put == 0) 
 		{
 			SetAniRotationY(180);
 			id = M.FromLevel;
-			if (M.FromLevel <= 0) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f);}
+			if (M.FromLevel <= 0 || M.FromLevel > 9) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f); id = 1;}
 			if (M.FromLevel == 1) {SetPlayerX(lvl1.position.x); SetPlayerY(lvl1.position.y+0.5f);}
 			if (M.FromLevel == 2) {SetPlayerX(lvl2.position.x); SetPlayerY(lvl2.position.y+0.5f);}
 			if (M.FromLevel == 3) {SetPlayerX(lvl3.position.x); SetPlayerY(lvl3.position.y+0.5f);}

@@ -896,7 +896,7 @@ if(M.GetVal("boss3")==2){
 		else{
 		// A normal falling landing on top just bounces the player at 15 with no damage. wtim 3
 		// stops it repeating for 0.6 s.
-		if(wtim==0){
+		if(wtim<=0){
 		if(M.motor.djump==0){
 		  if(M.motor.isvel.y<0){
 			  if(M.cmov==0){

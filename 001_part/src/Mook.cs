@@ -122,7 +122,7 @@ public class Mook : MonoBehaviour {
 				if(tim >= 25 && tim < 26){
 					// Jumping tim to 26 leaves the 25..26 window, so the line is picked only once.
 					tim = 26;
-					var qqq = Mathf.RoundToInt(Random.Range(0,3));
+					var qqq = Mathf.RoundToInt(Random.Range(0,4));
 
 					if(qqq == 0){M.bgtimer = 80;M.dtext = "The Mook:\nThe mook thinks your pants are silly!";}
 					if(qqq == 1){M.bgtimer = 80;M.dtext = "The Mook:\nYour poopiness knows no bounds!";}

@@ -22,7 +22,7 @@ public class PHRotate : MonoBehaviour {
 			rigidbody.MoveRotation (rigidbody.rotation *deltaRotation); 
 		}		
 	}
-	virtual public void Main () { rig=0;}
+	virtual public void Main () { }
 
 
 }

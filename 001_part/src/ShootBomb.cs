@@ -215,6 +215,5 @@ public void Update () {
 }
 
 public void Main(){
-	tim = 0;
 }
 }

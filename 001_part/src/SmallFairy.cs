@@ -378,9 +378,9 @@ public class SmallFairy : MonoBehaviour
                 }
             }
 
-            // Contact damage stops once Kill has pushed hp below zero. The player point is taken
-            // 0.4 below its pivot.
-            if (hp >= 0 && M.ouch <= 0)
+            // Contact damage stops once hp reaches zero and waits out the stomp cooldown. The
+            // player point is taken 0.4 below its pivot.
+            if (hp > 0 && M.ouch <= 0 && wtim <= 0)
             {
                 if (Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y-0.4f), new Vector2(transform.position.x, transform.position.y)) < 1)
                 {

@@ -81,7 +81,7 @@ public class Picky : MonoBehaviour {
 			Vector3 pos = transform.position;
 			pos.x = newY;
 			transform.position = pos;
-			if(!(mot.movement.velocity.x>=0.5f))
+			if(!(mot.movement.velocity.x>=-0.5f))
 				hitx=-1;
 		}
 		if(RuntimeServices.EqualityOperator(hitx, 1))
