@@ -300,6 +300,7 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public float minSize;
+		public float maxSize;
 		public Vector3 worldVelocity;
 		public void Emit() { }
 	}

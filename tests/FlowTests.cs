@@ -466,6 +466,14 @@ public class FlowTests : Play
 		Engine.Start("lvl5");
 		Frames(5);
 		Assert.Equal(12, GameController.MusicState);
+		// A scene's own music player, before any other, plays the scene's track.
+		GameController.rmus = null;
+		GameObject own = null;
+		Level("lvl3", () => { own = new GameObject("MusPlay"); own.AddComponent<AudioSource>(); own.AddComponent<MusPlayScript>(); Scenes.Blank(own); });
+		Frames(5);
+		Assert.Empty(Engine.errors);
+		Assert.Null(GameObject.Find("MusPlay(Clone)"));
+		Assert.Same(own.GetComponent<MusPlayScript>().mus6, own.audio.clip);
 	}
 
 	[Fact]

@@ -406,7 +406,7 @@ public class GameController : MonoBehaviour
 					// Angles follow FindAngle in GUI space, where y points down. 0 is right, 90 is
 					// down, 180 is left and 270 is up. Example: a touch directly below the pad
 					// centre gives atan2(+dy, 0) = 90, which maps to "down".
-					if (((angles >= 315) && (angles <= 360)) || ((mouseAngle >= 0) && (mouseAngle <= 45)))
+					if (((angles >= 315) && (angles <= 360)) || ((angles >= 0) && (angles <= 45)))
 					{
 						input = "right";
 					}
@@ -935,8 +935,8 @@ public class GameController : MonoBehaviour
 
 	/// <summary>
 	/// Records the requested track in mwish. The persistent music object is created once and
-	/// survives scene loads, and nothing else here starts playback. Before the first call creates
-	/// rmus, a scene object named "MusPlay" leaves rmus null.
+	/// survives scene loads, and nothing else here starts playback. A scene object named "MusPlay"
+	/// is used as it is.
 	/// </summary>
 	public static void PlayMusic(object id)
 	{
@@ -949,6 +949,10 @@ public class GameController : MonoBehaviour
 				DontDestroyOnLoad(rmus1.gameObject);
 				rmus = rmus1;
 			}
+		}
+		else if (!rmus)
+		{
+			rmus = GameObject.Find("MusPlay").transform;
 		}
 		musey = (AudioSource)rmus.GetComponent("AudioSource");
 		musey.volume = 0.52f;
@@ -964,7 +968,7 @@ public class GameController : MonoBehaviour
 			poof = GameObject.Find("Poof");
 			poof.transform.position = (Vector3)pos;
 			poof.particleEmitter.minSize = 0.4f;
-			poof.particleEmitter.minSize = 0.7f;
+			poof.particleEmitter.maxSize = 0.7f;
 			poof.particleEmitter.Emit();
 		}
 		GameObject poof2;
@@ -974,8 +978,8 @@ public class GameController : MonoBehaviour
 			poof2 = GameObject.Find("Poof2");
 			poof2.transform.position = (Vector3)pos;
 			poof2.particleEmitter.minSize = 0.4f;
-			poof2.particleEmitter.minSize = 0.7f;
-			velocity = poof2.particleEmitter.worldVelocity;
+			poof2.particleEmitter.maxSize = 0.7f;
+			velocity = Vector3.zero;
 			velocity.y = 3;
 			poof2.particleEmitter.worldVelocity = velocity;
 			poof2.particleEmitter.Emit();
@@ -985,8 +989,8 @@ public class GameController : MonoBehaviour
 			poof2 = GameObject.Find("Poof2");
 			poof2.transform.position = (Vector3)pos;
 			poof2.particleEmitter.minSize = 0.4f;
-			poof2.particleEmitter.minSize = 0.7f;
-			velocity = poof2.particleEmitter.worldVelocity;
+			poof2.particleEmitter.maxSize = 0.7f;
+			velocity = Vector3.zero;
 			velocity.y = -3;
 			poof2.particleEmitter.worldVelocity = velocity;
 			poof2.particleEmitter.Emit();
@@ -996,8 +1000,8 @@ public class GameController : MonoBehaviour
 			poof2 = GameObject.Find("Poof2");
 			poof2.transform.position = (Vector3)pos;
 			poof2.particleEmitter.minSize = 0.4f;
-			poof2.particleEmitter.minSize = 0.7f;
-			velocity = poof2.particleEmitter.worldVelocity;
+			poof2.particleEmitter.maxSize = 0.7f;
+			velocity = Vector3.zero;
 			velocity.x = -3;
 			poof2.particleEmitter.worldVelocity = velocity;
 			poof2.particleEmitter.Emit();
@@ -1007,8 +1011,8 @@ public class GameController : MonoBehaviour
 			poof2 = GameObject.Find("Poof2");
 			poof2.transform.position = (Vector3)pos;
 			poof2.particleEmitter.minSize = 0.4f;
-			poof2.particleEmitter.minSize = 0.7f;
-			velocity = poof2.particleEmitter.worldVelocity;
+			poof2.particleEmitter.maxSize = 0.7f;
+			velocity = Vector3.zero;
 			velocity.x = 3;
 			poof2.particleEmitter.worldVelocity = velocity;
 			poof2.particleEmitter.Emit();
@@ -1018,8 +1022,8 @@ public class GameController : MonoBehaviour
 			poof2 = GameObject.Find("Poof2");
 			poof2.transform.position = (Vector3)pos;
 			poof2.particleEmitter.minSize = 1.4f;
-			poof2.particleEmitter.minSize = 1.5f;
-			velocity = poof2.particleEmitter.worldVelocity;
+			poof2.particleEmitter.maxSize = 1.5f;
+			velocity = Vector3.zero;
 			velocity.y = -0.5f;
 			poof2.particleEmitter.worldVelocity = velocity;
 			poof2.particleEmitter.Emit();
