@@ -477,7 +477,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public static float FindAngle(float pt1x, float pt1y, float pt2x, float pt2y)
 	{
-		float a = Mathf.Atan2((pt2y - pt1y), (pt2x - pt1x)) * 57.295776f;
+		float a = Mathf.Atan2((pt2y - pt1y), (pt2x - pt1x)) * Mathf.Rad2Deg;
 		a = ((a >= 0) ? a : (a + 360));
 		return a;
 	}
@@ -659,11 +659,11 @@ public class GameController : MonoBehaviour
 		ScaleY = Screen.height;
 		ScaleY /= 440f;
 		GUI.DrawTexture(new Rect(0, 0, 800 * ScaleX, 440 * ScaleY), border);
-		float screencentery;
+		float topgap;
 		// This is the letterbox gap above the camera viewport. It is divided by ScaleX because the
 		// positions that use it are multiplied by ScaleX again.
-		screencentery = ((Screen.height - MainCamera.camera.pixelHeight) / 2);
-		screencentery /= ScaleX;
+		topgap = ((Screen.height - MainCamera.camera.pixelHeight) / 2);
+		topgap /= ScaleX;
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			GUI.DrawTexture(new Rect(70 * ScaleX, 320 * ScaleY, 90 * ScaleX, 90 * (ScaleY / 1.2f)), arr);
@@ -688,7 +688,7 @@ public class GameController : MonoBehaviour
 		int i = 0;
 		for (i = 0; i < hpis; i++)
 		{
-			GUI.DrawTexture(new Rect(((20 + (20 * i)) * ScaleX), ((20 + screencentery) + (i * 5)) * ScaleX, 50 * ScaleX, 50 * ScaleX), heart1);
+			GUI.DrawTexture(new Rect(((20 + (20 * i)) * ScaleX), ((20 + topgap) + (i * 5)) * ScaleX, 50 * ScaleX, 50 * ScaleX), heart1);
 		}
 		i = 0;
 		if (Time.timeSinceLevelLoad > 0.5f)
@@ -701,35 +701,35 @@ public class GameController : MonoBehaviour
 				{
 					if (((bells[CurrentLevel * 10 + i] <= 0) && (bshow >= i)))
 					{
-						GUI.DrawTexture(new Rect(740 * ScaleX, ((20 + screencentery) + (i * 20)) * ScaleX, 50 * ScaleX, 50 * ScaleX), bell2);
+						GUI.DrawTexture(new Rect(740 * ScaleX, ((20 + topgap) + (i * 20)) * ScaleX, 50 * ScaleX, 50 * ScaleX), bell2);
 					}
 					if (((bells[CurrentLevel * 10 + i] > 0) && (bshow >= i)))
 					{
-						GUI.DrawTexture(new Rect(740 * ScaleX, ((20 + screencentery) + (i * 20)) * ScaleX, 50 * ScaleX, 50 * ScaleX), bell1);
+						GUI.DrawTexture(new Rect(740 * ScaleX, ((20 + topgap) + (i * 20)) * ScaleX, 50 * ScaleX, 50 * ScaleX), bell1);
 					}
 				}
 			}
 		}
 		Matrix4x4 GUImatrix = GUI.matrix;
-		screencentery = ((Screen.height - MainCamera.camera.pixelHeight) / 2);
-		screencentery /= ScaleX;
-		GUI.DrawTexture(new Rect(655 * ScaleX, (20 + screencentery) * ScaleX, 80 * ScaleX, 60 * ScaleX), moneybag);
+		topgap = ((Screen.height - MainCamera.camera.pixelHeight) / 2);
+		topgap /= ScaleX;
+		GUI.DrawTexture(new Rect(655 * ScaleX, (20 + topgap) * ScaleX, 80 * ScaleX, 60 * ScaleX), moneybag);
 		GUI.skin.label.font = font1;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		GUI.contentColor = Color.white;
 		// Labels and skulls below are laid out in reference units under a uniform ScaleX scale.
 		// GUImatrix is restored afterwards, so the next drawing is not scaled twice.
 		GUIUtility.ScaleAroundPivot(new Vector2(ScaleX, ScaleX), new Vector2(0, 0));
-		GUI.Label(new Rect(655, 30 + screencentery, 80, 58), string.Empty + money);
-		float skullamount;
+		GUI.Label(new Rect(655, 30 + topgap, 80, 58), string.Empty + money);
+		float halfrow;
 		if (BossHpMax > 0)
 		{
 			// Centres the skull row on x = 400. Example: BossHpMax 4 gives 60, so skulls start at
 			// 340 and are spaced 30 apart.
-			skullamount = (BossHpMax * 30) / 2;
+			halfrow = (BossHpMax * 30) / 2;
 			for (i = 0; i < BossHpMax; i++)
 			{
-				GUI.DrawTexture(new Rect(400 - skullamount + (i * 30), 20 + screencentery, 40, 40), skull);
+				GUI.DrawTexture(new Rect(400 - halfrow + (i * 30), 20 + topgap, 40, 40), skull);
 			}
 		}
 		GUI.matrix = GUImatrix;
@@ -740,11 +740,11 @@ public class GameController : MonoBehaviour
 			if (dtext.Length > 2)
 			{
 				GUIUtility.ScaleAroundPivot(new Vector2(ScaleX, ScaleX), new Vector2(0, 0));
-				GUI.DrawTexture(new Rect(150, 10 + screencentery, 500, 130), win);
+				GUI.DrawTexture(new Rect(150, 10 + topgap, 500, 130), win);
 				GUI.skin.label.font = font1;
 				GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 				GUI.contentColor = Color.black;
-				GUI.Label(new Rect(170, 15 + screencentery, 440, 120), dtext);
+				GUI.Label(new Rect(170, 15 + topgap, 440, 120), dtext);
 			}
 		}
 		// The fade panel shrinks from the right. fadey grows by 2.6 screen widths per second and
@@ -1042,7 +1042,7 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public virtual void Diags()
 	{
-		float levelxmax = -11.5f;
+		float levelxmin = -11.5f;
 		float levelymax = 8.5f;
 		// Boss flags 3 and 4 are cleared on entering these levels, so their fights reset after a
 		// reload or death.
@@ -1164,7 +1164,7 @@ public class GameController : MonoBehaviour
 		}
 		if ((Application.loadedLevelName == "lvl2b"))
 		{
-			LevelMinX = (int)levelxmax;
+			LevelMinX = (int)levelxmin;
 			LevelMaxX = 162;
 			LevelMinY = (int)levelymax;
 			LevelMaxY = -31;
@@ -1172,7 +1172,7 @@ public class GameController : MonoBehaviour
 		// This overrides the block above: left of x = 68 the lower bound is -55, not -31.
 		if (((Application.loadedLevelName == "lvl2b") && (player.position.x <= 68)))
 		{
-			LevelMinX = (int)levelxmax;
+			LevelMinX = (int)levelxmin;
 			LevelMaxX = 162;
 			LevelMinY = (int)levelymax;
 			LevelMaxY = -55;
@@ -2143,7 +2143,6 @@ public class GameController : MonoBehaviour
 	public static int WaterCheck(float xx, int yy)
 	{
 		int i = 0;
-		i = 0;
 		GameObject[] waterz = null;
 		waterz = GameObject.FindGameObjectsWithTag("Water");
 		float fx;
@@ -2191,15 +2190,15 @@ public class GameController : MonoBehaviour
 	public static int GetBells(int id)
 	{
 		int i = id * 10;
-		int x = 0;
+		int count = 0;
 		for (i = id * 10; i < ((id * 10) + 10); i++)
 		{
 			if ((bells[i] >= 1))
 			{
-				x++;
+				count++;
 			}
 		}
-		return x;
+		return count;
 	}
 
 	/// <summary>
@@ -2208,29 +2207,29 @@ public class GameController : MonoBehaviour
 	public static int GetCoins(int id)
 	{
 		int i = id * 20;
-		int x = 0;
+		int count = 0;
 		for (i = id * 20; i < ((id * 20) + 20); i++)
 		{
 			if ((coins[i] >= 1))
 			{
-				x++;
+				count++;
 			}
 		}
-		return x;
+		return count;
 	}
 
 	public static int GetAllCoins()
 	{
 		int i = 0;
-		int x = 0;
+		int count = 0;
 		for (i = 0; i < coins.Length; i++)
 		{
 			if ((coins[i] >= 1))
 			{
-				x++;
+				count++;
 			}
 		}
-		return x;
+		return count;
 	}
 
 	/// <summary>
