@@ -128,7 +128,7 @@ public class PickupTests : Play
 		Assert.Empty(Engine.errors);
 	}
 
-	/// <summary>Enters lvl2 once, so that the level counts the bells, then enters it again with the job's objects.</summary>
+	/// <summary>Enters lvl2 once, so that the level counts the bells, then enters it again with the test's own objects.</summary>
 	static void Return(System.Action extra)
 	{
 		Level("lvl2");

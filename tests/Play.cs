@@ -27,7 +27,7 @@ public abstract class Play : IDisposable
 		foreach (var f in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(prefs) + "*")) File.Delete(f);
 	}
 
-	/// <summary>Builds a level scene with the start's builder, then the job's own objects.</summary>
+	/// <summary>Builds a level scene with the start's builder, then the test's own objects.</summary>
 	protected static void Level(string name, Action extra = null)
 	{
 		Engine.Register(name, () => { Scenes.Level(name); extra?.Invoke(); });

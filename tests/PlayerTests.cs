@@ -1,4 +1,4 @@
-// The player's jobs in a level scene built by the start: buttons in, Control.cs and the game's own
+// What the player does in a level scene built by the start: buttons in, Control.cs and the game's own
 // objects in between, the result read back from the scene and GameController.
 using System;
 using UnityEngine;

@@ -6,7 +6,7 @@ using M = GameController;
 
 public class SceneryTests : Play
 {
-	/// <summary>A level with the job's objects, the player standing or dropping at the given point.</summary>
+	/// <summary>A level with the test's own objects, the player standing or dropping at the given point.</summary>
 	static void Scene(Vector3 player, Action extra)
 	{
 		M.ClearVal();
