@@ -7,8 +7,7 @@ public class LavaUp : MonoBehaviour {
 			// Lava waits 1.5 s after the level loads, then rises 2 units per second until it
 			// reaches y 17.5. The last step can overshoot slightly.
 			if(transform.position.y < 17.5f){
-				var nice = transform.position.y+2f*Time.deltaTime;
-				var pos = transform.position;pos.y = nice;transform.position = pos;
+				var pos = transform.position;pos.y = transform.position.y+2f*Time.deltaTime;transform.position = pos;
 			}
 		}
 	}

@@ -4,8 +4,7 @@ using UnityEngine;
 public class MBlobb : MonoBehaviour {
 	void Update () {
 		// Moves right at 7 units per second with no other steering.
-		var nice = transform.position.x+7f*Time.deltaTime;
-		var pos = transform.position;pos.x = nice;transform.position = pos;
+		var pos = transform.position;pos.x = transform.position.x+7f*Time.deltaTime;transform.position = pos;
 
 		// Removed once it is 40 units right of the camera. The one-second grace keeps it from
 		// being removed at level start, before the camera has settled.
