@@ -82,37 +82,33 @@ public class Blobber : MonoBehaviour
 	{
 		// Needs a child named blobber; otherwise this throws.
 		ani = transform.FindChild("blobber").gameObject;
-		Quaternion rotation = ani.transform.rotation;
-		int num = 160;
-		Quaternion quaternion = ani.transform.rotation;
-		Vector3 eulerAngles = quaternion.eulerAngles;
-		eulerAngles.y = num;
-		quaternion.eulerAngles = eulerAngles;
-		ani.transform.rotation = quaternion;
+		Quaternion startrot = ani.transform.rotation;
+		Quaternion rightrot = ani.transform.rotation;
+		Vector3 righteul = rightrot.eulerAngles;
+		righteul.y = 160;
+		rightrot.eulerAngles = righteul;
+		ani.transform.rotation = rightrot;
 		righty = ani.transform.rotation;
-		int num2 = -160;
-		Quaternion quaternion2 = ani.transform.rotation;
-		Vector3 eulerAngles2 = quaternion2.eulerAngles;
-		eulerAngles2.y = num2;
-		quaternion2.eulerAngles = eulerAngles2;
-		ani.transform.rotation = quaternion2;
+		Quaternion leftrot = ani.transform.rotation;
+		Vector3 lefteul = leftrot.eulerAngles;
+		lefteul.y = -160;
+		leftrot.eulerAngles = lefteul;
+		ani.transform.rotation = leftrot;
 		lefty = ani.transform.rotation;
-		ani.transform.rotation = rotation;
-		int num3 = 180;
-		Quaternion quaternion3 = ani.transform.rotation;
-		Vector3 eulerAngles3 = quaternion3.eulerAngles;
-		eulerAngles3.y = num3;
-		quaternion3.eulerAngles = eulerAngles3;
-		ani.transform.rotation = quaternion3;
+		ani.transform.rotation = startrot;
+		Quaternion frontrot = ani.transform.rotation;
+		Vector3 fronteul = frontrot.eulerAngles;
+		fronteul.y = 180;
+		frontrot.eulerAngles = fronteul;
+		ani.transform.rotation = frontrot;
 		fronty = ani.transform.rotation;
-		int num4 = 0;
-		Quaternion quaternion4 = ani.transform.rotation;
-		Vector3 eulerAngles4 = quaternion4.eulerAngles;
-		eulerAngles4.y = num4;
-		quaternion4.eulerAngles = eulerAngles4;
-		ani.transform.rotation = quaternion4;
+		Quaternion backrot = ani.transform.rotation;
+		Vector3 backeul = backrot.eulerAngles;
+		backeul.y = 0;
+		backrot.eulerAngles = backeul;
+		ani.transform.rotation = backrot;
 		backy = ani.transform.rotation;
-		ani.transform.rotation = rotation;
+		ani.transform.rotation = startrot;
 	}
 
 	public virtual void Update()
