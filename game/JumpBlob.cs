@@ -46,42 +46,38 @@ public int wallkill2;
 
 public void Awake() {
  ani = transform.gameObject;
-Quaternion temp = ani.transform.rotation;
-int v = 170;
-Quaternion tempr = ani.transform.rotation;
-Vector3 vec = tempr.eulerAngles;
-vec.y = v;
-tempr.eulerAngles = vec;
-ani.transform.rotation = tempr;
+Quaternion startrot = ani.transform.rotation;
+Quaternion rightrot = ani.transform.rotation;
+Vector3 sideeul = rightrot.eulerAngles;
+sideeul.y = 170;
+rightrot.eulerAngles = sideeul;
+ani.transform.rotation = rightrot;
 righty = ani.transform.rotation;
 	
-	int v2 = -170;
-	Quaternion templ = ani.transform.rotation;
-	vec = templ.eulerAngles;
-	vec.y = v2;
-	templ.eulerAngles = vec;
-	ani.transform.rotation = templ;
+	Quaternion leftrot = ani.transform.rotation;
+	sideeul = leftrot.eulerAngles;
+	sideeul.y = -170;
+	leftrot.eulerAngles = sideeul;
+	ani.transform.rotation = leftrot;
 	lefty = ani.transform.rotation;
 	
-	ani.transform.rotation = temp;
+	ani.transform.rotation = startrot;
 	
-	int v3 = 180;
-	Quaternion temp2 = ani.transform.rotation;
-	Vector3 vec2 = temp2.eulerAngles;
-	vec2.y = v3;
-	temp2.eulerAngles = vec2;
-	ani.transform.rotation = temp2;
+	Quaternion frontrot = ani.transform.rotation;
+	Vector3 fronteul = frontrot.eulerAngles;
+	fronteul.y = 180;
+	frontrot.eulerAngles = fronteul;
+	ani.transform.rotation = frontrot;
 	fronty = ani.transform.rotation;
 	
-	int v4 = 0;
-	Quaternion temp3 = ani.transform.rotation;
-	Vector3 vec3 = temp3.eulerAngles;
-	vec3.y = v4;
-	temp3.eulerAngles = vec3;
-	ani.transform.rotation = temp3;
+	Quaternion backrot = ani.transform.rotation;
+	Vector3 backeul = backrot.eulerAngles;
+	backeul.y = 0;
+	backrot.eulerAngles = backeul;
+	ani.transform.rotation = backrot;
 	backy = ani.transform.rotation;
 
-	ani.transform.rotation = temp;
+	ani.transform.rotation = startrot;
 }
 
 public void Update()
@@ -101,36 +97,35 @@ public void Update()
 		}
 	
 	// Keep z at 0 so the raycasts and distance checks stay in the play plane.
-	int z = 0;
 	Vector3 zpos = transform.position;
-	zpos.z = z;
+	zpos.z = 0;
 	transform.position = zpos;
 	
-	int k = M.WaterCheck(transform.position.x, (int)transform.position.y);
+	int wat = M.WaterCheck(transform.position.x, (int)transform.position.y);
 	
 	// WaterCheck results: 1 clears the water flag, 2 sets it, and any other value keeps the
 	// previous state. In water, sideways speed and gravity are scaled by 0.7.
-	if (k == 1) {
+	if (wat == 1) {
 		water = 0;
 	}
-	if (k == 2) {
+	if (wat == 2) {
 		water = 1;
 	}
-	float inWater = 0;
+	float wscale = 0;
 	
 	if (water == 0) {
-		inWater = 1;
+		wscale = 1;
 	}
 	if (water == 1) {
-		inWater = 0.7f;
+		wscale = 0.7f;
 	}
 	
 	
 	
 	if (djump >= -9) {
-	djump -= 25 * Time.deltaTime * inWater;
+	djump -= 25 * Time.deltaTime * wscale;
 	}
-	transform.Translate((mspeed) * Time.deltaTime * 10 * inWater, djump * Time.deltaTime * 1.2f, 0);
+	transform.Translate((mspeed) * Time.deltaTime * 10 * wscale, djump * Time.deltaTime * 1.2f, 0);
 	// vel is added unscaled by frame time because it is a per-frame position change of the
 	// platform.
 	transform.Translate(vel);
@@ -231,7 +226,7 @@ ai1 = 0;
 	
 	// game collisions
 	
-RaycastHit hity;
+RaycastHit hit;
 
 // Layer mask 256 is layer 8. Inverting it means the rays hit every layer except layer 8.
 int viewMask = 256;
@@ -246,10 +241,10 @@ int viewMask = 256;
 	}
 	
 	// No platform motion carries the blob unless the ray below finds the same one again.
-	vel = new Vector3(0, 0, 0);
+	vel = Vector3.zero;
 	// Ground ray of length yray. The hit keeps grounded at 3 for a few frames so a single missed
 	// ray does not start the falling animation.
-	if (Physics.Linecast(transform.position, new Vector3(transform.position.x,  transform.position.y - yray, transform.position.z), out hity, viewMask)) {
+	if (Physics.Linecast(transform.position, new Vector3(transform.position.x,  transform.position.y - yray, transform.position.z), out hit, viewMask)) {
 		if (djump <= 0) {
 			grounded = 3;
 		}
@@ -257,7 +252,7 @@ int viewMask = 256;
 	Vector3 pos = this.transform.position;
 	// Place the blob just above the surface, 0.005 inside the ray, so the next frame's ray still
 	// hits.
-	pos.y = hity.point.y + yray - 0.005f;
+	pos.y = hit.point.y + yray - 0.005f;
 	this.transform.position = pos;
 		
 		if (djump < -1) {
@@ -266,11 +261,11 @@ int viewMask = 256;
 		
 		// Only on the same platform as last frame is the position change a real motion. A new
 		// platform gives zero this frame and its movement is used from the next frame on.
-		if (lasttrans == hity.transform) {
-			vel = hity.transform.position - last;
+		if (lasttrans == hit.transform) {
+			vel = hit.transform.position - last;
 		}
-		lasttrans = hity.transform;
-		last = hity.transform.position;
+		lasttrans = hit.transform;
+		last = hit.transform.position;
 		
 		
 		// collesion
@@ -280,11 +275,11 @@ int viewMask = 256;
 	
 	// ceiling
 	
-	if (Physics.Linecast(transform.position, new Vector3(transform.position.x,  transform.position.y + yray, transform.position.z), out hity, viewMask)) {
+	if (Physics.Linecast(transform.position, new Vector3(transform.position.x,  transform.position.y + yray, transform.position.z), out hit, viewMask)) {
 	
 	// Head hit: place the blob below the ceiling and cap upward speed at 0.2.
 	Vector3 pos = this.transform.position;
-	pos.y = hity.point.y - yray;
+	pos.y = hit.point.y - yray;
 	this.transform.position = pos;
 	
 		if (djump > 0.2f) {
@@ -297,9 +292,9 @@ int viewMask = 256;
 	
 	// xray right
 	
-	if (Physics.Linecast(transform.position, new Vector3(transform.position.x + xray,  transform.position.y, transform.position.z), out hity, viewMask)) {
+	if (Physics.Linecast(transform.position, new Vector3(transform.position.x + xray,  transform.position.y, transform.position.z), out hit, viewMask)) {
 		Vector3 pos = this.transform.position;
-		pos.x = hity.point.x - (xray);
+		pos.x = hit.point.x - (xray);
 		this.transform.position = pos;
 		hitx = 1;
 		// collesion
@@ -307,10 +302,10 @@ int viewMask = 256;
 	}
 	
 	// xrayleft
-		if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray,  transform.position.y, transform.position.z), out hity, viewMask)) {
+		if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray,  transform.position.y, transform.position.z), out hit, viewMask)) {
 		
 		Vector3 pos = this.transform.position;
-		pos.x = hity.point.x + (xray);
+		pos.x = hit.point.x + (xray);
 		this.transform.position = pos;
 		
 		hitx = -1;
@@ -328,14 +323,14 @@ int viewMask = 256;
 		
 		if (dir == 1) {
 		if (grounded > 0) {
-			if (!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x + 1.5f, transform.position.y - 1.8f,  transform.position.z), out hity, viewMask)) {
+			if (!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x + 1.5f, transform.position.y - 1.8f,  transform.position.z), out hit, viewMask)) {
 				fground = 1;
 			}
 		}
 		}
 		if (dir == 0) {
 		if (grounded > 0) {
-			if (!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x - 1.5f, transform.position.y - 1.8f,  transform.position.z), out hity, viewMask)) {
+			if (!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x - 1.5f, transform.position.y - 1.8f,  transform.position.z), out hit, viewMask)) {
 				fground = -1;
 			}
 		}
