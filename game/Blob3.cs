@@ -37,46 +37,42 @@ public class Blob3 : MonoBehaviour {
 		// and reading it back, then restores the original rotation each time. Throws if the child
 		// is missing.
 		ani = transform.FindChild("blob2").gameObject;
-		Quaternion temp;
-		temp = ani.transform.rotation;
-		int newy = 160;
-		Quaternion temp1;
-		temp1 = ani.transform.rotation;
-		Vector3 temp2000;
-		temp2000 = temp1.eulerAngles;
-		temp2000.y = newy;
-		temp1.eulerAngles = temp2000;
-		ani.transform.rotation = temp1;
+		Quaternion startrot;
+		startrot = ani.transform.rotation;
+		Quaternion rightrot;
+		rightrot = ani.transform.rotation;
+		Vector3 righteul;
+		righteul = rightrot.eulerAngles;
+		righteul.y = 160;
+		rightrot.eulerAngles = righteul;
+		ani.transform.rotation = rightrot;
 		righty = ani.transform.rotation;
-		int newy2 = -160;
-		Quaternion temp2;
-		temp2 = ani.transform.rotation;
-		Vector3 temp2001;
-		temp2001 = temp2.eulerAngles;
-		temp2001.y = newy2;
-		temp2.eulerAngles = temp2001;
-		ani.transform.rotation = temp2;
+		Quaternion leftrot;
+		leftrot = ani.transform.rotation;
+		Vector3 lefteul;
+		lefteul = leftrot.eulerAngles;
+		lefteul.y = -160;
+		leftrot.eulerAngles = lefteul;
+		ani.transform.rotation = leftrot;
 		lefty = ani.transform.rotation;
-		ani.transform.rotation = temp;
-		int newy3 = 180;
-		Quaternion temp3;
-		temp3 = ani.transform.rotation;
-		Vector3 temp2002;
-		temp2002 = temp3.eulerAngles;
-		temp2002.y = newy3;
-		temp3.eulerAngles = temp2002;
-		ani.transform.rotation = temp3;
+		ani.transform.rotation = startrot;
+		Quaternion frontrot;
+		frontrot = ani.transform.rotation;
+		Vector3 fronteul;
+		fronteul = frontrot.eulerAngles;
+		fronteul.y = 180;
+		frontrot.eulerAngles = fronteul;
+		ani.transform.rotation = frontrot;
 		fronty = ani.transform.rotation;
-		int newy4 = 0;
-		Quaternion temp4;
-		temp4 = ani.transform.rotation;
-		Vector3 temp2003;
-		temp2003 = temp4.eulerAngles;
-		temp2003.y = newy4;
-		temp4.eulerAngles = temp2003;
-		ani.transform.rotation = temp4;
+		Quaternion backrot;
+		backrot = ani.transform.rotation;
+		Vector3 backeul;
+		backeul = backrot.eulerAngles;
+		backeul.y = 0;
+		backrot.eulerAngles = backeul;
+		ani.transform.rotation = backrot;
 		backy = ani.transform.rotation;
-		ani.transform.rotation = temp;
+		ani.transform.rotation = startrot;
 	}
 	
 	/// <summary>
@@ -99,13 +95,12 @@ public class Blob3 : MonoBehaviour {
 				}
 			}
 		}
-		float b;
+		float wscale;
 		int wat;
-		int newz = 0;
-		Vector3 temp2004;
-		temp2004 = transform.position;
-		temp2004.z = newz;
-		transform.position = temp2004;
+		Vector3 zpos;
+		zpos = transform.position;
+		zpos.z = 0;
+		transform.position = zpos;
 		// Only results 1 and 2 change the water flag; any other result keeps the previous state.
 		wat = M.WaterCheck (transform.position.x, (int)transform.position.y);
 		if (wat == 1) {
@@ -114,20 +109,20 @@ public class Blob3 : MonoBehaviour {
 		if (wat == 2) {
 			water = 1;
 		}
-		// b scales gravity and horizontal speed: 1 on land, 0.7 in water.
-		b = 0;
+		// wscale scales gravity and horizontal speed: 1 on land, 0.7 in water.
+		wscale = 0;
 		if (water == 0) {
-			b = 1;
+			wscale = 1;
 		}
 		if (water == 1) {
-			b = 0.7f;
+			wscale = 0.7f;
 		}
 		// Gravity stops once djump drops below -9, which caps fall speed.
 		if (djump < -9) {
 		} else {
-			djump -= 25 * Time.deltaTime * b;
+			djump -= 25 * Time.deltaTime * wscale;
 		}
-		transform.Translate (mspeed * Time.deltaTime * 10 * b, djump * Time.deltaTime * 1.2f, 0);
+		transform.Translate (mspeed * Time.deltaTime * 10 * wscale, djump * Time.deltaTime * 1.2f, 0);
 		// vel is the per-frame displacement of the platform stood on, so the blob rides moving
 		// ground.
 		transform.Translate (vel);
@@ -573,7 +568,7 @@ public class Blob3 : MonoBehaviour {
 			grounded -= 1;
 		}
 		// No platform motion carries the blob unless the ray below finds the same one again.
-		vel = new Vector3 (0f, 0f, 0f);
+		vel = Vector3.zero;
 		if (Physics.Linecast (transform.position, new Vector3 (transform.position.x, transform.position.y - yray, transform.position.z), out hit, layermask)) {
 			// Grounding is only recorded when not moving upward. The grounded value of 3 survives
 			// about two frames without a ground hit.
@@ -583,11 +578,10 @@ public class Blob3 : MonoBehaviour {
 			}
 			// The snap keeps the body 0.005 above the ray length, so next frame's downward ray
 			// still reaches the same ground.
-			float newy5 = hit.point.y + yray - 0.005f;
-			Vector3 temp2005;
-			temp2005 = transform.position;
-			temp2005.y = newy5;
-			transform.position = temp2005;
+			Vector3 pos;
+			pos = transform.position;
+			pos.y = hit.point.y + yray - 0.005f;
+			transform.position = pos;
 			if (djump >= -1) {
 			} else {
 				djump = -1;
@@ -603,11 +597,10 @@ public class Blob3 : MonoBehaviour {
 			wallkill2 += 1;
 		}
 		if (Physics.Linecast (transform.position, new Vector3 (transform.position.x, transform.position.y + yray, transform.position.z), out hit, layermask)) {
-			float newy6 = hit.point.y - yray;
-			Vector3 temp2006;
-			temp2006 = transform.position;
-			temp2006.y = newy6;
-			transform.position = temp2006;
+			Vector3 pos;
+			pos = transform.position;
+			pos.y = hit.point.y - yray;
+			transform.position = pos;
 			if (djump <= 0.2f) {
 			} else {
 				djump = 0.2f;
@@ -615,20 +608,18 @@ public class Blob3 : MonoBehaviour {
 			wallkill2 += 1;
 		}
 		if (Physics.Linecast (transform.position, new Vector3 (transform.position.x + xray, transform.position.y, transform.position.z), out hit, layermask)) {
-			float newx = hit.point.x - xray;
-			Vector3 temp2007;
-			temp2007 = transform.position;
-			temp2007.x = newx;
-			transform.position = temp2007;
+			Vector3 pos;
+			pos = transform.position;
+			pos.x = hit.point.x - xray;
+			transform.position = pos;
 			hitx = 1;
 			wallkill += 1;
 		}
 		if (Physics.Linecast (transform.position, new Vector3 (transform.position.x - xray, transform.position.y, transform.position.z), out hit, layermask)) {
-			float newx2 = hit.point.x + xray;
-			Vector3 temp2008;
-			temp2008 = transform.position;
-			temp2008.x = newx2;
-			transform.position = temp2008;
+			Vector3 pos;
+			pos = transform.position;
+			pos.x = hit.point.x + xray;
+			transform.position = pos;
 			hitx = -1;
 			wallkill += 1;
 		}
