@@ -46,45 +46,41 @@ public void Awake() {
 	yb -= 4;
 	ani = transform.FindChild("beep").gameObject;
 	anio = ani.transform.FindChild("Bone01").gameObject;
-	// Each facing is made by setting the child's yaw, saving the result, and restoring temp, so
+	// Each facing is made by setting the child's yaw, saving the result, and restoring startrot, so
 	// the child ends Awake with its starting rotation.
-	Quaternion temp = ani.transform.rotation;
+	Quaternion startrot = ani.transform.rotation;
 
-	int v = 150;
-	Quaternion tempr = ani.transform.rotation;
-	Vector3 vec = tempr.eulerAngles;
-	vec.y = v;
-	tempr.eulerAngles = vec;
-	ani.transform.rotation = tempr;
+	Quaternion rightrot = ani.transform.rotation;
+	Vector3 euler = rightrot.eulerAngles;
+	euler.y = 150;
+	rightrot.eulerAngles = euler;
+	ani.transform.rotation = rightrot;
 	righty = ani.transform.rotation;
 	
-	int v2 = -150;
-	Quaternion templ = ani.transform.rotation;
-	vec = templ.eulerAngles;
-	vec.y = v2;
-	templ.eulerAngles = vec;
-	ani.transform.rotation = templ;
+	Quaternion leftrot = ani.transform.rotation;
+	euler = leftrot.eulerAngles;
+	euler.y = -150;
+	leftrot.eulerAngles = euler;
+	ani.transform.rotation = leftrot;
 	lefty = ani.transform.rotation;
 	
-	ani.transform.rotation = temp;
+	ani.transform.rotation = startrot;
 	
-	int v3 = 180;
-	Quaternion temp2 = ani.transform.rotation;
-	Vector3 vec2 = temp2.eulerAngles;
-	vec2.y = v3;
-	temp2.eulerAngles = vec2;
-	ani.transform.rotation = temp2;
+	Quaternion frontrot = ani.transform.rotation;
+	Vector3 fronteuler = frontrot.eulerAngles;
+	fronteuler.y = 180;
+	frontrot.eulerAngles = fronteuler;
+	ani.transform.rotation = frontrot;
 	fronty = ani.transform.rotation;
 	
-	int v4 = 0;
-	Quaternion temp3 = ani.transform.rotation;
-	Vector3 vec3 = temp3.eulerAngles;
-	vec3.y = v4;
-	temp3.eulerAngles = vec3;
-	ani.transform.rotation = temp3;
+	Quaternion backrot = ani.transform.rotation;
+	Vector3 backeuler = backrot.eulerAngles;
+	backeuler.y = 0;
+	backrot.eulerAngles = backeuler;
+	ani.transform.rotation = backrot;
 	backy = ani.transform.rotation;
 
-	ani.transform.rotation = temp;
+	ani.transform.rotation = startrot;
 
 }
 
@@ -113,7 +109,6 @@ public void Update () {
 			}
 		}
 	}
-	Transform t = this.transform;
 	
 	
 	// While below yb, upward speed builds at 60 per second until it reaches 5, which makes the
@@ -149,12 +144,12 @@ public void Update () {
 	
 	// Reverse at the arena edges el and er. The sign is checked first so the boss does not flip
 	// every frame while outside an edge.
-	if (t.position.x <= el) {
+	if (transform.position.x <= el) {
 		if (mspeed < 0) {
 			mspeed *= -1;
 		}
 	}
-	if (t.position.x >= er) {
+	if (transform.position.x >= er) {
 		if (mspeed > 0) {
 			mspeed *= -1;
 		}
@@ -333,12 +328,12 @@ public void Update () {
 		// Face the player only on the first frame, so the jump direction is fixed while the boss
 		// is in the air.
 		if (ai1 <= 0) {
-		if (t.position.x <= M.player.position.x) {
+		if (transform.position.x <= M.player.position.x) {
 		dir = 1;
 		}
 		}
 		if (ai1 <= 0) {
-		if (t.position.x >= M.player.position.x) {
+		if (transform.position.x >= M.player.position.x) {
 		dir = 0;
 		}
 		}
@@ -394,7 +389,7 @@ public void Update () {
 		// opposite sign to the player's side, so the boss begins by moving away from the player.
 		if (ai1 > 9) {
 		if (ai1 < 12) {
-		if (t.position.x <= M.player.position.x) {
+		if (transform.position.x <= M.player.position.x) {
 		mspeed = -1.1f;
 		ai1 = 12;
 		yflag = 1;
@@ -403,7 +398,7 @@ public void Update () {
 		}
 		if (ai1 > 9) {
 		if (ai1 < 12) {
-		if (t.position.x >= M.player.position.x) {
+		if (transform.position.x >= M.player.position.x) {
 		mspeed = 1.1f;
 		ai1 = 12;
 		yflag = 1;
@@ -416,12 +411,12 @@ public void Update () {
 			M.dtext = "Beep Boop Robot:\nSpinning commenced!! Uagh...!";
 		}
 		
-		if (t.position.x <= el) {
+		if (transform.position.x <= el) {
 		if (mspeed < 0) {
 		mspeed *= -1;
 		}
 		}
-		if (t.position.x >= er) {
+		if (transform.position.x >= er) {
 		if (mspeed > 0) {
 		mspeed *= -1;
 		}
@@ -471,131 +466,131 @@ public void Update () {
 	// An exact check for 0 works because ai1 is reset to 0 when the move starts, so the direction
 	// toward the player is set only on entry.
 	if (ai1 == 0) {
-	if (t.position.x <= M.player.position.x) {
+	if (transform.position.x <= M.player.position.x) {
 	mspeed = 0.8f;
 	}
 	}
 	
 	if (ai1 == 0) {
-	if (t.position.x >= M.player.position.x) {
+	if (transform.position.x >= M.player.position.x) {
 	mspeed = -0.8f;
 	}
 	}
 	
-	Transform hitObj;
-	CharacterMotor type;
-	Bomb type2;
+	Transform newbomb;
+	CharacterMotor motor;
+	Bomb bscript;
 
 	// Each bomb window is 2 wide, and adding 2 jumps past it so only one bomb is dropped per
 	// window. This gives 3 bombs, at ai1 about 10, 32 and 64.
 	if (ai1 > 10) {
 	if (ai1 < 12) {
 			ai1 += 2;
-			hitObj = (Transform)Instantiate(bomb, this.transform.position, this.transform.rotation);
-			Vector3 bpos = hitObj.position;
-			bpos.y = hitObj.position.y - 3;
-			hitObj.position = bpos;
-			Quaternion temprot = hitObj.rotation;
-			Vector3 vec = temprot.eulerAngles;
-			vec.z = 0;
-			temprot.eulerAngles = vec;
-			hitObj.rotation = temprot;
-			Quaternion temprot2 = hitObj.rotation;
-			Vector3 vec2 = temprot2.eulerAngles;
-			vec2.y = 0;
-			temprot2.eulerAngles = vec2;
-			hitObj.rotation = temprot2;
+			newbomb = (Transform)Instantiate(bomb, this.transform.position, this.transform.rotation);
+			Vector3 bpos = newbomb.position;
+			bpos.y = newbomb.position.y - 3;
+			newbomb.position = bpos;
+			Quaternion rollrot = newbomb.rotation;
+			Vector3 rolleuler = rollrot.eulerAngles;
+			rolleuler.z = 0;
+			rollrot.eulerAngles = rolleuler;
+			newbomb.rotation = rollrot;
+			Quaternion yawrot = newbomb.rotation;
+			Vector3 yaweuler = yawrot.eulerAngles;
+			yaweuler.y = 0;
+			yawrot.eulerAngles = yaweuler;
+			newbomb.rotation = yawrot;
 			
-			M.Effect("whack1" , hitObj.transform.position , 0);
+			M.Effect("whack1" , newbomb.transform.position , 0);
 			
-			type = (CharacterMotor)hitObj.GetComponent("CharacterMotor");
-			type2 = (Bomb)hitObj.GetComponent("Bomb");
-			type.djump = 0.2f;
-			type.grounded = false;
-			type.jumping.jumping = true;
+			motor = (CharacterMotor)newbomb.GetComponent("CharacterMotor");
+			bscript = (Bomb)newbomb.GetComponent("Bomb");
+			motor.djump = 0.2f;
+			motor.grounded = false;
+			motor.jumping.jumping = true;
 			
 			
-			type2.explode = 30;
+			bscript.explode = 30;
 			
 			
 			// Integer range, so the bomb's sideways speed is -1 or 0.
-			type.movement.velocity.x = Random.Range(-1, 1);
+			motor.movement.velocity.x = Random.Range(-1, 1);
 			
-			type2.timey = 1.6f;
+			bscript.timey = 1.6f;
 	}
 	}
 	
 	if (ai1 > 32) {
 	if (ai1 < 34) {
 			ai1 += 2;
-			hitObj = (Transform)Instantiate(bomb, this.transform.position, this.transform.rotation);
-			Vector3 bpos = hitObj.position;
-			bpos.y = hitObj.position.y - 3;
-			hitObj.position = bpos;
-			Quaternion temprot3 = hitObj.rotation;
-			Vector3 vec3 = temprot3.eulerAngles;
-			vec3.z = 0;
-			temprot3.eulerAngles = vec3;
-			hitObj.rotation = temprot3;
-			Quaternion temprot4 = hitObj.rotation;
-			Vector3 vec4 = temprot4.eulerAngles;
-			vec4.y = 0;
-			temprot4.eulerAngles = vec4;
-			hitObj.rotation = temprot4;
+			newbomb = (Transform)Instantiate(bomb, this.transform.position, this.transform.rotation);
+			Vector3 bpos = newbomb.position;
+			bpos.y = newbomb.position.y - 3;
+			newbomb.position = bpos;
+			Quaternion rollrot = newbomb.rotation;
+			Vector3 rolleuler = rollrot.eulerAngles;
+			rolleuler.z = 0;
+			rollrot.eulerAngles = rolleuler;
+			newbomb.rotation = rollrot;
+			Quaternion yawrot = newbomb.rotation;
+			Vector3 yaweuler = yawrot.eulerAngles;
+			yaweuler.y = 0;
+			yawrot.eulerAngles = yaweuler;
+			newbomb.rotation = yawrot;
 			
-			M.Effect("whack1" , hitObj.transform.position , 0);
+			M.Effect("whack1" , newbomb.transform.position , 0);
 			
-			type = (CharacterMotor)hitObj.GetComponent("CharacterMotor");
-			type2 = (Bomb)hitObj.GetComponent("Bomb");
-			type.djump = 0.2f;
-			type.grounded = false;
-			type.jumping.jumping = true;
-			type2.explode = 30;
+			motor = (CharacterMotor)newbomb.GetComponent("CharacterMotor");
+			bscript = (Bomb)newbomb.GetComponent("Bomb");
+			motor.djump = 0.2f;
+			motor.grounded = false;
+			motor.jumping.jumping = true;
+			bscript.explode = 30;
 			
-			type.movement.velocity.x = Random.Range(-1, 1);
-			type2.timey = 1.6f;
+			motor.movement.velocity.x = Random.Range(-1, 1);
+			bscript.timey = 1.6f;
 	}
 	}
 	
 	if (ai1 > 64) {
 	if (ai1 < 66) {
 			ai1 += 2;
-			hitObj = (Transform)Instantiate(bomb, this.transform.position, this.transform.rotation);
-			Vector3 bpos = hitObj.position;
-			bpos.y = hitObj.position.y - 3;
-			hitObj.position = bpos;
-			Quaternion temprot5 = hitObj.rotation;
-			Vector3 vec5 = temprot5.eulerAngles;
-			vec5.z = 0;
-			temprot5.eulerAngles = vec5;
-			hitObj.rotation = temprot5;
-			Quaternion temprot6 = hitObj.rotation;
-			Vector3 vec6 = temprot6.eulerAngles;
-			vec6.y = 0;
-			temprot6.eulerAngles = vec6;
-			hitObj.rotation = temprot6;
+			newbomb = (Transform)Instantiate(bomb, this.transform.position, this.transform.rotation);
+			Vector3 bpos = newbomb.position;
+			bpos.y = newbomb.position.y - 3;
+			newbomb.position = bpos;
+			Quaternion rollrot = newbomb.rotation;
+			Vector3 rolleuler = rollrot.eulerAngles;
+			rolleuler.z = 0;
+			rollrot.eulerAngles = rolleuler;
+			newbomb.rotation = rollrot;
+			Quaternion yawrot = newbomb.rotation;
+			Vector3 yaweuler = yawrot.eulerAngles;
+			yaweuler.y = 0;
+			yawrot.eulerAngles = yaweuler;
+			newbomb.rotation = yawrot;
 			
-			M.Effect("whack1" , hitObj.transform.position , 0);			
+			M.Effect("whack1" , newbomb.transform.position , 0);			
 			
-			type = (CharacterMotor)hitObj.GetComponent("CharacterMotor");
-			type2 = (Bomb)hitObj.GetComponent("Bomb");
-			type.djump = 0.2f;
-			type.grounded = false;
-			type.jumping.jumping = true;
-			type2.explode = 30;
+			motor = (CharacterMotor)newbomb.GetComponent("CharacterMotor");
+			bscript = (Bomb)newbomb.GetComponent("Bomb");
+			motor.djump = 0.2f;
+			motor.grounded = false;
+			motor.jumping.jumping = true;
+			bscript.explode = 30;
 			
-			type.movement.velocity.x = Random.Range(-1, 1);
-			type2.timey = 1.6f;
+			motor.movement.velocity.x = Random.Range(-1, 1);
+			bscript.timey = 1.6f;
 	}
 	}
 	
 	
-	if (t.position.x <= el) {
+	if (transform.position.x <= el) {
 		if (mspeed < 0) {
 		mspeed *= -1;
 		}
 		}
-		if (t.position.x >= er) {
+		if (transform.position.x >= er) {
 		if (mspeed > 0) {
 		mspeed *= -1;
 		}
