@@ -30,39 +30,39 @@ public class EleBoss : MonoBehaviour
     {
        // The facing poses differ from the spawn rotation only in yaw (117, -117, 180, 0); the
        // spawn rotation is restored afterwards.
-       ani = (GameObject)transform.FindChild("elof").gameObject;
-    anio = (GameObject)ani.transform.FindChild("Bone01").gameObject;
-       Quaternion tt = ani.transform.rotation;
-       int thing = 117;
+       ani = transform.FindChild("elof").gameObject;
+    anio = ani.transform.FindChild("Bone01").gameObject;
+       Quaternion spawnrot = ani.transform.rotation;
+       int yaw = 117;
        Quaternion rota = ani.transform.rotation;
        Vector3 eul = rota.eulerAngles;
-       eul.y = thing;
+       eul.y = yaw;
        rota.eulerAngles = eul;
        ani.transform.rotation = rota;
        righty = ani.transform.rotation;
-       thing = -thing;
+       yaw = -yaw;
        rota = ani.transform.rotation;
        eul = rota.eulerAngles;
-       eul.y = thing;
+       eul.y = yaw;
        rota.eulerAngles = eul;
        ani.transform.rotation = rota;
        lefty = ani.transform.rotation;
-       ani.transform.rotation = tt;
-       thing = 180;
+       ani.transform.rotation = spawnrot;
+       yaw = 180;
        rota = ani.transform.rotation;
        eul = rota.eulerAngles;
-       eul.y = thing;
+       eul.y = yaw;
        rota.eulerAngles = eul;
        ani.transform.rotation = rota;
        fronty = ani.transform.rotation;
-       thing = 0;
+       yaw = 0;
        rota = ani.transform.rotation;
        eul = rota.eulerAngles;
-       eul.y = thing;
+       eul.y = yaw;
        rota.eulerAngles = eul;
        ani.transform.rotation = rota;
        backy = ani.transform.rotation;
-       ani.transform.rotation = tt;
+       ani.transform.rotation = spawnrot;
        hit = GameObject.Find ("HCube2").transform;
     }
     public virtual void Update ()
@@ -85,7 +85,6 @@ public class EleBoss : MonoBehaviour
           M.BossHpMax = 4;
          }
 
-        Transform a = transform;
     // The fight runs only while boss1 is 2; ai1 gains 10 per second here on every frame, in every
     // state.
     if (M.GetVal ("boss1")==2)
@@ -102,9 +101,9 @@ public class EleBoss : MonoBehaviour
            if (mspeed <= 0)
             mspeed = -0.4f;
           }
-         if (a.position.x <= el && mspeed < 0)
+         if (transform.position.x <= el && mspeed < 0)
           mspeed = mspeed * -1;
-         if (a.position.x >= er && mspeed > 0)
+         if (transform.position.x >= er && mspeed > 0)
           mspeed = mspeed * -1;
          // After 2 seconds idle it starts attack mov, cycling through 1, 2 and 3.
          if (ai1 > 20)
@@ -191,13 +190,11 @@ public class EleBoss : MonoBehaviour
      }
      if (cmov == -2)
       {
-       int thing = -1000;
        Vector3 hpos = GameObject.Find ("HCube").transform.position;
-       hpos.y = thing;
+       hpos.y = -1000;
        GameObject.Find ("HCube").transform.position = hpos;
-       thing = -1000;
        hpos = GameObject.Find ("HCube2").transform.position;
-       hpos.y = thing;
+       hpos.y = -1000;
        GameObject.Find ("HCube2").transform.position = hpos;
        collider.enabled = false;
        // ai1 jumps to 6 so the defeat line shows only once; removal comes when ai1 passes 40,
@@ -235,10 +232,10 @@ public class EleBoss : MonoBehaviour
        // ai1 is 0 only on the frame the attack is picked, so facing is set once. ai1 then rises 20
        // per second: windup at 10, strike at 17, hurt window to 39, ending about 2 s in.
        if (ai1 <= 0)
-        if (a.position.x <= M.player.position.x)
+        if (transform.position.x <= M.player.position.x)
          dir = 1;
        if (ai1 <= 0)
-        if (a.position.x >= M.player.position.x)
+        if (transform.position.x >= M.player.position.x)
          dir = 0;
        ai1 = ai1 + Time.deltaTime * 10;
         if (ai1 > 10)
@@ -268,10 +265,10 @@ public class EleBoss : MonoBehaviour
       if (cmov == 2)
       {
        if (ai1 <= 0)
-        if (a.position.x <= M.player.position.x)
+        if (transform.position.x <= M.player.position.x)
          dir = 1;
        if (ai1 <= 0)
-        if (a.position.x >= M.player.position.x)
+        if (transform.position.x >= M.player.position.x)
          dir = 0;
        ai1 = ai1 + Time.deltaTime * 10;
         if (ai1 > 10)
@@ -304,10 +301,10 @@ public class EleBoss : MonoBehaviour
        // Only on the pick frame does it leap toward the player; ai1 then gains 16 per second,
        // ending about 0.6 s in.
        if (ai1 == 0)
-        if (a.position.x <= M.player.position.x)
+        if (transform.position.x <= M.player.position.x)
          mspeed = 0.7f;
        if (ai1 == 0)
-        if (a.position.x >= M.player.position.x)
+        if (transform.position.x >= M.player.position.x)
          mspeed = -0.7f;
        if (ai1 == 0)
         djump = 12;
@@ -317,9 +314,9 @@ public class EleBoss : MonoBehaviour
         cmov = 0;
         ai1 = 0;
        }
-       if (a.position.x <= el && mspeed < 0)
+       if (transform.position.x <= el && mspeed < 0)
         mspeed = mspeed * -1;
-       if (a.position.x >= er && mspeed > 0)
+       if (transform.position.x >= er && mspeed > 0)
         mspeed = mspeed * -1;
       }
      }
@@ -334,9 +331,8 @@ public class EleBoss : MonoBehaviour
        if (djump <= 0)
      {
       grounded = 1;
-      var thing = gy;
       Vector3 gpos = transform.position;
-      gpos.y = thing;
+      gpos.y = gy;
       transform.position = gpos;
      }
      if (cani == 0)
