@@ -146,13 +146,13 @@ public void Update () {
 				ai1 = 0;
 				cmov = 0;
 				
-				Transform shot7 = (Transform)Instantiate(shot1, eye.transform.position, eye.transform.rotation);
-				shot7.localScale = new Vector3(2.5f,2.5f,2.5f);
+				Transform shot = (Transform)Instantiate(shot1, eye.transform.position, eye.transform.rotation);
+				shot.localScale = new Vector3(2.5f,2.5f,2.5f);
 			
-				Shoot st7 = (Shoot)shot7.GetComponent("Shoot");
-				st7.spd = 7;
-				st7.dist = 2;
-				st7.angle = M.FindAngle(eye.transform.position.x,eye.transform.position.y,M.player.position.x,M.player.position.y);
+				Shoot st = (Shoot)shot.GetComponent("Shoot");
+				st.spd = 7;
+				st.dist = 2;
+				st.angle = M.FindAngle(eye.transform.position.x,eye.transform.position.y,M.player.position.x,M.player.position.y);
 				
 				PlaySFX.Play(M.player, "magic3");
 			}
@@ -165,7 +165,7 @@ public void Update () {
 				ai1 = 0;
 				cmov = 0;
 				
-				Transform shot5 = (Transform)Instantiate(shot2, mouth.transform.position, mouth.transform.rotation);
+				Instantiate(shot2, mouth.transform.position, mouth.transform.rotation);
 				
 				PlaySFX.Play(M.player, "ouch1");
 			}
