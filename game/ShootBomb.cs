@@ -24,12 +24,12 @@ public void Update () {
 		tim += Time.deltaTime * 20 * tmulti;
 	}
 
-	Transform cpc = null;
-	CharacterMotor bomb2 = null;
-	Bomb bscript2 = null;
-	Transform cpc2 = null;
-	CharacterMotor bomb3 = null;
-	Bomb bscript3 = null;
+	Transform topbomb = null;
+	CharacterMotor topmotor = null;
+	Bomb topscript = null;
+	Transform bottombomb = null;
+	CharacterMotor bottommotor = null;
+	Bomb bottomscript = null;
 
 	// With nobombnear set, any Bomb-tagged object within 12 units resets the timer to 0–15.
 	// Otherwise the timer is set to 61.2, which leaves the 59–61 window and keeps the check from
@@ -53,55 +53,55 @@ public void Update () {
 		tim = Random.Range(0,20);
 		if (top == 1){
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
-			cpc = (Transform)Instantiate(create, transform.position, transform.rotation);
+			topbomb = (Transform)Instantiate(create, transform.position, transform.rotation);
 		
 			// Spawns at the top edge of the launcher's collider, with its rotation cleared to 0.
-			cpc.position = new Vector3(cpc.position.x, cpc.position.y + collider.bounds.size.y / 2, cpc.position.z);
+			topbomb.position = new Vector3(topbomb.position.x, topbomb.position.y + collider.bounds.size.y / 2, topbomb.position.z);
 			
-			cpc.eulerAngles = new Vector3(cpc.eulerAngles.x, cpc.eulerAngles.y, 0);
+			topbomb.eulerAngles = new Vector3(topbomb.eulerAngles.x, topbomb.eulerAngles.y, 0);
 			
-			bomb2 = (CharacterMotor)cpc.GetComponent("CharacterMotor");
-			bscript2 = (Bomb)cpc.GetComponent("Bomb");
+			topmotor = (CharacterMotor)topbomb.GetComponent("CharacterMotor");
+			topscript = (Bomb)topbomb.GetComponent("Bomb");
 			
 			// A top bomb is thrown up with djump 16, while a bottom bomb drops with djump -4.
 			// Integer Random.Range(-3,3) gives a drift of -3 to 2.
-			bomb2.djump = 16;
-			bomb2.grounded = false;
-			bomb2.jumping.jumping = true;
+			topmotor.djump = 16;
+			topmotor.grounded = false;
+			topmotor.jumping.jumping = true;
 			
-			bscript2.explode = 1;
-			bscript2.timey = btime;
+			topscript.explode = 1;
+			topscript.timey = btime;
 			
-			bomb2.movement.velocity.x = Random.Range(-3,3);
+			topmotor.movement.velocity.x = Random.Range(-3,3);
 			
 			// Collision is ignored both ways so a bomb just spawned never pushes the player.
-			Physics.IgnoreCollision(cpc.collider, M.player.collider);
-			Physics.IgnoreCollision(M.player.collider, cpc.collider );
+			Physics.IgnoreCollision(topbomb.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, topbomb.collider );
 			
 		}
 		if (bottom == 1){
 			tim = Random.Range(0,20);
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
-			cpc2 = (Transform)Instantiate(create, transform.position, transform.rotation);
+			bottombomb = (Transform)Instantiate(create, transform.position, transform.rotation);
 			
-			cpc2.position = new Vector3(cpc2.position.x, cpc2.position.y - collider.bounds.size.y / 2, cpc2.position.z);
+			bottombomb.position = new Vector3(bottombomb.position.x, bottombomb.position.y - collider.bounds.size.y / 2, bottombomb.position.z);
 			
-			cpc2.eulerAngles = new Vector3(cpc2.eulerAngles.x, cpc2.eulerAngles.y, 0);
+			bottombomb.eulerAngles = new Vector3(bottombomb.eulerAngles.x, bottombomb.eulerAngles.y, 0);
 			
-			bomb3 = (CharacterMotor)cpc2.GetComponent("CharacterMotor");
-			bscript3 = (Bomb)cpc2.GetComponent("Bomb");
+			bottommotor = (CharacterMotor)bottombomb.GetComponent("CharacterMotor");
+			bottomscript = (Bomb)bottombomb.GetComponent("Bomb");
 			
-			bomb3.djump = -4;
-			bomb3.grounded = false;
-			bomb3.jumping.jumping = true;
+			bottommotor.djump = -4;
+			bottommotor.grounded = false;
+			bottommotor.jumping.jumping = true;
 			
-			bscript3.explode = 1;
-			bscript3.timey = btime;
+			bottomscript.explode = 1;
+			bottomscript.timey = btime;
 			
-			bomb3.movement.velocity.x = Random.Range(-1,1);
+			bottommotor.movement.velocity.x = Random.Range(-1,1);
 			
-			Physics.IgnoreCollision(cpc2.collider, M.player.collider);
-			Physics.IgnoreCollision(M.player.collider, cpc2.collider );
+			Physics.IgnoreCollision(bottombomb.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, bottombomb.collider );
 			
 		}
 	}
@@ -110,51 +110,51 @@ public void Update () {
 		tim = Random.Range(0,20);
 		if (top == 1){
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
-			cpc = (Transform)Instantiate(create, transform.position, transform.rotation);
+			topbomb = (Transform)Instantiate(create, transform.position, transform.rotation);
 		
-			cpc.position = new Vector3(cpc.position.x, cpc.position.y + collider.bounds.size.y / 2, cpc.position.z);
+			topbomb.position = new Vector3(topbomb.position.x, topbomb.position.y + collider.bounds.size.y / 2, topbomb.position.z);
 			
-			cpc.eulerAngles = new Vector3(cpc.eulerAngles.x, cpc.eulerAngles.y, 0);
+			topbomb.eulerAngles = new Vector3(topbomb.eulerAngles.x, topbomb.eulerAngles.y, 0);
 			
-			bomb2 = (CharacterMotor)cpc.GetComponent("CharacterMotor");
-			bscript2 = (Bomb)cpc.GetComponent("Bomb");
+			topmotor = (CharacterMotor)topbomb.GetComponent("CharacterMotor");
+			topscript = (Bomb)topbomb.GetComponent("Bomb");
 			
-			bomb2.djump = 16;
-			bomb2.grounded = false;
-			bomb2.jumping.jumping = true;
+			topmotor.djump = 16;
+			topmotor.grounded = false;
+			topmotor.jumping.jumping = true;
 			
-			bscript2.explode = 0;
-			bscript2.timey = btime;
+			topscript.explode = 0;
+			topscript.timey = btime;
 			
-			bomb2.movement.velocity.x = Random.Range(-3,3);
+			topmotor.movement.velocity.x = Random.Range(-3,3);
 			
-			Physics.IgnoreCollision(cpc.collider, M.player.collider);
-			Physics.IgnoreCollision(M.player.collider, cpc.collider );
+			Physics.IgnoreCollision(topbomb.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, topbomb.collider );
 			
 		}
 		if (bottom == 1){
 			tim = Random.Range(0,20);
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
-			cpc2 = (Transform)Instantiate(create, transform.position, transform.rotation);
+			bottombomb = (Transform)Instantiate(create, transform.position, transform.rotation);
 			
-			cpc2.position = new Vector3(cpc2.position.x, cpc2.position.y - collider.bounds.size.y / 2, cpc2.position.z);
+			bottombomb.position = new Vector3(bottombomb.position.x, bottombomb.position.y - collider.bounds.size.y / 2, bottombomb.position.z);
 			
-			cpc2.eulerAngles = new Vector3(cpc2.eulerAngles.x, cpc2.eulerAngles.y, 0);
+			bottombomb.eulerAngles = new Vector3(bottombomb.eulerAngles.x, bottombomb.eulerAngles.y, 0);
 			
-			bomb3 = (CharacterMotor)cpc2.GetComponent("CharacterMotor");
-			bscript3 = (Bomb)cpc2.GetComponent("Bomb");
+			bottommotor = (CharacterMotor)bottombomb.GetComponent("CharacterMotor");
+			bottomscript = (Bomb)bottombomb.GetComponent("Bomb");
 			
-			bomb3.djump = -4;
-			bomb3.grounded = false;
-			bomb3.jumping.jumping = true;
+			bottommotor.djump = -4;
+			bottommotor.grounded = false;
+			bottommotor.jumping.jumping = true;
 			
-			bscript3.explode = 0;
-			bscript3.timey = btime;
+			bottomscript.explode = 0;
+			bottomscript.timey = btime;
 			
-			bomb3.movement.velocity.x = Random.Range(-1,1);
+			bottommotor.movement.velocity.x = Random.Range(-1,1);
 			
-			Physics.IgnoreCollision(cpc2.collider, M.player.collider);
-			Physics.IgnoreCollision(M.player.collider, cpc2.collider );
+			Physics.IgnoreCollision(bottombomb.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, bottombomb.collider );
 			
 		}
 	}
@@ -163,51 +163,51 @@ public void Update () {
 		tim = Random.Range(0,20);
 		if (top == 1){
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
-			cpc = (Transform)Instantiate(create, transform.position, transform.rotation);
+			topbomb = (Transform)Instantiate(create, transform.position, transform.rotation);
 		
-			cpc.position = new Vector3(cpc.position.x, cpc.position.y + collider.bounds.size.y / 2, cpc.position.z);
+			topbomb.position = new Vector3(topbomb.position.x, topbomb.position.y + collider.bounds.size.y / 2, topbomb.position.z);
 			
-			cpc.eulerAngles = new Vector3(cpc.eulerAngles.x, cpc.eulerAngles.y, 0);
+			topbomb.eulerAngles = new Vector3(topbomb.eulerAngles.x, topbomb.eulerAngles.y, 0);
 			
-			bomb2 = (CharacterMotor)cpc.GetComponent("CharacterMotor");
-			bscript2 = (Bomb)cpc.GetComponent("Bomb");
+			topmotor = (CharacterMotor)topbomb.GetComponent("CharacterMotor");
+			topscript = (Bomb)topbomb.GetComponent("Bomb");
 			
-			bomb2.djump = 16;
-			bomb2.grounded = false;
-			bomb2.jumping.jumping = true;
+			topmotor.djump = 16;
+			topmotor.grounded = false;
+			topmotor.jumping.jumping = true;
 			
-			bscript2.explode = 1;
+			topscript.explode = 1;
 			
-			bomb2.movement.velocity.x = Random.Range(-3,3);
-			bscript2.timey = btime;
+			topmotor.movement.velocity.x = Random.Range(-3,3);
+			topscript.timey = btime;
 			
-			Physics.IgnoreCollision(cpc.collider, M.player.collider);
-			Physics.IgnoreCollision(M.player.collider, cpc.collider );
+			Physics.IgnoreCollision(topbomb.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, topbomb.collider );
 			
 		}
 		if (bottom == 1){
 			tim = Random.Range(0,20);
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 180);
-			cpc2 = (Transform)Instantiate(create, transform.position, transform.rotation);
+			bottombomb = (Transform)Instantiate(create, transform.position, transform.rotation);
 			
-			cpc2.position = new Vector3(cpc2.position.x, cpc2.position.y - collider.bounds.size.y / 2, cpc2.position.z);
+			bottombomb.position = new Vector3(bottombomb.position.x, bottombomb.position.y - collider.bounds.size.y / 2, bottombomb.position.z);
 			
-			cpc2.eulerAngles = new Vector3(cpc2.eulerAngles.x, cpc2.eulerAngles.y, 0);
+			bottombomb.eulerAngles = new Vector3(bottombomb.eulerAngles.x, bottombomb.eulerAngles.y, 0);
 			
-			bomb3 = (CharacterMotor)cpc2.GetComponent("CharacterMotor");
-			bscript3 = (Bomb)cpc2.GetComponent("Bomb");
+			bottommotor = (CharacterMotor)bottombomb.GetComponent("CharacterMotor");
+			bottomscript = (Bomb)bottombomb.GetComponent("Bomb");
 			
-			bomb3.djump = -4;
-			bomb3.grounded = false;
-			bomb3.jumping.jumping = true;
+			bottommotor.djump = -4;
+			bottommotor.grounded = false;
+			bottommotor.jumping.jumping = true;
 			
-			bscript3.explode = 1;
+			bottomscript.explode = 1;
 			
-			bomb3.movement.velocity.x = Random.Range(-1,1);
-			bscript3.timey = btime;
+			bottommotor.movement.velocity.x = Random.Range(-1,1);
+			bottomscript.timey = btime;
 			
-			Physics.IgnoreCollision(cpc2.collider, M.player.collider);
-			Physics.IgnoreCollision(M.player.collider, cpc2.collider );
+			Physics.IgnoreCollision(bottombomb.collider, M.player.collider);
+			Physics.IgnoreCollision(M.player.collider, bottombomb.collider );
 			
 		}
 	}
