@@ -25,16 +25,16 @@ if ( !/*Explode collision*/( Vector2.Distance( new Vector2(transform.position.x 
            
  // A non-zero justbomb leaves explosions as the only way to break this block.
  if ( justbomb == 0 ) {
- var lefx = transform.position.x;
+ var posx = transform.position.x;
  
- var lefy = transform.position.y;
+ var posy = transform.position.y;
  
  if ( M.cmov == 1 )
 if ( !( M.mspeed < 0 ) )
- if ( !( M.player.position.x >= lefx ) )
- if ( !( M.player.position.x <= ( lefx - ( 3 * dmulti ) ) ) )
- if ( !( M.player.position.y <= ( lefy - ( 1.5f * dmulti ) ) ) )
-  if ( !( M.player.position.y >= ( lefy + ( 1.7f * dmulti ) ) ) ) {
+ if ( !( M.player.position.x >= posx ) )
+ if ( !( M.player.position.x <= ( posx - ( 3 * dmulti ) ) ) )
+ if ( !( M.player.position.y <= ( posy - ( 1.5f * dmulti ) ) ) )
+  if ( !( M.player.position.y >= ( posy + ( 1.7f * dmulti ) ) ) ) {
  M.mspeed = -0.9f;
  M.motor.movement.velocity.x = -8;
  M.Effect ( "whack1" , new Vector3( transform.position.x , ( transform.position.y + 1 ) , transform.position.z ) , 0 );
@@ -45,10 +45,10 @@ if ( !( M.mspeed < 0 ) )
  
  if ( M.cmov == 1 )
 if ( !( M.mspeed >= 0 ) )
- if ( !( M.player.position.x <= lefx ) )
- if ( !( M.player.position.x >= ( lefx + ( 3 * dmulti ) ) ) )
- if ( !( M.player.position.y <= ( lefy - ( 1.5f * dmulti ) ) ) )
-  if ( !( M.player.position.y >= ( lefy + ( 1.7f * dmulti ) ) ) ) {
+ if ( !( M.player.position.x <= posx ) )
+ if ( !( M.player.position.x >= ( posx + ( 3 * dmulti ) ) ) )
+ if ( !( M.player.position.y <= ( posy - ( 1.5f * dmulti ) ) ) )
+  if ( !( M.player.position.y >= ( posy + ( 1.7f * dmulti ) ) ) ) {
  M.mspeed = 0.9f;
  M.motor.movement.velocity.x = 8;
  M.Effect ( "whack1" , new Vector3( transform.position.x , ( transform.position.y + 1 ) , transform.position.z ) , 0 );
@@ -81,27 +81,27 @@ if ( !( M.mspeed >= 0 ) )
      }
 	
 	public virtual void Destro () {
-  GameObject pebris = null;
-  Debris debby = null;
+  GameObject piece = null;
+  Debris script = null;
  M.Effect ( "whack1" , transform.position , 0 );
  PlaySFX.Play ( M.player , "bang1" );
-  pebris = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
- // The debris prefab needs a Debris component, otherwise debby is null here.
- debby = (Debris)pebris.transform.GetComponent("Debris") ;
- debby.xoff = -3;
- debby.yoff = 20;
-  pebris = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
- debby = (Debris)pebris.transform.GetComponent("Debris") ;
- debby.xoff = 3;
- debby.yoff = 20;
-  pebris = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
- debby = (Debris)pebris.transform.GetComponent("Debris") ;
- debby.xoff = -6;
- debby.yoff = 20;
-  pebris = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
- debby = (Debris)pebris.transform.GetComponent("Debris") ;
- debby.xoff = 6;
- debby.yoff = 20;
+  piece = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
+ // The debris prefab needs a Debris component, otherwise script is null here.
+ script = (Debris)piece.transform.GetComponent("Debris") ;
+ script.xoff = -3;
+ script.yoff = 20;
+  piece = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
+ script = (Debris)piece.transform.GetComponent("Debris") ;
+ script.xoff = 3;
+ script.yoff = 20;
+  piece = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
+ script = (Debris)piece.transform.GetComponent("Debris") ;
+ script.xoff = -6;
+ script.yoff = 20;
+  piece = (GameObject)Object.Instantiate(debris.gameObject, transform.position , transform.rotation);
+ script = (Debris)piece.transform.GetComponent("Debris") ;
+ script.xoff = 6;
+ script.yoff = 20;
 Destroy ( gameObject ) ;
 }
 	
