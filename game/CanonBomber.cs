@@ -42,25 +42,25 @@ public class CanonBomber : MonoBehaviour
             if ( tohero == 1 && tim >= 8 && tim <= 30 ) {
                 // Set Z, read the result back, then restore the old rotation, so the cannon turns
                 // gradually instead of snapping.
-                Quaternion realrot  = new Quaternion() ;
-                Quaternion newrot  = new Quaternion() ;
-                newrot = transform.rotation;
+                Quaternion aimrot  = new Quaternion() ;
+                Quaternion oldrot  = new Quaternion() ;
+                oldrot = transform.rotation;
                 SetRotationZ(M.FindAngle(transform.position.x,transform.position.y,M.player.position.x,M.player.position.y));
-                realrot = transform.rotation;
-                transform.rotation = newrot;
-                transform.rotation =  Quaternion.Lerp (transform.rotation, realrot, 2* Time.deltaTime * turnspd);
+                aimrot = transform.rotation;
+                transform.rotation = oldrot;
+                transform.rotation =  Quaternion.Lerp (transform.rotation, aimrot, 2* Time.deltaTime * turnspd);
             }
         }
         if ( tim >= 30 ) transform.localScale = scale * Random.Range (0.95f,1.05f);
 
         if ( tim > 45 ) {
-            Transform shottt  ;
-            shottt = (Transform)Instantiate (shot2, from.transform.position,transform.rotation) ;
+            Transform shot  ;
+            shot = (Transform)Instantiate (shot2, from.transform.position,transform.rotation) ;
 
-            M.Effect ("whack1",new Vector3(shottt.transform.position.x,shottt.transform.position.y, -3), 0) ;
-            shottt.localScale = new Vector3(2.5f,2.5f,2.5f) * scalebomb;
+            M.Effect ("whack1",new Vector3(shot.transform.position.x,shot.transform.position.y, -3), 0) ;
+            shot.localScale = new Vector3(2.5f,2.5f,2.5f) * scalebomb;
             Shoot shooter  ;
-            shooter = (Shoot)shottt.GetComponent ("Shoot");
+            shooter = (Shoot)shot.GetComponent ("Shoot");
             shooter.spd = bspeed;
             shooter.angle = transform.rotation.eulerAngles.z;
             shooter.dist = bulletdist;
