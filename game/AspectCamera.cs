@@ -18,32 +18,29 @@ public class AspectCamera : MonoBehaviour
 	public virtual void Update()
 	{
 		float width = Screen.width;
-		float height = Screen.height;
-		float num = width * (targetAspectHeight / targetAspectWidth);
-		float num2 = 1f;
-		float num3 = 1f;
-		float num4 = 0f;
-		float num5 = 0f;
+		float rectWidth = 1f;
+		float rectHeight = 1f;
+		float rectX = 0f;
+		float rectY = 0f;
 		// Height a 16:9 picture needs over screen height; 1024x768 gives 0.75, a 0.125 bar top and
 		// bottom.
-		num3 = num / (float)Screen.height;
-		float num6 = 0f;
-		if (!(num3 <= 1f))
+		rectHeight = width * (targetAspectHeight / targetAspectWidth) / Screen.height;
+		float margin = 0f;
+		if (!(rectHeight <= 1f))
 		{
 			// Wider screen: width narrowed and centred; 2520x1080 gives about 0.762 wide at x
 			// 0.119.
-			float num7 = (float)Screen.height * (targetAspectWidth / targetAspectHeight);
-			num2 = num7 / width;
-			num3 = 1f;
-			num6 = ((1f - num2) / 2f);
-			num4 = num6;
+			rectWidth = Screen.height * (targetAspectWidth / targetAspectHeight) / width;
+			rectHeight = 1f;
+			margin = ((1f - rectWidth) / 2f);
+			rectX = margin;
 		}
 		else
 		{
-			num6 = ((1f - num3) / 2f);
-			num5 = num6;
+			margin = ((1f - rectHeight) / 2f);
+			rectY = margin;
 		}
-		camera.rect = new Rect(num4, num5, num2, num3);
+		camera.rect = new Rect(rectX, rectY, rectWidth, rectHeight);
 	}
 
 	public virtual void Main()
