@@ -30,46 +30,46 @@ public class Mook : MonoBehaviour {
 		// the saved rotation. Awake leaves the model's pose unchanged.
 		var svrot = ani.transform.rotation;
 		
-		var nice = 160;
+		var yaw = 160;
 		
 		var rot = ani.transform.rotation;
 		
 		var eul = rot.eulerAngles;
-		eul.y = nice;
+		eul.y = yaw;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
 		righty = ani.transform.rotation;
 		
-		nice = -160;
+		yaw = -160;
 		
 		rot = ani.transform.rotation;
 		
 		eul = rot.eulerAngles;
-		eul.y = nice;
+		eul.y = yaw;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
 		lefty = ani.transform.rotation;
 		ani.transform.rotation = svrot;
 		
-		nice = 180;
+		yaw = 180;
 		
 		rot = ani.transform.rotation;
 		
 		eul = rot.eulerAngles;
-		eul.y = nice;
+		eul.y = yaw;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
 		fronty = ani.transform.rotation;
 
-		nice = 0;
+		yaw = 0;
 		
 		rot = ani.transform.rotation;
 		
 		eul = rot.eulerAngles;
-		eul.y = nice;
+		eul.y = yaw;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
@@ -100,10 +100,8 @@ public class Mook : MonoBehaviour {
 			// tim at 0 marks the first frame of an action. The enemy teleports near the player and
 			// shows only its glow.
 			if(tim <= 0){
-				var nice = M.player.position.x+Random.Range(-5,5);
-				var pos = transform.position;pos.x = nice;transform.position = pos;
-				var nice2 = M.player.position.y+2;
-				var pos2 = transform.position;pos2.y = nice2;transform.position = pos2;
+				var pos = transform.position;pos.x = M.player.position.x+Random.Range(-5,5);transform.position = pos;
+				var abovepos = transform.position;abovepos.y = M.player.position.y+2;transform.position = abovepos;
 				anio.renderer.enabled = false;
 				glow.renderer.enabled = true;
 
@@ -122,12 +120,12 @@ public class Mook : MonoBehaviour {
 				if(tim >= 25 && tim < 26){
 					// Jumping tim to 26 leaves the 25..26 window, so the line is picked only once.
 					tim = 26;
-					var qqq = Mathf.RoundToInt(Random.Range(0,4));
+					var line = Mathf.RoundToInt(Random.Range(0,4));
 
-					if(qqq == 0){M.bgtimer = 80;M.dtext = "The Mook:\nThe mook thinks your pants are silly!";}
-					if(qqq == 1){M.bgtimer = 80;M.dtext = "The Mook:\nYour poopiness knows no bounds!";}
-					if(qqq == 2){M.bgtimer = 80;M.dtext = "The Mook:\nYou consist of mostly nostrils!";}
-					if(qqq == 3){M.bgtimer = 80;M.dtext = "The Mook:\nYou are quite overweight and should probably mind your calorie intake.";}
+					if(line == 0){M.bgtimer = 80;M.dtext = "The Mook:\nThe mook thinks your pants are silly!";}
+					if(line == 1){M.bgtimer = 80;M.dtext = "The Mook:\nYour poopiness knows no bounds!";}
+					if(line == 2){M.bgtimer = 80;M.dtext = "The Mook:\nYou consist of mostly nostrils!";}
+					if(line == 3){M.bgtimer = 80;M.dtext = "The Mook:\nYou are quite overweight and should probably mind your calorie intake.";}
 				}
 
 				if(tim >= 95){
@@ -143,22 +141,18 @@ public class Mook : MonoBehaviour {
 		}
 		if(action == "fly"){
 			if(tim <= 0){
-				var nice = M.player.position.x+Random.Range(-5,5);
-				var pos = transform.position;pos.x = nice;transform.position = pos;
+				var pos = transform.position;pos.x = M.player.position.x+Random.Range(-5,5);transform.position = pos;
 				if(transform.position.x <= M.player.position.x){
 					// The charge starts 9 units to one side of the player, facing them, at the
 					// player's height.
-					var nice2 = M.player.position.x-9;
-					var pos2 = transform.position;pos2.x = nice2;transform.position = pos2;
+					var leftpos = transform.position;leftpos.x = M.player.position.x-9;transform.position = leftpos;
 					dir = 1;
 				}
 				if(transform.position.x > M.player.position.x){
-					var nice3 = M.player.position.x+9;
-					var pos3 = transform.position;pos3.x = nice3;transform.position = pos3;
+					var rightpos = transform.position;rightpos.x = M.player.position.x+9;transform.position = rightpos;
 					dir = 0;
 				}
-				var nice4 = M.player.position.y;
-				var pos4 = transform.position;pos4.y = nice4;transform.position = pos4;
+				var levelpos = transform.position;levelpos.y = M.player.position.y;transform.position = levelpos;
 				anio.renderer.enabled = false;
 				glow.renderer.enabled = true;
 
@@ -198,8 +192,7 @@ public class Mook : MonoBehaviour {
 				if(mspeed > 9)mspeed = 9;
 				if(mspeed < -9)mspeed = -9;
 				
-				var yye = transform.position.x+mspeed*Time.deltaTime;
-				var pos5 = transform.position;pos5.x = yye;transform.position = pos5;
+				var movepos = transform.position;movepos.x = transform.position.x+mspeed*Time.deltaTime;transform.position = movepos;
 
 				if(tim >= 60){
 					anio.renderer.enabled = false;
@@ -214,10 +207,8 @@ public class Mook : MonoBehaviour {
 		if(action == "shoot"){
 			if(tim <= 0){
 				// The shoot action appears within 9 units of the player and 3 units above them.
-				var nice = M.player.position.x+Random.Range(-9,9);
-				var pos = transform.position;pos.x = nice;transform.position = pos;
-				var nice2 = M.player.position.y+3;
-				var pos2 = transform.position;pos2.y = nice2;transform.position = pos2;
+				var pos = transform.position;pos.x = M.player.position.x+Random.Range(-9,9);transform.position = pos;
+				var abovepos = transform.position;abovepos.y = M.player.position.y+3;transform.position = abovepos;
 				anio.renderer.enabled = false;
 				glow.renderer.enabled = true;
 
@@ -243,91 +234,91 @@ public class Mook : MonoBehaviour {
 					tim = 36.4f;
 					
 					Transform pshot = null;
-					Shoot ss = null;
+					Shoot shoot = null;
 					
 					// Each shot is flattened to z 0, raised 2 units, and sent at speed 7. The four
 					// shots use 45, -45, 135 and -135, forming an X.
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					var nice = 0;
+					var shotz = 0;
 					var pos = pshot.position;
-					pos.z = nice;
+					pos.z = shotz;
 					pshot.position = pos;
 					
-					var nice2 = pshot.position.y+2;
-					var pos2 = pshot.position;
-					pos2.y = nice2;
-					pshot.position = pos2;
+					var shoty = pshot.position.y+2;
+					var raisedpos = pshot.position;
+					raisedpos.y = shoty;
+					pshot.position = raisedpos;
 					
 					
 					
-					ss = ((Shoot) pshot.GetComponent("Shoot"));
-					ss.spd = 7;
-					ss.angle = 45;
+					shoot = ((Shoot) pshot.GetComponent("Shoot"));
+					shoot.spd = 7;
+					shoot.angle = 45;
 					PlaySFX.Play(M.player,"magic3");
 					
 					pshot = null;
-					ss = null;
+					shoot = null;
 					
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					nice = 0;
+					shotz = 0;
 					pos = pshot.position;
-					pos.z = nice;
+					pos.z = shotz;
 					pshot.position = pos;
 					
-					nice2 = pshot.position.y+2;
-					pos2 = pshot.position;
-					pos2.y = nice2;
-					pshot.position = pos2;
+					shoty = pshot.position.y+2;
+					raisedpos = pshot.position;
+					raisedpos.y = shoty;
+					pshot.position = raisedpos;
 					
 					
 					
-					ss = ((Shoot) pshot.GetComponent("Shoot"));
-					ss.spd = 7;
-					ss.angle = -45;
+					shoot = ((Shoot) pshot.GetComponent("Shoot"));
+					shoot.spd = 7;
+					shoot.angle = -45;
 					
 					pshot = null;
-					ss = null;
+					shoot = null;
 					
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					nice = 0;
+					shotz = 0;
 					pos = pshot.position;
-					pos.z = nice;
+					pos.z = shotz;
 					pshot.position = pos;
 					
-					nice2 = pshot.position.y+2;
-					pos2 = pshot.position;
-					pos2.y = nice2;
-					pshot.position = pos2;
+					shoty = pshot.position.y+2;
+					raisedpos = pshot.position;
+					raisedpos.y = shoty;
+					pshot.position = raisedpos;
 					
 					
 					
-					ss = ((Shoot) pshot.GetComponent("Shoot"));
-					ss.spd = 7;
-					ss.angle = 135;
+					shoot = ((Shoot) pshot.GetComponent("Shoot"));
+					shoot.spd = 7;
+					shoot.angle = 135;
 					
 					pshot = null;
-					ss = null;
+					shoot = null;
 					
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					nice = 0;
+					shotz = 0;
 					pos = pshot.position;
-					pos.z = nice;
+					pos.z = shotz;
 					pshot.position = pos;
 					
-					nice2 = pshot.position.y+2;
-					pos2 = pshot.position;
-					pos2.y = nice2;
-					pshot.position = pos2;
+					shoty = pshot.position.y+2;
+					raisedpos = pshot.position;
+					raisedpos.y = shoty;
+					pshot.position = raisedpos;
 					
 					
 					
-					ss = ((Shoot) pshot.GetComponent("Shoot"));
-					ss.spd = 7;
-					ss.angle = -135;
+					shoot = ((Shoot) pshot.GetComponent("Shoot"));
+					shoot.spd = 7;
+					shoot.angle = -135;
 
 				}
 
