@@ -44,36 +44,36 @@ public class SmallFairy : MonoBehaviour
 
         // Each facing keeps the starting x and z angles and sets only y. The child is restored to
         // its start rotation afterwards.
-        Quaternion temp = ani.transform.rotation;
+        Quaternion rot = ani.transform.rotation;
         Quaternion start = ani.transform.rotation;
 
-        int delta = 140;
-        Vector3 v3 = ani.transform.rotation.eulerAngles;
-        v3.y = delta;
-        temp.eulerAngles = v3;
-        ani.transform.rotation = temp;
+        int yaw = 140;
+        Vector3 euler = ani.transform.rotation.eulerAngles;
+        euler.y = yaw;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         righty = ani.transform.rotation;
 
-        delta = -140;
-        v3 = ani.transform.rotation.eulerAngles;
-        v3.y = delta;
-        temp.eulerAngles = v3;
-        ani.transform.rotation = temp;
+        yaw = -140;
+        euler = ani.transform.rotation.eulerAngles;
+        euler.y = yaw;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         lefty = ani.transform.rotation;
 
         ani.transform.rotation = start;
-        delta = 180;
-        v3 = ani.transform.rotation.eulerAngles;
-        v3.y = delta;
-        temp.eulerAngles = v3;
-        ani.transform.rotation = temp;
+        yaw = 180;
+        euler = ani.transform.rotation.eulerAngles;
+        euler.y = yaw;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         fronty = ani.transform.rotation;
 
-        delta = 0;
-        v3 = ani.transform.rotation.eulerAngles;
-        v3.y = delta;
-        temp.eulerAngles = v3;
-        ani.transform.rotation = temp;
+        yaw = 0;
+        euler = ani.transform.rotation.eulerAngles;
+        euler.y = yaw;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         backy = ani.transform.rotation;
 
         ani.transform.rotation = start;
@@ -162,18 +162,18 @@ public class SmallFairy : MonoBehaviour
                         ai1 = 0;
                         M.Animate(ani, 0.4f, 0.2f, "spell");
                         M.Effect("whack1", new Vector3(transform.position.x, transform.position.y+1, transform.position.z), 0);
-                        Transform par = (Transform)Instantiate(shot1, transform.position, transform.rotation);
-                        Quaternion temp = new Quaternion();
-                        par.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                        Transform pshot = (Transform)Instantiate(shot1, transform.position, transform.rotation);
+                        Quaternion svrot = new Quaternion();
+                        pshot.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                         // The fairy's rotation is saved before LookAt and restored below, so its
                         // own facing is unchanged by the shot.
-                        temp = transform.rotation;
+                        svrot = transform.rotation;
                         transform.LookAt(M.player);
-                        Shoot shoot = (Shoot)par.GetComponent("Shoot");
+                        Shoot shoot = (Shoot)pshot.GetComponent("Shoot");
                         shoot.spd = 7;
                         shoot.angle = M.FindAngle(transform.position.x, transform.position.y, M.player.position.x, M.player.position.y);
                         PlaySFX.Play(M.player, "magic3");
-                        transform.rotation = temp;
+                        transform.rotation = svrot;
                     }
                 }
 
@@ -495,10 +495,9 @@ public class SmallFairy : MonoBehaviour
                 {
                     grounded = 3;
                 }
-                float dist = (hit.point.y + yray) - 0.05f;
-                Vector3 temp = transform.position;
-                temp.y = dist;
-                transform.position = temp;
+                Vector3 pos = transform.position;
+                pos.y = (hit.point.y + yray) - 0.05f;
+                transform.position = pos;
 
                 // Downward speed is limited to -1 while touching a floor.
                 if (!(djump >= -1))
@@ -510,7 +509,7 @@ public class SmallFairy : MonoBehaviour
                 // same object.
                 if (lasttrans == hit.transform)
                 {
-                    vel = new Vector3(0,0,0);
+                    vel = Vector3.zero;
                     vel = hit.transform.position - last;
                 }
                 lasttrans = hit.transform;
@@ -520,27 +519,24 @@ public class SmallFairy : MonoBehaviour
 
             if (Physics.Linecast (transform.position, new Vector3 (transform.position.x, transform.position.y+yray, transform.position.z),out hit, layerMask))
             {
-                float dist = (hit.point.y) - yray;
-                Vector3 temp = transform.position;
-                temp.y = dist;
-                transform.position = temp;
+                Vector3 pos = transform.position;
+                pos.y = (hit.point.y) - yray;
+                transform.position = pos;
                 wallkill2 += 1;
             }
             if (Physics.Linecast (transform.position, new Vector3 (transform.position.x+xray, transform.position.y, transform.position.z),out hit, layerMask))
             {
-                float dist = (hit.point.x) - xray;
-                Vector3 temp = transform.position;
-                temp.x = dist;
-                transform.position = temp;
+                Vector3 pos = transform.position;
+                pos.x = (hit.point.x) - xray;
+                transform.position = pos;
                 hitx = 1;
                 wallkill += 1;
             }
             if (Physics.Linecast (transform.position, new Vector3 (transform.position.x-xray, transform.position.y, transform.position.z),out hit, layerMask))
             {
-                float dist = (hit.point.x) + xray;
-                Vector3 temp = transform.position;
-                temp.x = dist;
-                transform.position = temp;
+                Vector3 pos = transform.position;
+                pos.x = (hit.point.x) + xray;
+                transform.position = pos;
                 hitx = -1;
                 wallkill += 1;
             }
