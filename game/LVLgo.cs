@@ -309,7 +309,7 @@ public class LVLgo : MonoBehaviour
 	
 	public void  OnGUI()
 	{
-		Matrix4x4 temp = GUI.matrix;
+		Matrix4x4 svmat = GUI.matrix;
 		// calc the real offset yoffset
 		float yoffset = (Screen.height - M.MainCamera.camera.pixelHeight)/2;
 		// scale back to original yoffset
@@ -317,63 +317,62 @@ public class LVLgo : MonoBehaviour
 		
 		// The GUI is scaled around the top-left corner, so the rect coordinates below are in
 		// unscaled units.
-		GUIUtility.ScaleAroundPivot(new Vector2(M.ScaleX, M.ScaleX),new Vector2(0, 0));
+		GUIUtility.ScaleAroundPivot(new Vector2(M.ScaleX, M.ScaleX),Vector2.zero);
 		
 		
 		GUI.skin.label.font = font;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		
-		string t1;
-		t1 = null;
-		t1 = string.Empty;
+		string text;
+		text = string.Empty;
 		// The name appears only once the player is within 0.002 of the target, so it stays hidden
 		// while walking.
-		if (id == 1 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Herb's Hills";
-		if (id == 2 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "La La Walkway";
-		if (id == 3 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Somewhat Cavey";
-		if (id == 4 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Horrible Fairy Forest";
-		if (id == 5 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Cliffside Stride";
-		if (id == 6 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Ack Ack Desert";
-		if (id == 7 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Mook's Terror Tower";
-		if (id == 8 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "Bombastic Mountain";
-		if (id == 9 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) t1 = "The Big Bot Thing!";
+		if (id == 1 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Herb's Hills";
+		if (id == 2 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "La La Walkway";
+		if (id == 3 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Somewhat Cavey";
+		if (id == 4 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Horrible Fairy Forest";
+		if (id == 5 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Cliffside Stride";
+		if (id == 6 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Ack Ack Desert";
+		if (id == 7 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Mook's Terror Tower";
+		if (id == 8 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "Bombastic Mountain";
+		if (id == 9 && Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y), newpos) <= 0.002f) text = "The Big Bot Thing!";
 		// This detail line is added only when a name was set and the 0.6 s start-up has passed.
-		if (Time.timeSinceLevelLoad > 0.6f && t1.Length > 3)
+		if (Time.timeSinceLevelLoad > 0.6f && text.Length > 3)
 		{
-			t1 = RuntimeServices.op_Addition(t1, "\n");
-			if (id == 1) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/5 Coins: "), (object)M.GetCoins(id)), "/6 Overall: "), (object)per), "%"));
-			if (id == 2) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/6 Coins: "), (object)M.GetCoins(id)), "/16 Overall: "), (object)per), "%"));
-			if (id == 3) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/6 Coins: "), (object)M.GetCoins(id)), "/16 Overall: "), (object)per), "%"));
-			if (id == 4) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/9 Coins: "), (object)M.GetCoins(id)), "/12 Overall: "), (object)per), "%"));
-			if (id == 5) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/9 Coins: "), (object)M.GetCoins(id)), "/13 Overall: "), (object)per), "%"));
-			if (id == 6) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/8 Coins: "), (object)M.GetCoins(id)), "/9 Overall: "), (object)per), "%"));
-			if (id == 7) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/10 Coins: "), (object)M.GetCoins(id)), "/8 Overall: "), (object)per), "%"));
-			if (id == 8) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/6 Coins: "), (object)M.GetCoins(id)), "/8 Overall: "), (object)per), "%"));
-			if (id == 9) t1 = RuntimeServices.op_Addition(t1, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", (object)M.GetBells(id)), "/5 Coins: "), (object)M.GetCoins(id)), "/0 Overall: "), (object)per), "%"));
+			text = RuntimeServices.op_Addition(text, "\n");
+			if (id == 1) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/5 Coins: "), M.GetCoins(id)), "/6 Overall: "), per), "%"));
+			if (id == 2) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/6 Coins: "), M.GetCoins(id)), "/16 Overall: "), per), "%"));
+			if (id == 3) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/6 Coins: "), M.GetCoins(id)), "/16 Overall: "), per), "%"));
+			if (id == 4) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/9 Coins: "), M.GetCoins(id)), "/12 Overall: "), per), "%"));
+			if (id == 5) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/9 Coins: "), M.GetCoins(id)), "/13 Overall: "), per), "%"));
+			if (id == 6) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/8 Coins: "), M.GetCoins(id)), "/9 Overall: "), per), "%"));
+			if (id == 7) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/10 Coins: "), M.GetCoins(id)), "/8 Overall: "), per), "%"));
+			if (id == 8) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/6 Coins: "), M.GetCoins(id)), "/8 Overall: "), per), "%"));
+			if (id == 9) text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Bells: ", M.GetBells(id)), "/5 Coins: "), M.GetCoins(id)), "/0 Overall: "), per), "%"));
 		}
 		// `per` is computed only during the first 0.6 s and then kept. For example, 20 bells and
 		// 40 coins give (40 + 20) / 172 * 100 = 34.88, which is stored as 34 after truncation.
-		if (Time.timeSinceLevelLoad < 0.6f) { t1 = string.Empty; per = ((int) ((M.bellcount*2+M.GetAllCoins()/2)/172f*100));}
+		if (Time.timeSinceLevelLoad < 0.6f) { text = string.Empty; per = ((int) ((M.bellcount*2+M.GetAllCoins()/2)/172f*100));}
 		
 		// Each label is drawn twice, black offset by 3 px and then white on top, to give a drop
 		// shadow.
 		GUI.contentColor = Color.black;
-		GUI.Label(new Rect(3, 33+yoffset, 800,60),t1);
+		GUI.Label(new Rect(3, 33+yoffset, 800,60),text);
 		GUI.contentColor = Color.white;
-		GUI.Label(new Rect(0, 30+yoffset, 800,60),t1);
+		GUI.Label(new Rect(0, 30+yoffset, 800,60),text);
 		if (M.bellcount >= 0) 
 		{
 			GUI.DrawTexture(new Rect(667, 80+yoffset, 60,60),bell);
 			
 			GUI.contentColor = Color.black;
-			GUI.Label(new Rect(662, 83+yoffset, 60,60), RuntimeServices.op_Addition(string.Empty, (object)(M.bellcount-M.bellpaid)));
+			GUI.Label(new Rect(662, 83+yoffset, 60,60), RuntimeServices.op_Addition(string.Empty, M.bellcount-M.bellpaid));
 			GUI.contentColor = Color.white;
-			GUI.Label(new Rect(665, 80+yoffset, 60,60), RuntimeServices.op_Addition(string.Empty, (object)(M.bellcount-M.bellpaid)));
+			GUI.Label(new Rect(665, 80+yoffset, 60,60), RuntimeServices.op_Addition(string.Empty, M.bellcount-M.bellpaid));
 		}
 		
 		
 		// The saved matrix is restored so the scaling does not leak into other OnGUI calls.
-		GUI.matrix = temp;
+		GUI.matrix = svmat;
 	}
 	
 	/// <summary>
