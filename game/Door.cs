@@ -25,15 +25,14 @@ public class Door : MonoBehaviour
         closed = transform.FindChild("DoorClosed");
         opened = transform.FindChild("DoorOpen");
         // Stores the door's rotation with yaw set to 0 as backy, then restores the real rotation.
-        var nonon = transform.rotation;
-        var thingnow = 0;
+        var svrot = transform.rotation;
         Quaternion rota = transform.rotation;
         Vector3 eul = rota.eulerAngles;
-        eul.y = thingnow;
+        eul.y = 0;
         rota.eulerAngles = eul;
         transform.rotation = rota;
         backy = transform.rotation;
-        transform.rotation = nonon;
+        transform.rotation = svrot;
     }
     public virtual void Update ()
     {
@@ -77,12 +76,12 @@ public class Door : MonoBehaviour
         // entering drops 15 per second from 20. The player turns toward backy until 10 (about 0.67
         // s), the fade runs between 12 and 7, and control returns at 1.
         entering = 20;
-        Door sc = null;
+        Door pair = null;
         if (goal != null)
         {
          // Opens the paired door so the way back is open.
-         sc = (Door)goal.GetComponent ("Door");
-         sc.open = 1;
+         pair = (Door)goal.GetComponent ("Door");
+         pair.open = 1;
         }
        }
        if (entering > 1)
@@ -121,10 +120,9 @@ public class Door : MonoBehaviour
         Vector3 ppos = M.player.position;
         ppos.y = M.player.position.y+1;
         M.player.position = ppos;
-        int thingnow = 180;
         Quaternion arot = M.HerbObject.transform.rotation;
         Vector3 aeul = arot.eulerAngles;
-        aeul.y = thingnow;
+        aeul.y = 180;
         arot.eulerAngles = aeul;
         M.HerbObject.transform.rotation = arot;
         if (setcam == 0)
