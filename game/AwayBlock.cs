@@ -20,13 +20,13 @@ public class AwayBlock : MonoBehaviour
 	public virtual void Update()
 	{
 		// Side hits need the player within a band dist tall centred on the block.
-		float num = transform.position.y + dist / 2;
-		float num2 = transform.position.y - dist / 2;
+		float top = transform.position.y + dist / 2;
+		float bottom = transform.position.y - dist / 2;
 		if (!(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y), new Vector2(transform.position.x, transform.position.y)) >= dist))
 		{
-			if (!(M.player.position.y >= num))
+			if (!(M.player.position.y >= top))
 			{
-				if (!(M.player.position.y <= num2))
+				if (!(M.player.position.y <= bottom))
 				{
 					// Player left of the block is pushed left and the block flung right; the next
 					// test mirrors this. xx 0 means at rest.
@@ -72,12 +72,12 @@ public class AwayBlock : MonoBehaviour
 			{
 				yy = yy - 20 * Time.deltaTime;
 			}
-			Vector3 position = transform.position;
-			position.x = transform.position.x + xx * Time.deltaTime * 1;
-			transform.position = position;
-			Vector3 position2 = transform.position;
-			position2.y = transform.position.y + yy * Time.deltaTime * 2;
-			transform.position = position2;
+			Vector3 xpos = transform.position;
+			xpos.x = transform.position.x + xx * Time.deltaTime * 1;
+			transform.position = xpos;
+			Vector3 ypos = transform.position;
+			ypos.y = transform.position.y + yy * Time.deltaTime * 2;
+			transform.position = ypos;
 			if (!(xx <= 0))
 			{
 				transform.Rotate(0, 0, 400 * Time.deltaTime);
@@ -86,10 +86,9 @@ public class AwayBlock : MonoBehaviour
 			{
 				transform.Rotate(0, 0, -400 * Time.deltaTime);
 			}
-			num = 0.2f;
-			Vector3 position3 = transform.position;
-			position3.z = num;
-			transform.position = position3;
+			Vector3 zpos = transform.position;
+			zpos.z = 0.2f;
+			transform.position = zpos;
 		}
 		if (!(yy > -30))
 		{
