@@ -17,9 +17,8 @@ public class AppearOnVal : MonoBehaviour
 		// script never moves it back.
 		if (!(Time.timeSinceLevelLoad > 0.8f) && M.GetVal(val) <= 0)
 		{
-			int num = -1000;
 			Vector3 position = transform.position;
-			position.y = num;
+			position.y = -1000;
 			transform.position = position;
 		}
 	}

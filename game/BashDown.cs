@@ -37,9 +37,8 @@ public class BashDown : MonoBehaviour
 			M.cmov = 0;
 			M.cdir = 0;
 			M.fulljump = 1;
-			float num = transform.position.y - down;
 			Vector3 position = transform.position;
-			position.y = num;
+			position.y = transform.position.y - down;
 			transform.position = position;
 			times = checked(times - 1);
 		}

@@ -39,9 +39,8 @@ public class Bomb : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = 0.8f;
 		Vector3 position = transform.position;
-		position.z = num;
+		position.z = 0.8f;
 		transform.position = position;
 		// Every frame: no player-bomb collisions.
 		Physics.IgnoreCollision(M.player.collider, collider);

@@ -13,9 +13,8 @@ public class DownPlat : MonoBehaviour
          if (down == 0)
          {
           down = 1;
-          var thingy = 47;
           Vector3 lpos = GameObject.Find ("Lock").transform.position;
-          lpos.y = thingy;
+          lpos.y = 47;
           GameObject.Find ("Lock").transform.position = lpos;
          }
         if (down == 1)

@@ -23,10 +23,9 @@ public class FallOver : MonoBehaviour
             // Tipping speed grows with fall and is capped once fall stops at about 20.
             transform.Rotate(0, 0, (fall-10) * Time.deltaTime * .85f * -1);
 
-            float moveSpeed = transform.position.y - 1 * Time.deltaTime;
-            Vector3 tempVect = transform.position;
-            tempVect.y = moveSpeed;
-            transform.position = tempVect;
+            Vector3 pos = transform.position;
+            pos.y = transform.position.y - 1 * Time.deltaTime;
+            transform.position = pos;
         }
     }
 

@@ -28,18 +28,16 @@ public class GetBell : MonoBehaviour
 
         if (got > 0 && got < 6)
         {
-            float moveSpeed = transform.position.y - (6-got) * Time.deltaTime;
-            Vector3 tempVect = transform.position;
-            tempVect.y = moveSpeed;
-            transform.position = tempVect;
+            Vector3 pos = transform.position;
+            pos.y = transform.position.y - (6-got) * Time.deltaTime;
+            transform.position = pos;
         }
 
         if (got > 0 && got > 6)
         {
-            float moveSpeed = transform.position.y + (got-6) * Time.deltaTime * 2;
-            Vector3 tempVect = transform.position;
-            tempVect.y = moveSpeed;
-            transform.position = tempVect;
+            Vector3 pos = transform.position;
+            pos.y = transform.position.y + (got-6) * Time.deltaTime * 2;
+            transform.position = pos;
         }
 
         if (got > 28)

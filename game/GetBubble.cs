@@ -33,10 +33,9 @@ public class GetBubble : MonoBehaviour
         {
             // Carried half a unit above the hero.
             transform.position = M.player.position;
-            float moveSpeed = transform.position.y + 0.5f;
-            Vector3 tempVect = transform.position;
-            tempVect.y = moveSpeed;
-            transform.position = tempVect;
+            Vector3 pos = transform.position;
+            pos.y = transform.position.y + 0.5f;
+            transform.position = pos;
         }
 
         if (wtim > 0) wtim -= 10 * Time.deltaTime;
