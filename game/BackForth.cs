@@ -39,17 +39,16 @@ public class BackForth : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// First Update only: taking p1 from position sends the platform to p2 first; p2 as offset
 		// becomes a world point.
 		if (setted == 0)
 		{
-			if (p1objpos == flag)
+			if (p1objpos)
 			{
 				p1 = transform.position;
 				moveto = 2;
 			}
-			if (p2isoffset == flag)
+			if (p2isoffset)
 			{
 				p2 = transform.position + p2;
 			}
