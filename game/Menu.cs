@@ -25,7 +25,7 @@ public class Menu : MonoBehaviour {
 		// Both names are checked so that returning to the menu never creates a second music
 		// player. The clone is then found by its name.
 		if(!GameObject.Find("MusPlay") && !GameObject.Find("MusPlay(Clone)")){
-			var rmus = ((Transform) Instantiate(musplay));
+			Instantiate(musplay);
 			M.rmus = GameObject.Find("MusPlay(Clone)").transform;
 			M.musey = ((M.rmus.GetComponent("AudioSource")) as AudioSource);
 			M.musey.volume = 0.6f;
@@ -40,13 +40,13 @@ public class Menu : MonoBehaviour {
 		if(Time.timeSinceLevelLoad <= 0.5f && PlayerPrefs.GetInt("saved") >= 1)keyb = 1;
 		// The GUI is laid out for 800x440 and scaled to the screen. For example, 1600x880 gives a
 		// scale of 2 on both axes.
-		var rat = Screen.width*1.0f;
-		rat = rat/800f;
+		var ratx = Screen.width*1.0f;
+		ratx = ratx/800f;
 		
-		var rat2 = Screen.height*1.0f;
-		rat2 = rat2/440f;
+		var raty = Screen.height*1.0f;
+		raty = raty/440f;
 		var svMat = GUI.matrix;
-		GUIUtility.ScaleAroundPivot(new Vector2(rat,rat2),new Vector2(0,0));
+		GUIUtility.ScaleAroundPivot(new Vector2(ratx,raty),Vector2.zero);
 		
 		GUI.DrawTexture(new Rect(100,-15,600,400+timer*10),title);
 		GUI.DrawTexture(new Rect(2,13-timer*7,140,120),agwak);
@@ -63,21 +63,19 @@ public class Menu : MonoBehaviour {
 		GUI.skin.label.font = font2;
 		GUI.contentColor = Color.white;
 		GUI.Label(new Rect(0,410,800,30),"HIA v1.00RC1 - (c)2012 by Garvero - bridalia@gmail.com");
-		if(Input.mousePosition.x/rat > 150 && Input.mousePosition.x/rat < 650){
+		if(Input.mousePosition.x/ratx > 150 && Input.mousePosition.x/ratx < 650){
 			// Mouse y starts at the bottom of the screen, while GUI y starts at the top, so the
 			// value is flipped before the hit test. A click is ignored once an option has been
 			// chosen.
-			if(touched <= 0 && Input.GetButtonDown("Fire1"))if(((Screen.height)-Input.mousePosition.y)/rat2 > 230)if(((Screen.height)-Input.mousePosition.y)/rat2 < 270){touched = 1;keyb = 0;}
+			if(touched <= 0 && Input.GetButtonDown("Fire1"))if(((Screen.height)-Input.mousePosition.y)/raty > 230)if(((Screen.height)-Input.mousePosition.y)/raty < 270){touched = 1;keyb = 0;}
 			// Load Game only responds when the saved flag is exactly 1.
-			if(touched <= 0 && Input.GetButtonDown("Fire1"))if(((Screen.height)-Input.mousePosition.y)/rat2 > 280)if(((Screen.height)-Input.mousePosition.y)/rat2 < 320 && PlayerPrefs.GetInt("saved") == 1){touched = 2;keyb = 1;}
-			if(touched <= 0 && Input.GetButtonDown("Fire1"))if(((Screen.height)-Input.mousePosition.y)/rat2 > 330)if(((Screen.height)-Input.mousePosition.y)/rat2 < 390){touched = 3;keyb = 2;}
+			if(touched <= 0 && Input.GetButtonDown("Fire1"))if(((Screen.height)-Input.mousePosition.y)/raty > 280)if(((Screen.height)-Input.mousePosition.y)/raty < 320 && PlayerPrefs.GetInt("saved") == 1){touched = 2;keyb = 1;}
+			if(touched <= 0 && Input.GetButtonDown("Fire1"))if(((Screen.height)-Input.mousePosition.y)/raty > 330)if(((Screen.height)-Input.mousePosition.y)/raty < 390){touched = 3;keyb = 2;}
 		}
 		
 		if(keyb == 0)GUI.DrawTexture(new Rect(220+timer*40,230,40,40),but);
 		if(keyb == 1)GUI.DrawTexture(new Rect(220+timer*40,280,40,40),but);
 		if(keyb == 2)GUI.DrawTexture(new Rect(220+timer*40,330,40,40),but);
-		
-		var e = Event.current;
 		
 		// pressed needs two OnGUI calls with up and down released before the cursor can move
 		// again. This stops a held key from racing through the options.
