@@ -33,8 +33,8 @@ using UnityEngine;
 
 
 // area
-var ydis = transform.position.y+dist/2;
-var ydis2 = transform.position.y-dist/2;
+var ytop = transform.position.y+dist/2;
+var ybot = transform.position.y-dist/2;
 
 // bounce against
 if(mspeed != 0)
@@ -48,7 +48,7 @@ if(mspeed != 0)
 		// apart.
 		if(wtim <= 0)
 		  if(Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y),new Vector2(transform.position.x,transform.position.y)) < dist)
-	        if(M.player.position.y < ydis) if(M.player.position.y > ydis2) // in area
+	        if(M.player.position.y < ytop) if(M.player.position.y > ybot) // in area
 		     {
 		  
     		        // push back away
@@ -106,9 +106,9 @@ if(mspeed != 0)
 
 // y is truncated to int. A result of 1 leaves water, 2 enters it, and any other value keeps the
 // current state.
-int w = M.WaterCheck(transform.position.x,(int)transform.position.y);
- if(w==1) water = 0; // up
- if(w==2) water = 1; // wtr pos 
+int wat = M.WaterCheck(transform.position.x,(int)transform.position.y);
+ if(wat==1) water = 0; // up
+ if(wat==2) water = 1; // wtr pos 
  
  // Gravity pulls down at 15/s until near -9. In water, speed rises at 20/s toward 4, so the enemy
  // floats up.
@@ -123,15 +123,13 @@ int w = M.WaterCheck(transform.position.x,(int)transform.position.y);
   layerMask = ~layerMask; // regular
     
     	// do jump !
-		var fy = transform.position.y + djump*Time.deltaTime*1.2f;
 		// y moves before x, and both are scaled by 1.2, e.g. djump -9 gives 10.8 units/s down.
 		Vector3 posy = transform.position;
-		posy.y = fy;
+		posy.y = transform.position.y + djump*Time.deltaTime*1.2f;
 		transform.position = posy;
 		
-		var fx = transform.position.x + mspeed*Time.deltaTime*1.2f;
 		Vector3 posx = transform.position;
-		posx.x = fx;
+		posx.x = transform.position.x + mspeed*Time.deltaTime*1.2f;
 		transform.position = posx;
 		
  // Cleared each frame, so the bounce next frame reacts only to walls found this frame.
@@ -146,9 +144,8 @@ RaycastHit hit;
  if(djump <= 0)grounded = 3;
  
  // Placing the body 0.005 less than yray above the floor keeps the next down cast touching it.
- var newp = hit.point.y+yray-0.005f;
 	Vector3 pdown = transform.position;
-	pdown.y = newp;
+	pdown.y = hit.point.y+yray-0.005f;
 	transform.position = pdown;
 	
 	// Falling speed is capped at -1 on ground so the body keeps pressing down lightly.
@@ -160,7 +157,7 @@ RaycastHit hit;
 	     // same transform.
 	     if(lasttrans == hit.transform)
 	     {
-	       vel = new Vector3(0,0,0);
+	       vel = Vector3.zero;
 	       vel=hit.transform.position-last;
 	    }
 	    lasttrans = hit.transform;
@@ -170,9 +167,8 @@ RaycastHit hit;
  if(Physics.Linecast(transform.position, new Vector3(transform.position.x,transform.position.y+yray,transform.position.z),out hit, layerMask)) // up
  {
 	// A ceiling hit holds the body yray below it and caps upward speed at 0.2.
-	var up = hit.point.y-yray;
 	Vector3 pup = transform.position;
-	pup.y = up;
+	pup.y = hit.point.y-yray;
 	transform.position = pup;
 	
 		if(djump > 0.2f)
@@ -183,37 +179,33 @@ RaycastHit hit;
  // hitx.
  if(Physics.Linecast(transform.position, new Vector3(transform.position.x+xray,transform.position.y+yray/2,transform.position.z),out hit, layerMask)) // right
  {
-    var right = hit.point.x-xray;
-	Vector3 pright = transform.position;
-	pright.x = right;
-	transform.position = pright;
+	Vector3 phighright = transform.position;
+	phighright.x = hit.point.x-xray;
+	transform.position = phighright;
 	   hitx = 1;
  }
 
  if(Physics.Linecast(transform.position, new Vector3(transform.position.x-xray,transform.position.y+yray/2,transform.position.z),out hit, layerMask)) // left
  {
-    var left = hit.point.x+xray;
-	Vector3 pleft = transform.position;
-	pleft.x = left;
-	transform.position = pleft;
+	Vector3 phighleft = transform.position;
+	phighleft.x = hit.point.x+xray;
+	transform.position = phighleft;
 	   hitx = -1;
  }
 
  if(Physics.Linecast(transform.position, new Vector3(transform.position.x+xray,transform.position.y-yray/2,transform.position.z),out hit, layerMask)) // right
  {
-    var right2 = hit.point.x-xray;
-	Vector3 pright2 = transform.position;
-	pright2.x = right2;
-	transform.position = pright2;
+	Vector3 plowright = transform.position;
+	plowright.x = hit.point.x-xray;
+	transform.position = plowright;
 	   hitx = 1;
  }
 
  if(Physics.Linecast(transform.position, new Vector3(transform.position.x-xray,transform.position.y-yray/2,transform.position.z),out hit, layerMask)) // left
  {
-    var left2 = hit.point.x+xray;
-	Vector3 pleft2 = transform.position;
-	pleft2.x = left2;
-	transform.position = pleft2;
+	Vector3 plowleft = transform.position;
+	plowleft.x = hit.point.x+xray;
+	transform.position = plowleft;
 	   hitx = -1;
  }
 		
