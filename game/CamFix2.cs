@@ -20,10 +20,8 @@ public float iny = 8f ;
  if ( !( ( M.player.position.x <= ( transform.position.x - inx ) ) ) )
  if ( !( ( M.player.position.x >= ( transform.position.x + inx ) ) ) ) {
   Vector3 camPos = M.MainCamera.position;
-float newX = transform.position.x ;
- camPos.x = newX;
-  Vector3 newPos = camPos;
-M.MainCamera.position = newPos ;
+ camPos.x = transform.position.x ;
+M.MainCamera.position = camPos ;
   M.overstop = 2;
  }
  
@@ -34,10 +32,8 @@ M.MainCamera.position = newPos ;
  if ( !( ( M.player.position.y <= ( transform.position.y - iny ) ) ) )
  if ( !( ( M.player.position.y >= ( transform.position.y + iny ) ) ) ) {
  Vector3 camPos = M.MainCamera.position;
-float newY = transform.position.y ;
- camPos.y = newY;
-  Vector3 newPos = camPos;
- M.MainCamera.position = newPos;
+ camPos.y = transform.position.y ;
+ M.MainCamera.position = camPos;
   M.overstop = 2;
   }
  
@@ -50,16 +46,12 @@ float newY = transform.position.y ;
  if ( !( ( M.player.position.x <= ( transform.position.x - inx ) ) ) )
  if ( !( ( M.player.position.x >= ( transform.position.x + inx ) ) ) ) {
   Vector3 camPosY = M.MainCamera.position;
-float newY = transform.position.y ;
-camPosY.y = newY;
-  Vector3 newPosY = camPosY;
- M.MainCamera.position = newPosY;
+camPosY.y = transform.position.y ;
+ M.MainCamera.position = camPosY;
   // Re-reads the camera position so the x write keeps the y just set.
   Vector3 camPosX = M.MainCamera.position;
-float newX = transform.position.x ;
- camPosX.x = newX;
-Vector3 newPosX = camPosX;
- M.MainCamera.position = newPosX;
+ camPosX.x = transform.position.x ;
+ M.MainCamera.position = camPosX;
   M.overstop = 2;
  }
  }
