@@ -12,14 +12,8 @@ public class CoinGet : MonoBehaviour
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }
-        float x1 = M.player.position.x;
-        float y1 = M.player.position.y;
-        float x2 = this.transform.position.x;
-        float y2 = this.transform.position.y;
-        Vector2 v1 = new Vector2(x1, y1);
-        Vector2 v2 = new Vector2(x2, y2);
         // Pickup compares only x and y, ignoring depth, within a radius of about 1.3 units.
-        if ((double) Vector2.Distance(v1, v2) < 1.29999995231628)
+        if (Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y), new Vector2(this.transform.position.x, this.transform.position.y)) < 1.29999995231628)
         {
             M.coins[checked(M.CurrentLevel * 20 + this.id)] = 1;
             M.Effect("poof1", this.transform.position, 0);
