@@ -37,11 +37,10 @@ public class Hook : MonoBehaviour
             M.Animate(M.HerbObject,.75f,.2f,"carrystopped");
 
             // The hero's tilt is half the hook's angle, offset by 270.
-            float playRot = transform.rotation.eulerAngles.z/2+270;
             Quaternion playrot = M.HerbObject.transform.rotation;
-            Vector3 playetempvect = playrot.eulerAngles;
-            playetempvect.z = playRot;
-            playrot.eulerAngles = playetempvect;
+            Vector3 euler = playrot.eulerAngles;
+            euler.z = transform.rotation.eulerAngles.z/2+270;
+            playrot.eulerAngles = euler;
             M.HerbObject.transform.rotation = playrot;
         }
 
@@ -50,11 +49,10 @@ public class Hook : MonoBehaviour
             // wtim = 5 blocks regrabbing for about 0.7 s, at 7 per second.
             M.cani = 0; M.cmov = 0; M.cdir = 0; @is = 0; M.Button1Hold = 3; M.Button1Press = 3; wtim = 5;
             
-            float playRot = 0;
             Quaternion playrot = M.player.rotation;
-            Vector3 playetempvect = playrot.eulerAngles;
-            playetempvect.z = playRot;
-            playrot.eulerAngles = playetempvect;
+            Vector3 euler = playrot.eulerAngles;
+            euler.z = 0;
+            playrot.eulerAngles = euler;
             M.player.rotation = playrot;
             
             M.motor.djump = 23;
