@@ -9,12 +9,11 @@ public class KeepRot2 : MonoBehaviour
     public void Awake ()
     {
         // Sets the z angle once at wake, keeping x and y.
-        int angleof = angle;
-        Quaternion rotationof = transform.rotation;
-        Vector3 tempVectorof = rotationof.eulerAngles;
-        tempVectorof.z = angleof;
-        rotationof.eulerAngles = tempVectorof;
-        transform.rotation = rotationof;
+        Quaternion rot = transform.rotation;
+        Vector3 euler = rot.eulerAngles;
+        euler.z = angle;
+        rot.eulerAngles = euler;
+        transform.rotation = rot;
         krot = transform.rotation;
     }
 
