@@ -27,21 +27,21 @@ public class MusPlayScript : MonoBehaviour {
 
 			// A request outside 1..13 keeps the current clip, but playback still stops and
 			// restarts it.
-			if(M.mwish == 1)((M.musey)as AudioSource).audio.clip = mus1;
-			if(M.mwish == 2)((M.musey)as AudioSource).audio.clip = mus2;
-			if(M.mwish == 3)((M.musey)as AudioSource).audio.clip = mus3;
-			if(M.mwish == 4)((M.musey)as AudioSource).audio.clip = mus4;
-			if(M.mwish == 5)((M.musey)as AudioSource).audio.clip = mus5;
-			if(M.mwish == 6)((M.musey)as AudioSource).audio.clip = mus6;
-			if(M.mwish == 7)((M.musey)as AudioSource).audio.clip = mus7;
-			if(M.mwish == 8)((M.musey)as AudioSource).audio.clip = mus8;
-			if(M.mwish == 9)((M.musey)as AudioSource).audio.clip = mus9;
-			if(M.mwish == 10)((M.musey)as AudioSource).audio.clip = mus10;
-			if(M.mwish == 11)((M.musey)as AudioSource).audio.clip = mus11;
-			if(M.mwish == 12)((M.musey)as AudioSource).audio.clip = mus12;
-			if(M.mwish == 13)((M.musey)as AudioSource).audio.clip = mus13;
+			if(M.mwish == 1)M.musey.audio.clip = mus1;
+			if(M.mwish == 2)M.musey.audio.clip = mus2;
+			if(M.mwish == 3)M.musey.audio.clip = mus3;
+			if(M.mwish == 4)M.musey.audio.clip = mus4;
+			if(M.mwish == 5)M.musey.audio.clip = mus5;
+			if(M.mwish == 6)M.musey.audio.clip = mus6;
+			if(M.mwish == 7)M.musey.audio.clip = mus7;
+			if(M.mwish == 8)M.musey.audio.clip = mus8;
+			if(M.mwish == 9)M.musey.audio.clip = mus9;
+			if(M.mwish == 10)M.musey.audio.clip = mus10;
+			if(M.mwish == 11)M.musey.audio.clip = mus11;
+			if(M.mwish == 12)M.musey.audio.clip = mus12;
+			if(M.mwish == 13)M.musey.audio.clip = mus13;
 			
-			((M.musey)as AudioSource).loop = true;
+			M.musey.loop = true;
 			M.musey.Play();
 			
 		}
