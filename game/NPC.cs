@@ -23,48 +23,47 @@ public class NPC : MonoBehaviour {
 	public virtual void Awake () {
 		ani = transform.FindChild(aniname).gameObject;
 		Quaternion oldrot = ani.transform.rotation;
-		int y = 137;
+		int yaw = 137;
 		Quaternion rot = ani.transform.rotation;
-		Vector3 newRotation = rot.eulerAngles;
-		newRotation.y = y;
-		rot.eulerAngles = newRotation;
+		Vector3 euler = rot.eulerAngles;
+		euler.y = yaw;
+		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		righty = ani.transform.rotation;
-		y = -137;
+		yaw = -137;
 		rot = ani.transform.rotation;
-		newRotation = rot.eulerAngles;
-		newRotation.y = y;
-		rot.eulerAngles = newRotation;
+		euler = rot.eulerAngles;
+		euler.y = yaw;
+		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		lefty = ani.transform.rotation;
 		
 		ani.transform.rotation = oldrot;
 
-		y = 180;
+		yaw = 180;
 		rot = ani.transform.rotation;
-		newRotation = rot.eulerAngles;
-		newRotation.y = y;
-		rot.eulerAngles = newRotation;
+		euler = rot.eulerAngles;
+		euler.y = yaw;
+		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		fronty = ani.transform.rotation;
-		y = 0;
+		yaw = 0;
 		rot = ani.transform.rotation;
-		newRotation = rot.eulerAngles;
-		newRotation.y = y;
-		rot.eulerAngles = newRotation;
+		euler = rot.eulerAngles;
+		euler.y = yaw;
+		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		backy = ani.transform.rotation;
 		ani.transform.rotation = oldrot;
 		M.Animate(ani,.2f,.2f,"stopped");
 	}
 	public virtual void Update () {
-		bool t =true;
 		// dir 1 turns toward righty and 0 toward lefty. Any other value leaves the facing alone.
 		if(dir==1)ani.transform.rotation=Quaternion.Lerp(ani.transform.rotation,righty,10*Time.deltaTime);
 		if(dir==0)ani.transform.rotation=Quaternion.Lerp(ani.transform.rotation,lefty,10*Time.deltaTime);
 		// The prompt shows only while grounded and strictly between dist/4 and dist from the
 		// player in x and y. With dist 4.5 that is 1.125 to 4.5.
-		if(M.motor.grounded==t )if(!(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y), new Vector2(transform.position.x, transform.position.y))>=dist))if(!(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y), new Vector2(transform.position.x, transform.position.y))<=dist/4))
+		if(M.motor.grounded )if(!(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y), new Vector2(transform.position.x, transform.position.y))>=dist))if(!(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.y), new Vector2(transform.position.x, transform.position.y))<=dist/4))
 		{
 			if(!(M.player.position.x<=transform.position.x+1) && M.dir==0){
 				M.bgtimer = 4;
@@ -96,18 +95,16 @@ public class NPC : MonoBehaviour {
 			// becomes 48 and x 51 becomes 52; exactly 50 is not moved.
 			if(!(M.player.position.x<=nogox-2))if(!(M.player.position.x>=nogox))
 			{
-				float x = nogox-2;
-				Vector3 newPosition = M.player.position;
-				newPosition.x = x;
-				M.player.position = newPosition;
+				Vector3 pos = M.player.position;
+				pos.x = nogox-2;
+				M.player.position = pos;
 				M.mspeed = 0;
 			}
 			if(!(M.player.position.x>=nogox+2))if(!(M.player.position.x<=nogox))
 			{
-				float x = nogox+2;
-				Vector3 newPosition = M.player.position;
-				newPosition.x = x;
-				M.player.position = newPosition;
+				Vector3 pos = M.player.position;
+				pos.x = nogox+2;
+				M.player.position = pos;
 				M.mspeed = 0;
 			}
 		}
