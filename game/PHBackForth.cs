@@ -22,15 +22,14 @@ public class PHBackForth : MonoBehaviour {
 	}
 
 	public virtual void FixedUpdate () {
-		bool t =true;
 		// Set up once, on the first physics step rather than in Awake. An offset p2 is added to
 		// the position at that moment.
 		if(setted==0){
-			if(p1objpos==t){
+			if(p1objpos){
 				p1 = transform.position;
 				moveto=2;
 			}
-			if(p2isoffset==t)
+			if(p2isoffset)
 				p2=transform.position+p2;
 			setted=1;
 		}
