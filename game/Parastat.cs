@@ -14,16 +14,14 @@ public class Parastat : MonoBehaviour {
 	/// </summary>
 	public virtual void LateUpdate () {
 		if(sx!=0){
-			float x = M.MainCamera.position.x/sx+xoff;
-			Vector3 newPosition = transform.position;
-			newPosition.x = x;
-			transform.position = newPosition;
+			Vector3 pos = transform.position;
+			pos.x = M.MainCamera.position.x/sx+xoff;
+			transform.position = pos;
 		}
 		if(sy!=0){
-			float x = M.MainCamera.position.y/sy+yoff;
-			Vector3 newPosition = transform.position;
-			newPosition.y = x;
-			transform.position = newPosition;
+			Vector3 pos = transform.position;
+			pos.y = M.MainCamera.position.y/sy+yoff;
+			transform.position = pos;
 		}
 	}
 	virtual public void Main () {}
