@@ -24,8 +24,8 @@ public class Picky : MonoBehaviour {
 		GameObject[]ignore=null;
 		// Searched and reapplied every frame, so objects tagged later are ignored too.
 		ignore = GameObject.FindGameObjectsWithTag("IgnoreMe");
-		foreach(GameObject ua in ignore){
-			Physics.IgnoreCollision(ua.collider, transform.collider);
+		foreach(GameObject obj in ignore){
+			Physics.IgnoreCollision(obj.collider, transform.collider);
 		}
 		// A nonzero goheight holds djump at it. On the third Update velocity becomes govel, then
 		// goheight and thruw are cleared.
@@ -37,10 +37,9 @@ public class Picky : MonoBehaviour {
 			goheight=0;
 			thruw=0;
 		}
-		int t =0;
 		Vector3 newPosition = transform.position;
 		// Keeps the object on the z = 0 plane.
-		newPosition.z = t;
+		newPosition.z = 0;
 		 transform.position =newPosition;
 
 		Physics.IgnoreCollision(M.player.collider, collider);
@@ -52,9 +51,9 @@ public class Picky : MonoBehaviour {
 			// On pickup, motion is zeroed and platform carrying is turned off so no platform
 			// velocity is kept. It is turned back on whenever something else, or nothing, is
 			// carried.
-			mot.movement.velocity=new Vector3(0,0,0);
+			mot.movement.velocity=Vector3.zero;
 			mot.movingPlatform.enabled=false;
-			mot.movingPlatform.platformVelocity=new Vector3(0,0,0);
+			mot.movingPlatform.platformVelocity=Vector3.zero;
 			mot.movingPlatform.activePlatform=null;
 		}
 		if(M.carry!=transform)
@@ -65,9 +64,8 @@ public class Picky : MonoBehaviour {
 		RaycastHit hit;
 		if(Physics.Linecast(transform.position, new Vector3(transform.position.x+xray,transform.position.y,transform.position.z), out hit, layerMask))
 		{
-			float newY = hit.point.x-xray;
 			Vector3 pos = transform.position;
-			pos.x = newY;
+			pos.x = hit.point.x-xray;
 			transform.position = pos;
 			// hitx is set only when moving into the wall faster than 0.5. The x speed then
 			// reverses, scaled by bounce: 4 becomes -2.8 at 0.7.
@@ -77,9 +75,8 @@ public class Picky : MonoBehaviour {
 		
 		if(Physics.Linecast(transform.position, new Vector3(transform.position.x-xray,transform.position.y,transform.position.z), out hit, layerMask))
 		{
-			float newY = hit.point.x+xray;
 			Vector3 pos = transform.position;
-			pos.x = newY;
+			pos.x = hit.point.x+xray;
 			transform.position = pos;
 			if(!(mot.movement.velocity.x>=-0.5f))
 				hitx=-1;
