@@ -18,10 +18,10 @@ public void Update () {
 	goal = transform.position;
 	
 	
-	Quaternion angleo;
-	angleo = transform.rotation;
-	angleo.eulerAngles = new Vector3(angleo.eulerAngles.x, angleo.eulerAngles.y, angle);
-	transform.rotation = angleo;
+	Quaternion rot;
+	rot = transform.rotation;
+	rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, angle);
+	transform.rotation = rot;
 	transform.Translate(spd * Time.deltaTime,0,0);
 
 	// Linecasts against every layer except 8. goal holds the position from before this frame's
