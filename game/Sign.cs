@@ -6,8 +6,7 @@ public class Sign : MonoBehaviour {
 
 public void Update () { 
    
-    bool playerGround = true;
-    if (M.motor.grounded == playerGround) {
+    if (M.motor.grounded) {
       float dist = Vector2.Distance(new Vector2(M.player.position.x,M.player.position.y),new Vector2(transform.position.x,transform.position.y));
       // Only shows while grounded, near, with no scripted dialogue, and when the text box timer is
       // nearly out. Resetting it to 6 each frame keeps the sign text up.
