@@ -9,10 +9,9 @@ public class StayStraight : MonoBehaviour
 /// </summary>
 public void FixedUpdate()
 {
-	float deg = 0;
 	var rot= transform.rotation;
 	var angles = rot.eulerAngles;
-	angles.z=deg;
+	angles.z=0;
 	rot.eulerAngles = angles;
 	transform.rotation=rot;	
 }
