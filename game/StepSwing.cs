@@ -45,7 +45,6 @@ public void Update ()
 	transform.rotation = Quaternion.Lerp (transform.rotation, gorot, Time.deltaTime*fspd);
 
 
-	float delta = Quaternion.Angle(transform.rotation,gorot);
 	
 	// Once this is no longer the last platform, it eases back to rot0, and diff makes fspd halve
 	// only once per departure.
@@ -67,7 +66,6 @@ public void Update ()
 		{
 			dir = 1;
 			gorot = rot2;
-			delta = 5;
 			diff = 0;
 		}
 		
@@ -75,7 +73,6 @@ public void Update ()
 		{
 			dir = 0;
 			gorot = rot1;
-			delta = 5;
 			diff = 0;
 		}
 	}
