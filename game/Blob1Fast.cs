@@ -69,34 +69,30 @@ public class Blob1Fast : MonoBehaviour
 		// Each facing is captured by writing the yaw to the model and reading it back. The
 		// original rotation is restored afterwards.
 		Quaternion originalRotation = ani.transform.rotation;
-		int rightAngle = 125;
 		Quaternion rightRotation = ani.transform.rotation;
 		Vector3 rightEuler = rightRotation.eulerAngles;
-		float rightY = (float)(rightEuler.y = rightAngle);
-		Vector3 rightEulerResult = rightRotation.eulerAngles = rightEuler;
-		Quaternion rightResult = ani.transform.rotation = rightRotation;
+		rightEuler.y = 125;
+		rightRotation.eulerAngles = rightEuler;
+		ani.transform.rotation = rightRotation;
 		righty = ani.transform.rotation;
-		int leftAngle = -125;
 		Quaternion leftRotation = ani.transform.rotation;
 		Vector3 leftEuler = leftRotation.eulerAngles;
-		float leftY = (float)(leftEuler.y = leftAngle);
-		Vector3 leftEulerResult = leftRotation.eulerAngles = leftEuler;
-		Quaternion leftResult = ani.transform.rotation = leftRotation;
+		leftEuler.y = -125;
+		leftRotation.eulerAngles = leftEuler;
+		ani.transform.rotation = leftRotation;
 		lefty = ani.transform.rotation;
 		ani.transform.rotation = originalRotation;
-		int frontAngle = 180;
 		Quaternion frontRotation = ani.transform.rotation;
 		Vector3 frontEuler = frontRotation.eulerAngles;
-		float frontY = (float)(frontEuler.y = frontAngle);
-		Vector3 frontEulerResult = frontRotation.eulerAngles = frontEuler;
-		Quaternion frontResult = ani.transform.rotation = frontRotation;
+		frontEuler.y = 180;
+		frontRotation.eulerAngles = frontEuler;
+		ani.transform.rotation = frontRotation;
 		fronty = ani.transform.rotation;
-		int backAngle = 0;
 		Quaternion backRotation = ani.transform.rotation;
 		Vector3 backEuler = backRotation.eulerAngles;
-		float backY = (float)(backEuler.y = backAngle);
-		Vector3 backEulerResult = backRotation.eulerAngles = backEuler;
-		Quaternion backResult = ani.transform.rotation = backRotation;
+		backEuler.y = 0;
+		backRotation.eulerAngles = backEuler;
+		ani.transform.rotation = backRotation;
 		backy = ani.transform.rotation;
 		ani.transform.rotation = originalRotation;
 	}
@@ -106,14 +102,12 @@ public class Blob1Fast : MonoBehaviour
 		GameObject[] ignoreList = null;
 		ignoreList = GameObject.FindGameObjectsWithTag("IgnoreMe");
 		int index = 0;
-		GameObject[] ignoreObjects = ignoreList;
-		int count = ignoreObjects.Length;
-		while (index < count)
+		while (index < ignoreList.Length)
 		{
 			// Skip self, since IgnoreCollision needs two different colliders.
-			if ((UnityEngine.Object)transform.gameObject != (UnityEngine.Object)ignoreObjects[index])
+			if (transform.gameObject != ignoreList[index])
 			{
-				Physics.IgnoreCollision(ignoreObjects[index].collider, transform.collider);
+				Physics.IgnoreCollision(ignoreList[index].collider, transform.collider);
 			}
 			index++;
 		}
@@ -122,10 +116,9 @@ public class Blob1Fast : MonoBehaviour
 		{
 			if (!(transform.position.x > M.player.position.x + 25))
 			{
-				int zeroDepth = 0;
 				Vector3 flatPosition = transform.position;
-				float depth = (float)(flatPosition.z = zeroDepth);
-				Vector3 flatResult = transform.position = flatPosition;
+				flatPosition.z = 0;
+				transform.position = flatPosition;
 				if (cmov == 0)
 				{
 					if (mspeed == 0)
@@ -176,7 +169,7 @@ public class Blob1Fast : MonoBehaviour
 						dir = 0;
 					}
 				}
-				if ((UnityEngine.Object)activePlatform != (UnityEngine.Object)null)
+				if (activePlatform != null)
 				{
 					Vector3 newGlobalPoint = activePlatform.TransformPoint(activeLocalPlatformPoint);
 					Vector3 platformDelta = newGlobalPoint - activeGlobalPlatformPoint;
@@ -191,14 +184,14 @@ public class Blob1Fast : MonoBehaviour
 				// Move, sets it again only while still standing on one. The check below then
 				// records the contact point for next frame's carry.
 				activePlatform = null;
-				motor.Move(new Vector3(mspeed * 15 * Time.deltaTime, jumpy * Time.deltaTime * 1.2f, (float)0));
+				motor.Move(new Vector3(mspeed * 15 * Time.deltaTime, jumpy * Time.deltaTime * 1.2f, 0));
 				// Gravity is 20 per second squared, capped at a fall speed of -15 before the 1.2
 				// scale in Move.
 				if (!(jumpy <= -15))
 				{
 					jumpy -= 20 * Time.deltaTime;
 				}
-				if ((UnityEngine.Object)activePlatform != (UnityEngine.Object)null)
+				if (activePlatform != null)
 				{
 					activeGlobalPlatformPoint = transform.position;
 					activeLocalPlatformPoint = activePlatform.InverseTransformPoint(transform.position);
@@ -453,10 +446,9 @@ public class Blob1Fast : MonoBehaviour
 				{
 					// Snap back so the centre stays xray from the wall. For example, a wall hit at
 					// x = 10 with xray 0.8 puts x at 9.2.
-					float blockedRightX = hitInfo.point.x - xray;
 					Vector3 rightPosition = transform.position;
-					float rightX = (float)(rightPosition.x = blockedRightX);
-					Vector3 rightResult = transform.position = rightPosition;
+					rightPosition.x = hitInfo.point.x - xray;
+					transform.position = rightPosition;
 					if (dir == 1)
 					{
 						hitx = 1;
@@ -464,10 +456,9 @@ public class Blob1Fast : MonoBehaviour
 				}
 				if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray, transform.position.y, transform.position.z), out hitInfo, layerMask))
 				{
-					float blockedLeftX = hitInfo.point.x + xray;
 					Vector3 leftPosition = transform.position;
-					float leftX = (float)(leftPosition.x = blockedLeftX);
-					Vector3 leftResult = transform.position = leftPosition;
+					leftPosition.x = hitInfo.point.x + xray;
+					transform.position = leftPosition;
 					if (dir == 0)
 					{
 						hitx = -1;
@@ -517,7 +508,7 @@ public class Blob1Fast : MonoBehaviour
 	{
 		M.Animate(ani, 0.4f, 0.2f, "ouch");
 		hp -= 20 * Time.deltaTime;
-		transform.Rotate((float)0, 800 * Time.deltaTime, (float)0);
+		transform.Rotate(0, 800 * Time.deltaTime, 0);
 		mspeed = 0;
 		jumpy = 0.0001f;
 		if (!(hp >= -6))
