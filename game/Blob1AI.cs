@@ -14,7 +14,7 @@ public virtual void Awake () {
 up = Random.Range(0,3);
 
 motor = (CharacterMotor)transform.GetComponent("CharacterMotor");
-Quaternion n = ani.transform.rotation;
+Quaternion startrot = ani.transform.rotation;
 Quaternion rot = ani.transform.rotation;
 Vector3 euler = rot.eulerAngles;
 euler.y = 125;
@@ -33,7 +33,7 @@ ani.transform.rotation = rot;
 
 lefty = ani.transform.rotation;
 
-ani.transform.rotation = n;
+ani.transform.rotation = startrot;
 
 rot = ani.transform.rotation;
 euler = rot.eulerAngles;
@@ -51,7 +51,7 @@ ani.transform.rotation = rot;
 
 backy = ani.transform.rotation;
 
-ani.transform.rotation = n;
+ani.transform.rotation = startrot;
 }
 
 public Quaternion lefty;
@@ -85,9 +85,9 @@ Physics.IgnoreCollision(ignores[x].collider, transform.collider);}
 
 
 // WaterCheck result 1 leaves water, 2 enters it; other values keep the last state.
-int vant = M.WaterCheck(transform.position.x, (int)transform.position.y);
-if(vant == 1){water  = 0;}
-if(vant == 2){water  = 1;}
+int wat = M.WaterCheck(transform.position.x, (int)transform.position.y);
+if(wat == 1){water  = 0;}
+if(wat == 2){water  = 1;}
 if(water == 0)
 {
 	motor.movement.gravity = 20;
@@ -375,24 +375,24 @@ if(wallkill > 0){wallkill -= 1;}
 int layerMask = 1 << 8;
 layerMask = ~layerMask;
 hitx = 0;
-	RaycastHit DetectWall;
+	RaycastHit hit;
 
 // Each probe pushes the blob back to xray or yray from the hit point, keeping it out of solids.
-if (Physics.Linecast(transform.position, new Vector3(transform.position.x + xray, transform.position.y, transform.position.z) , out DetectWall, layerMask))
+if (Physics.Linecast(transform.position, new Vector3(transform.position.x + xray, transform.position.y, transform.position.z) , out hit, layerMask))
 {
 
 pos = transform.position;
-pos.x = DetectWall.point.x - xray;
+pos.x = hit.point.x - xray;
 transform.position = pos;
 wallkill +=1;
 				if(dir == 1){hitx = 1;}
 }
 
-if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray, transform.position.y, transform.position.z) , out DetectWall, layerMask))
+if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray, transform.position.y, transform.position.z) , out hit, layerMask))
 {
 
 pos = transform.position;
-pos.x = DetectWall.point.x + xray;
+pos.x = hit.point.x + xray;
 transform.position = pos;
 				if(dir == 0){hitx = -1;}
 	wallkill +=1;
@@ -407,7 +407,7 @@ up = 0;
 if(dir == 1 && motor.grounded)
 {
 // A diagonal probe that finds nothing ahead and below means a ledge, so the blob turns around.
-if(!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x + 1.5f, transform.position.y - 1.8f, transform.position.z) , out DetectWall, layerMask))
+if(!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x + 1.5f, transform.position.y - 1.8f, transform.position.z) , out hit, layerMask))
 {
 fground  = 1;
 
@@ -417,7 +417,7 @@ fground  = 1;
 
 if(dir == 0 && motor.grounded)
 {
-if(!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x - 1.5f, transform.position.y - 1.8f, transform.position.z) , out DetectWall, layerMask))
+if(!Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z), new Vector3(transform.position.x - 1.5f, transform.position.y - 1.8f, transform.position.z) , out hit, layerMask))
 {
 
 fground  = -1;
@@ -426,20 +426,20 @@ fground  = -1;
 }
 }
 
-if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y + yray, transform.position.z) , out DetectWall, layerMask))
+if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y + yray, transform.position.z) , out hit, layerMask))
 {
 
 pos = transform.position;
-pos.y = DetectWall.point.y - yray;
+pos.y = hit.point.y - yray;
 transform.position = pos;
 wallkill +=1;
 }
 
-if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y - yray, transform.position.z) , out DetectWall, layerMask))
+if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y - yray, transform.position.z) , out hit, layerMask))
 {
 
 pos = transform.position;
-pos.y = DetectWall.point.y + yray;
+pos.y = hit.point.y + yray;
 transform.position = pos;
 wallkill +=1;
 }
