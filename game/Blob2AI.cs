@@ -49,42 +49,42 @@ public class Blob2AI : MonoBehaviour {
 
     
 // Cache the four facing rotations from the model's start pose. Righty and lefty are yaw 160 and
-// -160, turned partly toward the camera. Pasty is restored between the passes so each one starts
+// -160, turned partly toward the camera. Startrot is restored between the passes so each one starts
 // from the same pose, and the model ends unrotated.
-Quaternion pasty = ani.transform.rotation;
+Quaternion startrot = ani.transform.rotation;
         int turn = 160;
-        Quaternion tq = ani.transform.rotation;
-        Vector3 te = tq.eulerAngles;
-        te.y = turn;
-        tq.eulerAngles = te;
-        ani.transform.rotation = tq;
+        Quaternion rot = ani.transform.rotation;
+        Vector3 euler = rot.eulerAngles;
+        euler.y = turn;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         righty = ani.transform.rotation;
 
         turn = -160;
-        tq = ani.transform.rotation;
-        te = tq.eulerAngles;
-        te.y = turn;
-        tq.eulerAngles = te;
-        ani.transform.rotation = tq;
+        rot = ani.transform.rotation;
+        euler = rot.eulerAngles;
+        euler.y = turn;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         lefty = ani.transform.rotation;
-ani.transform.rotation = pasty;
+ani.transform.rotation = startrot;
 
         turn = 180;
-        tq = ani.transform.rotation;
-        te = tq.eulerAngles;
-        te.y = turn;
-        tq.eulerAngles = te;
-        ani.transform.rotation = tq;
+        rot = ani.transform.rotation;
+        euler = rot.eulerAngles;
+        euler.y = turn;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         fronty = ani.transform.rotation;
 
         turn = 0;
-        tq = ani.transform.rotation;
-        te = tq.eulerAngles;
-        te.y = turn;
-        tq.eulerAngles = te;
-        ani.transform.rotation = tq;
+        rot = ani.transform.rotation;
+        euler = rot.eulerAngles;
+        euler.y = turn;
+        rot.eulerAngles = euler;
+        ani.transform.rotation = rot;
         backy = ani.transform.rotation;
-        ani.transform.rotation = pasty;
+        ani.transform.rotation = startrot;
 
     }
 
@@ -101,24 +101,23 @@ ani.transform.rotation = pasty;
 
 
             }
-        int z = 0;
-        Vector3 o = transform.position;
+        Vector3 pos = transform.position;
 
-        o.z = z;
-        transform.position = o;
+        pos.z = 0;
+        transform.position = pos;
 
-        int water = M.WaterCheck(transform.position.x,(int) transform.position.y);
-        if (water == 1)
+        int wat = M.WaterCheck(transform.position.x,(int) transform.position.y);
+        if (wat == 1)
             this.water = 0;
-        if (water == 2)
+        if (wat == 2)
             this.water = 1;
 
-        float ground;
-        ground = 0;
+        float wscale;
+        wscale = 0;
         if (this.water == 0)
-            ground = 1;
+            wscale = 1;
         if (this.water == 1)
-            ground = 0.7f;
+            wscale = 0.7f;
 
 
 
@@ -126,8 +125,8 @@ ani.transform.rotation = pasty;
         // Gravity stops adding below -9, so that is the fall speed limit. Water multiplies gravity
         // and horizontal speed by 0.7.
         if (djump >= -9)
-            djump = djump - 25 * Time.deltaTime * ground;
-        transform.Translate((mspeed) * Time.deltaTime * 10 * ground, (djump) * Time.deltaTime * 1.2f, 0);
+            djump = djump - 25 * Time.deltaTime * wscale;
+        transform.Translate((mspeed) * Time.deltaTime * 10 * wscale, (djump) * Time.deltaTime * 1.2f, 0);
         // Vel is applied as a raw offset each frame, with no deltaTime, because it is already a
         // per-frame platform displacement.
         transform.Translate(vel);
@@ -482,7 +481,7 @@ ani.transform.rotation = pasty;
         if (grounded > 0)
             grounded = grounded - 1;
         // No platform motion carries the blob unless the ray below finds the same one again.
-        vel = new Vector3((float) 0, (float) 0, (float) 0);
+        vel = Vector3.zero;
         // Downward ray snaps the feet to the hit point, kept 0.005 above it so the same ray still
         // hits next frame and grounded stays set.
         if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y - yray, transform.position.z), out hit, Layers)) {
@@ -491,9 +490,8 @@ ani.transform.rotation = pasty;
             if (djump <= 0)
                 grounded = 3;
             // Worked example: hit at y=2.0 with yray 0.6 puts the body at y=2.595.
-            float pos = hit.point.y + yray - 0.005f;
             Vector3 posn = transform.position;
-            posn.y = pos;
+            posn.y = hit.point.y + yray - 0.005f;
             transform.position = posn;
             if (djump < -1)
                 djump = -1;
@@ -511,9 +509,8 @@ ani.transform.rotation = pasty;
         }
 
         if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y + yray, transform.position.z), out hit, Layers)) {
-            float pos = hit.point.y - yray;
             Vector3 posn = transform.position;
-            posn.y = pos;
+            posn.y = hit.point.y - yray;
             transform.position = posn;
             if (djump >= 0.2f)
                 djump = 0.2f;
@@ -522,9 +519,8 @@ ani.transform.rotation = pasty;
 
         }
         if (Physics.Linecast(transform.position, new Vector3(transform.position.x + xray, transform.position.y, transform.position.z), out hit, Layers)) {
-            float pos = hit.point.x - xray;
             Vector3 posn = transform.position;
-            posn.x = pos;
+            posn.x = hit.point.x - xray;
             transform.position = posn;
             hitx = 1;
             wallkill = wallkill + 1;
@@ -532,9 +528,8 @@ ani.transform.rotation = pasty;
 
         }
         if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray, transform.position.y, transform.position.z), out hit, Layers)) {
-            float pos = hit.point.x + xray;
             Vector3 posn = transform.position;
-            posn.x = pos;
+            posn.x = hit.point.x + xray;
             transform.position = posn;
             hitx = -1;
             wallkill = wallkill + 1;
