@@ -43,15 +43,13 @@ public class Roller : MonoBehaviour {
 			// 30 degrees per second per unit of speed, so at 8 it turns 240 degrees a second.
 			transform.Rotate(0,0,30*Time.deltaTime*mspeed*-1);
 		}
-		float newX = transform.position.x+mspeed*Time.deltaTime;
 		Vector3 pos = transform.position;
-		pos.x = newX;
+		pos.x = transform.position.x+mspeed*Time.deltaTime;
 		transform.position = pos;
 		// Gravity of 20 per second, down to -14.
 		if(!(djump<=-14))djump -= Time.deltaTime*20;
-		float newY = transform.position.y+djump*Time.deltaTime*1;
 		pos = transform.position;
-		pos.y = newY;
+		pos.y = transform.position.y+djump*Time.deltaTime*1;
 		transform.position = pos;
 		
 		int layerMask = 1 << 8;layerMask = ~layerMask;
@@ -60,7 +58,7 @@ public class Roller : MonoBehaviour {
 		if(grounded>0)grounded--;
 		// Cleared before the ground cast, so leaving the ground stops slope speed-up on the next
 		// frame.
-		normal = new Vector3(0,0,0);
+		normal = Vector3.zero;
 	
 	
 		if(Physics.Linecast(transform.position, new Vector3(transform.position.x,transform.position.y-yray,transform.position.z), out hit, layerMask))
@@ -70,17 +68,16 @@ public class Roller : MonoBehaviour {
 			if(!(djump>0))
 				grounded=3;
 			// Snapped just under yray above the hit so the next cast still reaches the ground.
-			float newY2 = hit.point.y+yray-.005f;
-			Vector3 pos2 = transform.position;
-			pos2.y = newY2;
-			transform.position = pos2;
+			Vector3 snap = transform.position;
+			snap.y = hit.point.y+yray-.005f;
+			transform.position = snap;
 			// Falling speed is limited to -1 on the ground so it stays pressed down.
 			if(!(djump>=-1)) djump=-1;
 			// vel is set only when the ground is the same object as last frame, to how far it
 			// moved since then.
 			if(lasttrans==hit.transform)
 				{
-					vel = new Vector3(0,0,0);
+					vel = Vector3.zero;
 					vel = hit.transform.position-last;
 				}
 				lasttrans=hit.transform;
@@ -89,28 +86,25 @@ public class Roller : MonoBehaviour {
 		}
 		if(Physics.Linecast(transform.position, new Vector3(transform.position.x,transform.position.y+yray,transform.position.z), out hit, layerMask))
 		{
-			float newY2 = hit.point.y-yray;
-			Vector3 pos2 = transform.position;
-			pos2.y = newY2;
-			transform.position = pos2;
+			Vector3 snap = transform.position;
+			snap.y = hit.point.y-yray;
+			transform.position = snap;
 			if(!(djump<=0.2f))djump=0.2f;
 			wallkill2++;
 		}
 		if(Physics.Linecast(transform.position, new Vector3(transform.position.x+xray,transform.position.y,transform.position.z), out hit, layerMask))
 		{
-			float newX2 = hit.point.x-xray;
-			Vector3 pos2 = transform.position;
-			pos2.x = newX2;
-			transform.position = pos2;
+			Vector3 snap = transform.position;
+			snap.x = hit.point.x-xray;
+			transform.position = snap;
 			hitx=1;
 			wallkill++;
 		}
 		if(Physics.Linecast(transform.position, new Vector3(transform.position.x-xray,transform.position.y,transform.position.z), out hit, layerMask))
 		{
-			float newX2 = hit.point.x+xray;
-			Vector3 pos2 = transform.position;
-			pos2.x = newX2;
-			transform.position = pos2;
+			Vector3 snap = transform.position;
+			snap.x = hit.point.x+xray;
+			transform.position = snap;
 			hitx=-1;
 		wallkill++;
 		}
