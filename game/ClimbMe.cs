@@ -14,15 +14,15 @@ public class ClimbMe : MonoBehaviour
     /// left as it was.
     /// </summary>
     public virtual void Awake (){
-        Quaternion oldrot  = new Quaternion() ;
-        oldrot = transform.rotation;
+        Quaternion startrot  = new Quaternion() ;
+        startrot = transform.rotation;
         Quaternion rot = transform.rotation;
         Vector3 angles = rot.eulerAngles;
         angles.y =  0 ;
         rot.eulerAngles = angles;
         transform.rotation = rot;
         backy = transform.rotation;
-        transform.rotation = oldrot;
+        transform.rotation = startrot;
     }
 
     public virtual void Main (){

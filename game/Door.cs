@@ -25,14 +25,14 @@ public class Door : MonoBehaviour
         closed = transform.FindChild("DoorClosed");
         opened = transform.FindChild("DoorOpen");
         // Stores the door's rotation with yaw set to 0 as backy, then restores the real rotation.
-        var svrot = transform.rotation;
+        var startrot = transform.rotation;
         Quaternion rota = transform.rotation;
         Vector3 eul = rota.eulerAngles;
         eul.y = 0;
         rota.eulerAngles = eul;
         transform.rotation = rota;
         backy = transform.rotation;
-        transform.rotation = svrot;
+        transform.rotation = startrot;
     }
     public virtual void Update ()
     {

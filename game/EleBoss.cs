@@ -32,7 +32,7 @@ public class EleBoss : MonoBehaviour
        // spawn rotation is restored afterwards.
        ani = transform.FindChild("elof").gameObject;
     anio = ani.transform.FindChild("Bone01").gameObject;
-       Quaternion spawnrot = ani.transform.rotation;
+       Quaternion startrot = ani.transform.rotation;
        int yaw = 117;
        Quaternion rota = ani.transform.rotation;
        Vector3 eul = rota.eulerAngles;
@@ -47,7 +47,7 @@ public class EleBoss : MonoBehaviour
        rota.eulerAngles = eul;
        ani.transform.rotation = rota;
        lefty = ani.transform.rotation;
-       ani.transform.rotation = spawnrot;
+       ani.transform.rotation = startrot;
        yaw = 180;
        rota = ani.transform.rotation;
        eul = rota.eulerAngles;
@@ -62,7 +62,7 @@ public class EleBoss : MonoBehaviour
        rota.eulerAngles = eul;
        ani.transform.rotation = rota;
        backy = ani.transform.rotation;
-       ani.transform.rotation = spawnrot;
+       ani.transform.rotation = startrot;
        hit = GameObject.Find ("HCube2").transform;
     }
     public virtual void Update ()

@@ -48,32 +48,32 @@ public void Awake() {
  ani = transform.gameObject;
 Quaternion startrot = ani.transform.rotation;
 Quaternion rightrot = ani.transform.rotation;
-Vector3 sideeul = rightrot.eulerAngles;
-sideeul.y = 170;
-rightrot.eulerAngles = sideeul;
+Vector3 sideeuler = rightrot.eulerAngles;
+sideeuler.y = 170;
+rightrot.eulerAngles = sideeuler;
 ani.transform.rotation = rightrot;
 righty = ani.transform.rotation;
 	
 	Quaternion leftrot = ani.transform.rotation;
-	sideeul = leftrot.eulerAngles;
-	sideeul.y = -170;
-	leftrot.eulerAngles = sideeul;
+	sideeuler = leftrot.eulerAngles;
+	sideeuler.y = -170;
+	leftrot.eulerAngles = sideeuler;
 	ani.transform.rotation = leftrot;
 	lefty = ani.transform.rotation;
 	
 	ani.transform.rotation = startrot;
 	
 	Quaternion frontrot = ani.transform.rotation;
-	Vector3 fronteul = frontrot.eulerAngles;
-	fronteul.y = 180;
-	frontrot.eulerAngles = fronteul;
+	Vector3 fronteuler = frontrot.eulerAngles;
+	fronteuler.y = 180;
+	frontrot.eulerAngles = fronteuler;
 	ani.transform.rotation = frontrot;
 	fronty = ani.transform.rotation;
 	
 	Quaternion backrot = ani.transform.rotation;
-	Vector3 backeul = backrot.eulerAngles;
-	backeul.y = 0;
-	backrot.eulerAngles = backeul;
+	Vector3 backeuler = backrot.eulerAngles;
+	backeuler.y = 0;
+	backrot.eulerAngles = backeuler;
 	ani.transform.rotation = backrot;
 	backy = ani.transform.rotation;
 

@@ -28,7 +28,7 @@ public class Mook : MonoBehaviour {
 		glow = transform.FindChild("Glow").transform;
 		// Each facing is made by setting only the yaw, reading the rotation back, and restoring
 		// the saved rotation. Awake leaves the model's pose unchanged.
-		var svrot = ani.transform.rotation;
+		var startrot = ani.transform.rotation;
 		
 		var yaw = 160;
 		
@@ -51,7 +51,7 @@ public class Mook : MonoBehaviour {
 		
 		ani.transform.rotation = rot;
 		lefty = ani.transform.rotation;
-		ani.transform.rotation = svrot;
+		ani.transform.rotation = startrot;
 		
 		yaw = 180;
 		
@@ -75,7 +75,7 @@ public class Mook : MonoBehaviour {
 		ani.transform.rotation = rot;
 		backy = ani.transform.rotation;
 		
-		ani.transform.rotation = svrot;
+		ani.transform.rotation = startrot;
 
 	}
 

@@ -18,7 +18,7 @@ public class MusPlayScript : MonoBehaviour {
 	public AudioClip mus13;
 	
 	void Update(){
-		// The clip is switched only when the requested track changes. mis is updated first, so
+		// The clip is switched only when the requested track changes. MusicState is updated first, so
 		// this runs once per request.
 		if(M.mwish != M.MusicState){
 			

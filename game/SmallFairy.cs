@@ -163,17 +163,17 @@ public class SmallFairy : MonoBehaviour
                         M.Animate(ani, 0.4f, 0.2f, "spell");
                         M.Effect("whack1", new Vector3(transform.position.x, transform.position.y+1, transform.position.z), 0);
                         Transform pshot = (Transform)Instantiate(shot1, transform.position, transform.rotation);
-                        Quaternion svrot = new Quaternion();
+                        Quaternion oldrot = new Quaternion();
                         pshot.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                         // The fairy's rotation is saved before LookAt and restored below, so its
                         // own facing is unchanged by the shot.
-                        svrot = transform.rotation;
+                        oldrot = transform.rotation;
                         transform.LookAt(M.player);
                         Shoot shoot = (Shoot)pshot.GetComponent("Shoot");
                         shoot.spd = 7;
                         shoot.angle = M.FindAngle(transform.position.x, transform.position.y, M.player.position.x, M.player.position.y);
                         PlaySFX.Play(M.player, "magic3");
-                        transform.rotation = svrot;
+                        transform.rotation = oldrot;
                     }
                 }
 
