@@ -21,7 +21,7 @@ public class Control : MonoBehaviour
 		// 0. The rotation is restored after each step.
 		motor = transform.GetComponent("CharacterMotor") as CharacterMotor;
 		UnityEngine.Resources.LoadAll("SFX");
-		Quaternion _temp_rot = transform.rotation;
+		Quaternion startRot = transform.rotation;
 		
 		Quaternion rot = transform.rotation;
 		Vector3 euler = rot.eulerAngles;
@@ -36,7 +36,7 @@ public class Control : MonoBehaviour
 		rot.eulerAngles = euler;
 		transform.rotation = rot;
 		lefty = transform.rotation;
-		transform.rotation = _temp_rot;
+		transform.rotation = startRot;
 		
 		rot = transform.rotation;
 		euler = rot.eulerAngles;
@@ -51,7 +51,7 @@ public class Control : MonoBehaviour
 		rot.eulerAngles = euler;
 		transform.rotation = rot;
 		backy = transform.rotation;
-		transform.rotation = _temp_rot;
+		transform.rotation = startRot;
 	}
 	
 	
@@ -1044,24 +1044,24 @@ public class Control : MonoBehaviour
 			motor.inputMoveDirection = new Vector3(M.mspeed + M.gospd, 0, 0);
 			
 			
-			CharacterMotor _obj = null;
-			_obj = M.carry.GetComponent("CharacterMotor") as CharacterMotor;
+			CharacterMotor carryMotor = null;
+			carryMotor = M.carry.GetComponent("CharacterMotor") as CharacterMotor;
 			
-			Picky _obj2 = null;
-			_obj2 = M.carry.GetComponent("Picky") as Picky;
+			Picky picky = null;
+			picky = M.carry.GetComponent("Picky") as Picky;
 			
-			_obj.djump = -0.01f;
+			carryMotor.djump = -0.01f;
 			
-			_obj.enabled = false;
+			carryMotor.enabled = false;
 			
 			// The carried object is positioned using the facing of the model, then its own
 			// rotation is restored; LateUpdate repositions it again after animation.
-			Quaternion temp_curr_rot = M.carry.rotation;
+			Quaternion carryRot = M.carry.rotation;
 			M.carry.rotation = M.HerbObject.transform.rotation;
 			M.carry.position = bone3.transform.position;
-			M.carry.Translate(0, 0.3f + _obj2.cyoff, 0.7f + _obj2.czoff);
+			M.carry.Translate(0, 0.3f + picky.cyoff, 0.7f + picky.czoff);
 			
-			M.carry.rotation = temp_curr_rot;
+			M.carry.rotation = carryRot;
 			
 			if (M.cont == 0 && M.cdir != -4)
 			{
@@ -1074,39 +1074,39 @@ public class Control : MonoBehaviour
 					
 					
 					M.carry.Translate(0, 0.3f, 0.5f);
-					M.carry.rotation = temp_curr_rot;
-					_obj.enabled = true;
+					M.carry.rotation = carryRot;
+					carryMotor.enabled = true;
 					if (M.dir == 0 && M.mspeed != 0)
 					{
-						_obj2.govel = new Vector3(-14, 0, 0);
+						picky.govel = new Vector3(-14, 0, 0);
 					}
 					if (M.dir == 1 && M.mspeed != 0)
 					{
-						_obj2.govel = new Vector3(14, 0, 0);
+						picky.govel = new Vector3(14, 0, 0);
 					}
 					if (M.dir == 0 && M.mspeed == 0)
 					{
-						_obj2.govel = new Vector3(-4, 0, 0);
+						picky.govel = new Vector3(-4, 0, 0);
 					}
 					if (M.dir == 1 && M.mspeed == 0)
 					{
-						_obj2.govel = new Vector3(4, 0, 0);
+						picky.govel = new Vector3(4, 0, 0);
 					}
-					_obj2.goheight = 8;
+					picky.goheight = 8;
 					
 					
 					if ((M.input == "down" || Input.GetButton("down")))
 					{
 						if (M.dir == 0)
 						{
-							_obj2.govel = new Vector3(-3, 0, 0);
+							picky.govel = new Vector3(-3, 0, 0);
 						}
 						
 						if (M.dir == 1)
 						{
-							_obj2.govel = new Vector3(3, 0, 0);
+							picky.govel = new Vector3(3, 0, 0);
 						}
-						_obj2.goheight = 4;
+						picky.goheight = 4;
 					}
 					
 					// An upward throw wins over down and over the default, and it is also forced
@@ -1115,25 +1115,25 @@ public class Control : MonoBehaviour
 					{
 						if (M.dir == 0)
 						{
-							_obj2.govel = new Vector3(-3, 0, 0);
+							picky.govel = new Vector3(-3, 0, 0);
 						}
 						
 						if (M.dir == 1)
 						{
-							_obj2.govel = new Vector3(3, 0, 0);
+							picky.govel = new Vector3(3, 0, 0);
 						}
 						
 						if (M.dir == 0 && M.mspeed != 0)
 						{
-							_obj2.govel = new Vector3(-6, 0, 0);
+							picky.govel = new Vector3(-6, 0, 0);
 						}
 						
 						if (M.dir == 1 && M.mspeed != 0)
 						{
-							_obj2.govel = new Vector3(6, 0, 0);
+							picky.govel = new Vector3(6, 0, 0);
 						}
 						
-						_obj2.goheight = 16;
+						picky.goheight = 16;
 					}
 					
 					M.carry = null;
@@ -1163,22 +1163,22 @@ public class Control : MonoBehaviour
 			if (M.carry != null)
 			{
 				
-				CharacterMotor _obj3 = null;
-				_obj3 = M.carry.GetComponent("CharacterMotor") as CharacterMotor;
+				CharacterMotor carryMotor = null;
+				carryMotor = M.carry.GetComponent("CharacterMotor") as CharacterMotor;
 				
 				
 				
-				_obj3.enabled = true;
-				_obj3.djump = 3;
+				carryMotor.enabled = true;
+				carryMotor.djump = 3;
 				
 				if (M.dir == 1)
 				{
-					_obj3.movement.velocity.x = 3;
+					carryMotor.movement.velocity.x = 3;
 				}
 				
 				if (M.dir == 0)
 				{
-					_obj3.movement.velocity.x = -3;
+					carryMotor.movement.velocity.x = -3;
 				}
 				
 				M.carry = null;
@@ -1411,13 +1411,13 @@ public class Control : MonoBehaviour
 			
 			
 			
-			Picky _obj4 = null;
-			_obj4 = M.carry.GetComponent("Picky") as Picky;
+			Picky picky = null;
+			picky = M.carry.GetComponent("Picky") as Picky;
 			
 			
 			M.carry.rotation = M.HerbObject.transform.rotation;
 			M.carry.position = bone3.transform.position;
-			M.carry.Translate(0, 0.3f + _obj4.cyoff, 0.7f + _obj4.czoff);
+			M.carry.Translate(0, 0.3f + picky.cyoff, 0.7f + picky.czoff);
 			
 			int  po = 0;
 			Quaternion carryRot = M.carry.rotation;
