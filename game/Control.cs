@@ -58,8 +58,6 @@ public class Control : MonoBehaviour
 	// Virtual methods
 	public virtual void Update ()
 	{
-		bool  g = true;
-		
 		if (M.explode >= 1)
 		{
 			
@@ -129,24 +127,21 @@ public class Control : MonoBehaviour
 			}
 			djumped = 0;
 		}
-		float  phy = transform.position.y + goup * Time.deltaTime;
 		Vector3 pos = transform.position;
-		pos.y = phy;
+		pos.y = transform.position.y + goup * Time.deltaTime;
 		transform.position = pos;
 		
 		if (M.blowx != 0)
 		{
-			float  phx = transform.position.x + M.blowx * Time.deltaTime;
 			pos = transform.position;
-			pos.x = phx;
+			pos.x = transform.position.x + M.blowx * Time.deltaTime;
 			transform.position = pos;
 		}
 		
 		if ((M.blowy != 0 && !motor.grounded && grounded2 <= 0))
 		{
-			float  phy1 = transform.position.y + M.blowy * Time.deltaTime;
 			pos = transform.position;
-			pos.y = phy1;
+			pos.y = transform.position.y + M.blowy * Time.deltaTime;
 			transform.position = pos;
 		}
 		
@@ -244,7 +239,7 @@ public class Control : MonoBehaviour
 		// The charge drains at 20 per second once fire is released.
 		if ((M.cmov == 0 && !(runny >= 3)))
 		{
-			if ((M.cont == 0 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
+			if ((M.cont == 0 && motor.grounded && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
 			{
 				PlaySFX.Play(transform, "jump1");
 				M.Button1Hold = 3;
@@ -278,7 +273,7 @@ public class Control : MonoBehaviour
 			
 			if ((Input.GetButton("left") || M.input == "left"))
 			{
-				if ((!(M.mspeed <= -0.55f) && motor.grounded == g))
+				if ((!(M.mspeed <= -0.55f) && motor.grounded))
 				{
 					M.mspeed -= 12 * Time.deltaTime;
 				}
@@ -286,7 +281,7 @@ public class Control : MonoBehaviour
 			
 			if ((Input.GetButton("right") || M.input == "right"))
 			{
-				if ((!(M.mspeed >= 0.55f) && motor.grounded == g))
+				if ((!(M.mspeed >= 0.55f) && motor.grounded))
 				{
 					M.mspeed += 12 * Time.deltaTime;
 				}
@@ -312,12 +307,12 @@ public class Control : MonoBehaviour
 				M.mspeed += 1.4f * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded))
 			{
 				M.mspeed -= 7 * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded))
 			{
 				M.mspeed += 7 * Time.deltaTime;
 			}
@@ -339,7 +334,7 @@ public class Control : MonoBehaviour
 		
 		else if ((M.cmov == 0 && !(runny < 3) && M.cont == 0))
 		{
-			if ((M.cont == 0 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
+			if ((M.cont == 0 && motor.grounded && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
 			{
 				PlaySFX.Play(transform, "jump1");
 				M.Button1Hold = 3;
@@ -371,7 +366,7 @@ public class Control : MonoBehaviour
 			
 			if ((Input.GetButton("left") || M.input == "left"))
 			{
-				if ((!(M.mspeed <= -0.8f) && motor.grounded == g))
+				if ((!(M.mspeed <= -0.8f) && motor.grounded))
 				{
 					M.mspeed -= 12 * Time.deltaTime;
 				}
@@ -379,7 +374,7 @@ public class Control : MonoBehaviour
 			
 			if ((Input.GetButton("right") || M.input == "right"))
 			{
-				if ((!(M.mspeed >= 0.8f) && motor.grounded == g))
+				if ((!(M.mspeed >= 0.8f) && motor.grounded))
 				{
 					M.mspeed += 12 * Time.deltaTime;
 				}
@@ -405,12 +400,12 @@ public class Control : MonoBehaviour
 				M.mspeed += 1.4f * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded))
 			{
 				M.mspeed -= 0.8f * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded))
 			{
 				M.mspeed += 0.8f * Time.deltaTime;
 			}
@@ -702,12 +697,12 @@ public class Control : MonoBehaviour
 				M.mspeed += 1.5f * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded))
 			{
 				M.mspeed -= 1 * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded))
 			{
 				M.mspeed += 1 * Time.deltaTime;
 			}
@@ -730,7 +725,7 @@ public class Control : MonoBehaviour
 			
 			runny = 6;
 			
-			if ((!(M.mspeed > 0.6f) && !(M.mspeed < -0.6f) && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
+			if ((!(M.mspeed > 0.6f) && !(M.mspeed < -0.6f) && motor.grounded && !motor.IsSliding() && (Input.GetButtonDown("Jump") || M.Button1Hold == 1)))
 			{
 				M.Button1Hold = 3;
 				M.Button1Press = 3;
@@ -745,7 +740,7 @@ public class Control : MonoBehaviour
 			// so the spin pose can be cleared at 558.
 			if ((M.mspeed > 0.6f || !(M.mspeed >= -0.6f)))
 			{
-				if ((motor.grounded == g && !motor.IsSliding()))
+				if ((motor.grounded && !motor.IsSliding()))
 				{
 					if ((Input.GetButtonDown("Jump") || (M.Button1Hold == 1)))
 					{
@@ -946,7 +941,7 @@ public class Control : MonoBehaviour
 			M.cani = 3;
 			M.cmov = 3;
 			
-			if ((M.cont == 0 && M.cdir != -4 && motor.grounded == g && !motor.IsSliding() && (Input.GetButtonDown("Jump") || (M.Button1Hold == 1))))
+			if ((M.cont == 0 && M.cdir != -4 && motor.grounded && !motor.IsSliding() && (Input.GetButtonDown("Jump") || (M.Button1Hold == 1))))
 			{
 				PlaySFX.Play(transform, "jump1");
 				M.Button1Hold = 3;
@@ -979,7 +974,7 @@ public class Control : MonoBehaviour
 			
 			if ((Input.GetButton("left") || M.input == "left"))
 			{
-				if ((!(M.mspeed <= -0.4f) && motor.grounded == g))
+				if ((!(M.mspeed <= -0.4f) && motor.grounded))
 				{
 					M.mspeed -= 12 * Time.deltaTime;
 				}
@@ -987,7 +982,7 @@ public class Control : MonoBehaviour
 			
 			if ((Input.GetButton("right") || M.input == "right"))
 			{
-				if ((!(M.mspeed >= 0.4f) && motor.grounded == g))
+				if ((!(M.mspeed >= 0.4f) && motor.grounded))
 				{
 					M.mspeed += 12 * Time.deltaTime;
 				}
@@ -1013,12 +1008,12 @@ public class Control : MonoBehaviour
 				M.mspeed += 0.9f * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed <= 0) && motor.grounded))
 			{
 				M.mspeed -= 7 * Time.deltaTime;
 			}
 			
-			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded == g))
+			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed >= 0) && motor.grounded))
 			{
 				M.mspeed += 7 * Time.deltaTime;
 			}
@@ -1270,9 +1265,8 @@ public class Control : MonoBehaviour
 		// exactly 0.8 from the hit point, and the run charge is cancelled.
 		if (Physics.Linecast(transform.position, new Vector3(transform.position.x + xray, transform.position.y, transform.position.z), out hit, layerMask))
 		{
-			float  px = hit.point.x - xray;
 			pos = transform.position;
-			pos.x = px;
+			pos.x = hit.point.x - xray;
 			transform.position = pos;
 			
 			xkill++;
@@ -1282,9 +1276,8 @@ public class Control : MonoBehaviour
 		
 		if (Physics.Linecast(transform.position, new Vector3(transform.position.x - xray, transform.position.y, transform.position.z), out hit, layerMask))
 		{
-			float  px1 = hit.point.x + xray;
 			pos = transform.position;
-			pos.x = px1;
+			pos.x = hit.point.x + xray;
 			transform.position = pos;
 			
 			xkill++;
@@ -1302,9 +1295,8 @@ public class Control : MonoBehaviour
 		// for the larger body.
 		if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y + yray * yscale, transform.position.z), out hit, layerMask))
 		{
-			float  py = hit.point.y - yray * yscale;
 			pos = transform.position;
-			pos.y = py;
+			pos.y = hit.point.y - yray * yscale;
 			transform.position = pos;
 			
 			ykill++;
@@ -1313,9 +1305,8 @@ public class Control : MonoBehaviour
 		
 		if (Physics.Linecast(transform.position, new Vector3(transform.position.x, transform.position.y - yray, transform.position.z), out hit, layerMask))
 		{
-			float  py1 = hit.point.y + yray;
 			pos = transform.position;
-			pos.y = py1;
+			pos.y = hit.point.y + yray;
 			transform.position = pos;
 			
 			ykill++;
@@ -1419,10 +1410,9 @@ public class Control : MonoBehaviour
 			M.carry.position = bone3.transform.position;
 			M.carry.Translate(0, 0.3f + picky.cyoff, 0.7f + picky.czoff);
 			
-			int  po = 0;
 			Quaternion carryRot = M.carry.rotation;
 			Vector3 carryEuler = carryRot.eulerAngles;
-			carryEuler.y = po;
+			carryEuler.y = 0;
 			carryRot.eulerAngles = carryEuler;
 			M.carry.rotation = carryRot;
 		}
@@ -1431,14 +1421,12 @@ public class Control : MonoBehaviour
 		// is overwritten with the saved "pos" value.
 		if ((!Application.isLoadingLevel && M.loaded > 0))
 		{
-			float  ppx = M.player.position.x;
 			Vector3 camPos = M.MainCamera.position;
-			camPos.x = ppx;
+			camPos.x = M.player.position.x;
 			M.MainCamera.position = camPos;
 			
-			float  ppy = M.player.position.y;
 			camPos = M.MainCamera.position;
-			camPos.y = ppy;
+			camPos.y = M.player.position.y;
 			M.MainCamera.position = camPos;
 			
 			transform.position = PlayerPrefsX.GetVector3("pos");
@@ -1494,17 +1482,15 @@ public class Control : MonoBehaviour
 		// halves of a 9-step cycle.
 		if ((bl1 < 4 && blink > 1))
 		{
-			int  bla = -1000;
 			Vector3 aniPos = M.HerbObject.transform.localPosition;
-			aniPos.x = bla;
+			aniPos.x = -1000;
 			M.HerbObject.transform.localPosition = aniPos;
 		}
 		
 		if ((bl1 >= 4 && blink > 1))
 		{
-			int  bla1 = 0;
 			Vector3 aniPos = M.HerbObject.transform.localPosition;
-			aniPos.x = bla1;
+			aniPos.x = 0;
 			M.HerbObject.transform.localPosition = aniPos;
 		}
 		
@@ -1512,9 +1498,8 @@ public class Control : MonoBehaviour
 		{
 			blink = 0;
 			
-			int  bla2 = 0;
 			Vector3 aniPos = M.HerbObject.transform.localPosition;
-			aniPos.x = bla2;
+			aniPos.x = 0;
 			M.HerbObject.transform.localPosition = aniPos;
 		}
 	}
