@@ -65,61 +65,61 @@ public class LastBoss : MonoBehaviour
 	ani = this.transform.FindChild("dad").gameObject;
 anio = ani.transform.FindChild("Sphere01").gameObject;
 	
-// temp1 keeps the starting rotation so the four facing quaternions can be captured on the child
+// startrot keeps the starting rotation so the four facing quaternions can be captured on the child
 // "dad" and the child can then be put back as it was.
-Quaternion temp1;
-temp1=ani.transform.rotation;
+Quaternion startrot;
+startrot=ani.transform.rotation;
 //righty
-Quaternion movement = ani.transform.rotation;
+Quaternion rot = ani.transform.rotation;
 
-Vector3 euler1  = movement.eulerAngles;
-euler1.y = 160;
-movement.eulerAngles =  euler1;
+Vector3 euler  = rot.eulerAngles;
+euler.y = 160;
+rot.eulerAngles =  euler;
 
 
-ani.transform.rotation = movement;
+ani.transform.rotation = rot;
 righty=ani.transform.rotation;
 //lefty
 
-movement = ani.transform.rotation;
+rot = ani.transform.rotation;
 
-euler1  = movement.eulerAngles;
-euler1.y = -160;
-movement.eulerAngles =  euler1;
+euler  = rot.eulerAngles;
+euler.y = -160;
+rot.eulerAngles =  euler;
 
 
-ani.transform.rotation = movement;
+ani.transform.rotation = rot;
 lefty=ani.transform.rotation;
 
 
 // Puts the start rotation back before fronty is built, so fronty and backy change only y from the
 // original pose, not from lefty.
-ani.transform.rotation = temp1;
+ani.transform.rotation = startrot;
 
 //fronty
-movement = ani.transform.rotation;
+rot = ani.transform.rotation;
 
-euler1  = movement.eulerAngles;
-euler1.y = 180;
-movement.eulerAngles =  euler1;
+euler  = rot.eulerAngles;
+euler.y = 180;
+rot.eulerAngles =  euler;
 
 
-ani.transform.rotation = movement;
+ani.transform.rotation = rot;
 fronty=ani.transform.rotation;
 //backy
-movement = ani.transform.rotation;
+rot = ani.transform.rotation;
 
-euler1  = movement.eulerAngles;
-euler1.y = 0;
-movement.eulerAngles =  euler1;
+euler  = rot.eulerAngles;
+euler.y = 0;
+rot.eulerAngles =  euler;
 
 
-ani.transform.rotation = movement;
+ani.transform.rotation = rot;
 backy=ani.transform.rotation;
 
 // From here on lefty, righty, fronty and backy are targets for the boss's own transform in Update;
 // the "dad" child keeps its start rotation.
-ani.transform.rotation = temp1;
+ani.transform.rotation = startrot;
 
 hit=GameObject.Find("Hurt").transform;
 	h1=GameObject.Find("HC1").transform;
@@ -382,7 +382,7 @@ if(M.GetVal("boss3")==2){
 		
 		
 	Transform shot;
-			Shoot nav;
+			Shoot shoot;
 		// cmov 2 is five shots. Each 1 s block of ai1 (10 units) picks a target x, glides to y 15,
 		// shakes, then fires once. The shot step sets ai1 to x.5 so it can't fire twice. The
 		// fourth block targets the player's x at twice the glide rate.
@@ -418,10 +418,10 @@ if(M.GetVal("boss3")==2){
 			  shot.eulerAngles=new Vector3(shot.eulerAngles.x,0,shot.eulerAngles.z);
 			  shot.eulerAngles=new Vector3(0,shot.eulerAngles.y,shot.eulerAngles.z);
 			  shot.localScale=new Vector3(2.1f,2.1f,2.1f);
-			  nav = (Shoot)shot.GetComponent("Shoot");
-			  nav.spd=10;
-			  nav.dist=1.7f;
-			  nav.angle=-90;
+			  shoot = (Shoot)shot.GetComponent("Shoot");
+			  shoot.spd=10;
+			  shoot.dist=1.7f;
+			  shoot.angle=-90;
 		  PlaySFX.Play(M.player,"magic3");
 		  }
 		  }
@@ -453,10 +453,10 @@ if(M.GetVal("boss3")==2){
 			  shot.eulerAngles=new Vector3(shot.eulerAngles.x,0,shot.eulerAngles.z);
 			  shot.eulerAngles=new Vector3(0,shot.eulerAngles.y,shot.eulerAngles.z);
 			  shot.localScale=new Vector3(2.1f,2.1f,2.1f);
-			  nav = (Shoot)shot.GetComponent("Shoot");
-			  nav.spd=10;
-			  nav.dist=1.7f;
-			  nav.angle=-90;
+			  shoot = (Shoot)shot.GetComponent("Shoot");
+			  shoot.spd=10;
+			  shoot.dist=1.7f;
+			  shoot.angle=-90;
 		  PlaySFX.Play(M.player,"magic3");
 		  }
 		  }
@@ -487,10 +487,10 @@ if(M.GetVal("boss3")==2){
 			  shot.eulerAngles=new Vector3(shot.eulerAngles.x,0,shot.eulerAngles.z);
 			  shot.eulerAngles=new Vector3(0,shot.eulerAngles.y,shot.eulerAngles.z);
 			  shot.localScale=new Vector3(2.1f,2.1f,2.1f);
-			  nav = (Shoot)shot.GetComponent("Shoot");
-			  nav.spd=10;
-			  nav.dist=1.7f;
-			  nav.angle=-90;
+			  shoot = (Shoot)shot.GetComponent("Shoot");
+			  shoot.spd=10;
+			  shoot.dist=1.7f;
+			  shoot.angle=-90;
 		  PlaySFX.Play(M.player,"magic3");
 		  }
 		  }
@@ -521,10 +521,10 @@ if(M.GetVal("boss3")==2){
 			  shot.eulerAngles=new Vector3(shot.eulerAngles.x,0,shot.eulerAngles.z);
 			  shot.eulerAngles=new Vector3(0,shot.eulerAngles.y,shot.eulerAngles.z);
 			  shot.localScale=new Vector3(2.1f,2.1f,2.1f);
-			  nav = (Shoot)shot.GetComponent("Shoot");
-			  nav.spd=10;
-			  nav.dist=1.7f;
-			  nav.angle=-90;
+			  shoot = (Shoot)shot.GetComponent("Shoot");
+			  shoot.spd=10;
+			  shoot.dist=1.7f;
+			  shoot.angle=-90;
 		  PlaySFX.Play(M.player,"magic3");
 		  }
 		  }
@@ -555,10 +555,10 @@ if(M.GetVal("boss3")==2){
 			  shot.eulerAngles=new Vector3(shot.eulerAngles.x,0,shot.eulerAngles.z);
 			  shot.eulerAngles=new Vector3(0,shot.eulerAngles.y,shot.eulerAngles.z);
 			  shot.localScale=new Vector3(2.1f,2.1f,2.1f);
-			  nav = (Shoot)shot.GetComponent("Shoot");
-			  nav.spd=10;
-			  nav.dist=1.7f;
-			  nav.angle=-90;
+			  shoot = (Shoot)shot.GetComponent("Shoot");
+			  shoot.spd=10;
+			  shoot.dist=1.7f;
+			  shoot.angle=-90;
 		  PlaySFX.Play(M.player,"magic3");
 		  }
 		  }
@@ -710,10 +710,10 @@ if(M.GetVal("boss3")==2){
 			  shot.eulerAngles=new Vector3(shot.eulerAngles.x,0,shot.eulerAngles.z);
 			  shot.eulerAngles=new Vector3(0,shot.eulerAngles.y,shot.eulerAngles.z);
 			  shot.localScale=new Vector3(2.1f,2.1f,2.1f);
-			  nav = (Shoot)shot.GetComponent("Shoot");
-			  nav.spd=10;
-			  nav.dist=1.7f;
-			  nav.angle=-90;
+			  shoot = (Shoot)shot.GetComponent("Shoot");
+			  shoot.spd=10;
+			  shoot.dist=1.7f;
+			  shoot.angle=-90;
 		  PlaySFX.Play(M.player,"magic3");
 		  ai2=0;
 		  }
