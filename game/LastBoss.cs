@@ -242,10 +242,9 @@ if(M.GetVal("boss3")==2){
 		  ai1=ai1+10*Time.deltaTime;
 		  if(ai1>40){
 		  if(ai1<50){
-		  float v=Random.Range(-5,5);
 			Quaternion rot=   transform.rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=Random.Range(-5,5);
 			rot.eulerAngles=euler;
 			transform.rotation=rot;
 		  }
@@ -337,10 +336,10 @@ if(M.GetVal("boss3")==2){
 		  // ai2 counts the charge. Past 13 the "Cylinder01" child wobbles, and past 16 a bomb
 		  // fires toward the player's side and ai2 resets, so one shot about every 1.6 s.
 		  if(ai2>13){
-			  float v=Random.Range(-20,20);
+			  float tilt=Random.Range(-20,20);
 			Quaternion rot=   transform.FindChild("Cylinder01").rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=tilt;
 			rot.eulerAngles=euler;
 			transform.FindChild("Cylinder01").rotation=rot;
 		  }
@@ -400,10 +399,9 @@ if(M.GetVal("boss3")==2){
 		  }}
 		  if(ai1>5){
 		  if(ai1<9){
-		  	 float v=Random.Range(-5,5);
 			Quaternion rot=   transform.rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=Random.Range(-5,5);
 			rot.eulerAngles=euler;
 			transform.rotation=rot;
 		  }
@@ -437,10 +435,9 @@ if(M.GetVal("boss3")==2){
 		  }}
 		  if(ai1>15){
 		  if(ai1<19){
-		  	 float v=Random.Range(-5,5);
 			Quaternion rot=   transform.rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=Random.Range(-5,5);
 			rot.eulerAngles=euler;
 			transform.rotation=rot;
 		  }
@@ -471,10 +468,9 @@ if(M.GetVal("boss3")==2){
 		  }}
 		  if(ai1>25){
 		  if(ai1<29){
-		  	 float v=Random.Range(-5,5);
 			Quaternion rot=   transform.rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=Random.Range(-5,5);
 			rot.eulerAngles=euler;
 			transform.rotation=rot;
 		  }
@@ -505,10 +501,9 @@ if(M.GetVal("boss3")==2){
 		  }}
 		  if(ai1>35){
 		  if(ai1<39){
-		  	 float v=Random.Range(-5,5);
 			Quaternion rot=   transform.rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=Random.Range(-5,5);
 			rot.eulerAngles=euler;
 			transform.rotation=rot;
 		  }
@@ -539,10 +534,9 @@ if(M.GetVal("boss3")==2){
 		  }}
 		  if(ai1>45){
 		  if(ai1<49){
-		  	 float v=Random.Range(-5,5);
 			Quaternion rot=   transform.rotation;
 			Vector3 euler=rot.eulerAngles;
-			euler.z=v;
+			euler.z=Random.Range(-5,5);
 			rot.eulerAngles=euler;
 			transform.rotation=rot;
 		  }
