@@ -235,7 +235,7 @@ public class Control : MonoBehaviour
 		}
 		
 		// runny below 3 uses the walk cap of 0.55. Holding fire while grounded charges runny at 25
-		// per second, up to about 11, and at 3 or more the branch at 325 applies a run cap of 0.8.
+		// per second, up to about 11, and at 3 or more the branch below applies a run cap of 0.8.
 		// The charge drains at 20 per second once fire is released.
 		if ((M.cmov == 0 && !(runny >= 3)))
 		{
@@ -317,8 +317,8 @@ public class Control : MonoBehaviour
 				M.mspeed += 7 * Time.deltaTime;
 			}
 			
-			// The dead zone of ±0.1 snaps small residual speed to 0 so the stopped animation at
-			// 446 can match exactly.
+			// The dead zone of ±0.1 snaps small residual speed to 0 so the stopped animation
+			// below can match exactly.
 			if ((M.input != "left" && M.input != "right" && !Input.GetButton("right") && !Input.GetButton("left") && !(M.mspeed > 0.1f) && !(M.mspeed < -0.1f)))
 			{
 				M.mspeed = 0;
@@ -672,7 +672,7 @@ public class Control : MonoBehaviour
 			}
 			
 			// When the spin timer runs out the body goes back to normal, but if still in the air
-			// it keeps the spin pose (cani 1) until it lands (see 754).
+			// it keeps the spin pose (cani 1) until it lands (see below).
 			if (!(spin > 0))
 			{
 				spin = 0;
@@ -737,7 +737,7 @@ public class Control : MonoBehaviour
 			}
 			
 			// A fast spin (|mspeed| above 0.6) still allows a ground jump. fromground 9 marks it
-			// so the spin pose can be cleared at 558.
+			// so the spin pose can be cleared above.
 			if ((M.mspeed > 0.6f || !(M.mspeed >= -0.6f)))
 			{
 				if ((motor.grounded && !motor.IsSliding()))
@@ -893,7 +893,7 @@ public class Control : MonoBehaviour
 			}
 			
 			// On reaching 0 (after landing), the pound ends with a small bounce (djump 9). nodown
-			// blocks another pound until the body is grounded again (see 891).
+			// blocks another pound until the body is grounded again (see below).
 			if (!(M.btimer > 0))
 			{
 				PlaySFX.Play(transform, "bang1");
@@ -1145,7 +1145,7 @@ public class Control : MonoBehaviour
 		
 		
 		// A hit only lands once ouch has decayed to 0, so ouch doubles as an invulnerability
-		// timer. M.hurt is cleared every frame at 1165 whether or not the hit landed.
+		// timer. M.hurt is cleared every frame below whether or not the hit landed.
 		if ((M.hurt == 1 && !(M.ouch > 0)))
 		{
 			if (M.bubble != null)
@@ -1242,7 +1242,7 @@ public class Control : MonoBehaviour
 			}
 		}
 		
-		// Reached only while the death value set at 1172 (400) has decayed into the 201 to 349
+		// Reached only while the death value set above (400) has decayed into the 201 to 349
 		// band, about 2 seconds later at 25 per second; health is refilled and the menu loaded, so
 		// no further hit can land on this path.
 		if ((!(M.ouch <= 200) && !(M.ouch >= 350)))
