@@ -104,7 +104,7 @@ public void Update () {
 					M.SetVal("boss2", 1);
 					M.diag = 80;
 					M.dtimer = 80;
-					M.BossHpMax = 4;
+					M.BossHp = 4;
 				}
 			}
 		}
@@ -205,7 +205,7 @@ public void Update () {
 					if (M.player.position.x < transform.position.x + 1.9f) {
 						if (M.player.position.y > transform.position.y + 1) {
 							if (M.player.position.y < transform.position.y + 4.2f) {
-								M.BossHpMax --;
+								M.BossHp --;
 								
 								M .Effect("whack1" , new Vector3 (transform.position.x, transform.position.y + 1, transform.position.z) , 0);
 								PlaySFX.Play(M.player , "bang1");
@@ -253,7 +253,7 @@ public void Update () {
 		}
 		// This is checked every frame of ouch, so the boss switches to dying as soon as hit points
 		// reach zero.
-		if (M.BossHpMax <= 0) {
+		if (M.BossHp <= 0) {
 			cmov = -2;
 		}
 		// Integer range gives 8 to 11.
@@ -280,12 +280,12 @@ public void Update () {
 	if (t2 > 4) {
 		t2 = 0;
 	}
-	if (M.BossHpMax > 0) {
+	if (M.BossHp > 0) {
 		anio.renderer.enabled = true;
 	}
 	if (hitblink > 0) {
 		if (t2 > 2) {
-			if (M.BossHpMax > 0) {
+			if (M.BossHp > 0) {
 				anio.renderer.enabled = false;
 			}
 		}

@@ -71,7 +71,7 @@ public class EleBoss : MonoBehaviour
    if (Time.timeSinceLevelLoad <= 0.5f)
    if (M.GetVal ("boss1") >= 3)
     Destroy (gameObject);
-      // Entering this zone before the fight sets boss1 to 1 and sets boss health, kept in bhpmax,
+      // Entering this zone before the fight sets boss1 to 1 and sets boss health, kept in BossHp,
       // to 4.
       if (M.player.position.x > 22)
        if (M.player.position.x <= 27)
@@ -81,8 +81,8 @@ public class EleBoss : MonoBehaviour
          M.SetVal ("boss1",1);
           M.diag = 60;
           M.dtimer = 60;
-          M.BossHpMax = 4;
-          M.BossHpMax = 4;
+          M.BossHp = 4;
+          M.BossHp = 4;
          }
 
     // The fight runs only while boss1 is 2; ai1 gains 10 per second here on every frame, in every
@@ -152,7 +152,7 @@ public class EleBoss : MonoBehaviour
      if (M.cmov >= 1)
      if (M.cmov <= 2)
         {
-         M.BossHpMax = M.BossHpMax-1;
+         M.BossHp = M.BossHp-1;
         if (M.player.position.x <= hit.transform.position.x)
          {
           M.mspeed = -0.7f;
@@ -185,7 +185,7 @@ public class EleBoss : MonoBehaviour
        ai1 = 0;
       }
        // Checked after the recovery, so zero health still ends in defeat.
-       if (M.BossHpMax <= 0)
+       if (M.BossHp <= 0)
         cmov = -2;
      }
      if (cmov == -2)

@@ -15,7 +15,7 @@ public class GameController : MonoBehaviour
 	
 	public static int bhpis;
 	
-	public static int BossHpMax;
+	public static int BossHp;
 	
 	public Texture2D skull;
 	
@@ -722,12 +722,12 @@ public class GameController : MonoBehaviour
 		GUIUtility.ScaleAroundPivot(new Vector2(ScaleX, ScaleX), new Vector2(0, 0));
 		GUI.Label(new Rect(655, 30 + topgap, 80, 58), string.Empty + money);
 		float halfrow;
-		if (BossHpMax > 0)
+		if (BossHp > 0)
 		{
-			// Centres the skull row on x = 400. Example: BossHpMax 4 gives 60, so skulls start at
+			// Centres the skull row on x = 400. Example: BossHp 4 gives 60, so skulls start at
 			// 340 and are spaced 30 apart.
-			halfrow = (BossHpMax * 30) / 2;
-			for (i = 0; i < BossHpMax; i++)
+			halfrow = (BossHp * 30) / 2;
+			for (i = 0; i < BossHp; i++)
 			{
 				GUI.DrawTexture(new Rect(400 - halfrow + (i * 30), 20 + topgap, 40, 40), skull);
 			}
@@ -2239,7 +2239,7 @@ public class GameController : MonoBehaviour
 	public virtual void Main()
 	{
 		debug = 0;
-		BossHpMax = 0;
+		BossHp = 0;
 		customcam = 0;
 		blowx = 0;
 		blowy = 0;

@@ -138,7 +138,7 @@ h2=GameObject.Find("HC2").transform;
 			M.SetVal("boss3",1);
 				M.diag=110;
 				M.dtimer=80;
-				M.BossHpMax=6;
+				M.BossHp=6;
 			}
 		
 if(M.GetVal("boss3")==2){
@@ -752,14 +752,14 @@ if(M.GetVal("boss3")==2){
 		  }
 		  
 		  if(transform.position.y<12){
-		  if(M.BossHpMax>0){
+		  if(M.BossHp>0){
 			  djump=3;
 		  }
 			  
 		  }
 		  
 		  if(transform.position.y<9){
-		  if(M.BossHpMax<=0){
+		  if(M.BossHp<=0){
 			  djump=3;
 			  }
 			  
@@ -781,7 +781,7 @@ if(M.GetVal("boss3")==2){
 		  }
 		   }
 		   
-		   if(M.BossHpMax<=0){
+		   if(M.BossHp<=0){
 		  if(ai1<30){
 		  ai1=40;
 				 
@@ -829,12 +829,12 @@ if(M.GetVal("boss3")==2){
 		
 		// Contact damage from two child points with radii 1.6 and 5.6; it stops once HP reaches 0.
 		if(M.Dist(M.player.position,h1.position)<1.6f){
-			if(M.BossHpMax>0){
+			if(M.BossHp>0){
 		  M.hurt=1;
 		  }}
 		
 		if(M.Dist(M.player.position,h2.position)<5.6f){
-		if(M.BossHpMax>0){
+		if(M.BossHp>0){
 		  M.hurt=1;
 		  }}
 		
@@ -856,7 +856,7 @@ if(M.GetVal("boss3")==2){
 			if(M.player.position.y>hit.position.y+1){
 		  if(M.player.position.y<hit.position.y+3.2f){
 			  
-			  M.BossHpMax=M.BossHpMax-1;
+			  M.BossHp=M.BossHp-1;
 			  M.Effect("whack1",new Vector3(hit.position.x,hit.position.y+1,hit.position.z),0);
 				 
 					PlaySFX.Play(M.player,"bang1");
@@ -961,13 +961,13 @@ if(M.GetVal("boss3")==2){
 		  t2=0;
 		  }
 		 
-		  if(M.BossHpMax>=0){
+		  if(M.BossHp>=0){
 		  	  anio.renderer.enabled=true;
 		  }
 		  
 		  if(hitblink>0){
 		  if(t2>2){
-			 if(M.BossHpMax>=0){ 
+			 if(M.BossHp>=0){ 
 			  		 anio.renderer.enabled=false;}
 		  }}
 }

@@ -37,14 +37,14 @@ public void Update () {
 		M.SetVal("boss4",1);
 		M.diag = 130;
 		M.dtimer = 90;
-		M.BossHpMax = 5;
+		M.BossHp = 5;
 	}
 	
 	if (M.GetVal("boss4") == 2){
 	
 		M.shake = 3;
 
-		if (M.BossHpMax > 0){
+		if (M.BossHp > 0){
 			kitty.position = Vector3.Lerp(kitty.position,new Vector3(M.player.position.x,M.player.position.y + 5.6f,kitty.position.z),0.6f * Time.deltaTime);
 		}else{
 			kitty.position = Vector3.Lerp(kitty.position,new Vector3(M.player.position.x,M.player.position.y + 2.8f,kitty.position.z),0.8f * Time.deltaTime);
@@ -56,9 +56,9 @@ public void Update () {
 	
 		// The wall creeps right at 2 units per second only while it has health. The player is hurt
 		// anywhere in the 12.7-unit band in front of its origin.
-		if (M.BossHpMax > 0) transform.position = new Vector3(transform.position.x + 2 * Time.deltaTime, transform.position.y, transform.position.z);
+		if (M.BossHp > 0) transform.position = new Vector3(transform.position.x + 2 * Time.deltaTime, transform.position.y, transform.position.z);
 		
-		if (M.BossHpMax > 0) if (M.player.position.x > transform.position.x) if (M.player.position.x <= transform.position.x + 12.7f) M.hurt = 1;
+		if (M.BossHp > 0) if (M.player.position.x > transform.position.x) if (M.player.position.x <= transform.position.x + 12.7f) M.hurt = 1;
 		
 		// Clamps the player to 34 units ahead of the wall, so the wall always catches up.
 		if (M.player.position.x > transform.position.x + 34) M.player.position = new Vector3(transform.position.x + 34, M.player.position.y, M.player.position.z);
@@ -69,7 +69,7 @@ public void Update () {
 		// An explosion counts only if it lands past x + 15.4 (16.2 - 0.8). wtim = 7 then blocks
 		// further hits until it drains at 5 per second, which takes 1.4 s.
 		if (M.explode >= 1) if (wtim <= 0) if (M.epos.x > transform.position.x + 16.2f - 0.8f) {
-			M.BossHpMax -= 1;
+			M.BossHp -= 1;
 			wtim = 7;
 		}
 		
@@ -87,7 +87,7 @@ public void Update () {
 		}
 		
 		//botch
-		if (M.BossHpMax <= 0){
+		if (M.BossHp <= 0){
 			// Runs once on defeat: wtim jumps to 192 and then drains at 5 per second, about 16.8 s
 			// until it drops below 108 and the ending loads. The hand is parked off-screen.
 			if (wtim < 10){

@@ -172,7 +172,7 @@ public class BossTests : Play
 		Hold("right", 80);
 		Assert.Equal(1, GameController.GetVal("boss1"));
 		Assert.Equal(60, GameController.diag);
-		Assert.Equal(4, GameController.BossHpMax);
+		Assert.Equal(4, GameController.BossHp);
 		Pages(7);
 		Assert.Equal(2, GameController.GetVal("boss1"));
 		Assert.Equal(4, GameController.mwish);
@@ -197,7 +197,7 @@ public class BossTests : Play
 		Level("lvl3b", () => boss = Ele());
 		Frames(40);
 		Assert.False(boss);
-		Assert.Equal(0, GameController.BossHpMax);
+		Assert.Equal(0, GameController.BossHp);
 	}
 
 	[Fact]
@@ -208,7 +208,7 @@ public class BossTests : Play
 		Level("lvl6", () => boss = Bot());
 		Hold("right", 80);
 		Assert.Equal(1, GameController.GetVal("boss2"));
-		Assert.Equal(4, GameController.BossHpMax);
+		Assert.Equal(4, GameController.BossHp);
 		Pages(3);
 		Assert.Equal(2, GameController.GetVal("boss2"));
 		Assert.Equal(4, GameController.mwish);
@@ -250,7 +250,7 @@ public class BossTests : Play
 		// The level clears boss3 through its first second, so the flag holds once that is past.
 		Hold("right", 70);
 		Assert.Equal(1, GameController.GetVal("boss3"));
-		Assert.Equal(6, GameController.BossHpMax);
+		Assert.Equal(6, GameController.BossHp);
 		Pages(7);
 		Assert.Equal(2, GameController.GetVal("boss3"));
 		Assert.Equal(6, GameObject.Find("Block").transform.position.y);
@@ -262,7 +262,7 @@ public class BossTests : Play
 		{
 			var p = GameController.player.position;
 			float dx = hurt.position.x - p.x, d = Math.Abs(dx), hy = hurt.position.y;
-			bool low = hy < 8.5f && boss.hitblink <= 0 && GameController.BossHpMax > 0 && boss.cmov != 3;
+			bool low = hy < 8.5f && boss.hitblink <= 0 && GameController.BossHp > 0 && boss.cmov != 3;
 			if (boss.transform.position.y < 4.5f) seen.Add("low" + boss.cmov);
 			foreach (var shot in new[] { "Shot1(Clone)", "Shot2(Clone)" }) if (GameObject.Find(shot)) seen.Add(shot);
 			if (GameController.cmov == 2) return;
@@ -301,14 +301,14 @@ public class BossTests : Play
 		Hold("right", 80);
 		Assert.Equal(1, GameController.GetVal("boss4"));
 		Assert.Equal(2, GameController.customcam);
-		Assert.Equal(5, GameController.BossHpMax);
+		Assert.Equal(5, GameController.BossHp);
 		Frames(1);
 		Assert.Equal(boss.transform.position.x + 21.5f, GameController.MainCamera.position.x, 2);
 		Pages(7);
 		Assert.Equal(2, GameController.GetVal("boss4"));
 		float start = boss.transform.position.x;
 		// Kick each bomb with a spin while it lies far enough ahead of the wall, then stand clear of its blast.
-		Drive(3000, () => GameController.BossHpMax <= 0, b =>
+		Drive(3000, () => GameController.BossHp <= 0, b =>
 		{
 			var p = GameController.player.position;
 			float w = boss.transform.position.x;
@@ -324,7 +324,7 @@ public class BossTests : Play
 			if (!lit && next && Math.Abs(target - p.x) < 0.6f && GameController.cmov == 0) b.Add("Fire2");
 			else if (Math.Abs(target - p.x) > 0.3f) b.Add(Toward(target - p.x));
 		});
-		Assert.Equal(0, GameController.BossHpMax);
+		Assert.Equal(0, GameController.BossHp);
 		Assert.True(boss.transform.position.x > start + 20);
 		Frames(1200);
 		Assert.Empty(Engine.errors);
@@ -340,7 +340,7 @@ public class BossTests : Play
 		EleBoss boss = null;
 		Level("lvl3b", () => boss = Ele());
 		GameController.SetVal("boss1", 2);
-		GameController.BossHpMax = 4;
+		GameController.BossHp = 4;
 		var hit = GameObject.Find("HCube2").transform;
 		Frames(1);
 		// Winding up a swipe, a spin counts from 4.6 away: one hit point, then the stun.
@@ -349,10 +349,10 @@ public class BossTests : Play
 		boss.mspeed = 0;
 		GameController.player.position = new Vector3(hit.position.x - 4.4f, 3, 0);
 		Spin();
-		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(3, GameController.BossHp);
 		Assert.Equal(-1, boss.cmov);
 		Frames(10);
-		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(3, GameController.BossHp);
 		// Idle, 3 away is out of its 2.5 reach.
 		Frames(60);
 		Assert.Equal(0, boss.cmov);
@@ -361,7 +361,7 @@ public class BossTests : Play
 		GameController.player.position = new Vector3(hit.position.x - 3, 3, 0);
 		GameController.dir = 0;
 		Spin();
-		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(3, GameController.BossHp);
 	}
 
 	[Fact]
@@ -371,13 +371,13 @@ public class BossTests : Play
 		BotBoss boss = null;
 		Level("lvl6", () => boss = Bot());
 		GameController.SetVal("boss2", 2);
-		GameController.BossHpMax = 4;
+		GameController.BossHp = 4;
 		Frames(1);
 		var at = boss.transform.position;
 		// A spin into it does no harm: it starts spinning instead.
 		GameController.player.position = at + new Vector3(-3.4f, 0, 0);
 		Spin();
-		Assert.Equal(4, GameController.BossHpMax);
+		Assert.Equal(4, GameController.BossHp);
 		Assert.Equal(2, boss.cmov);
 		Frames(40);
 		// A pound above it counts once; while it blinks another pound does not.
@@ -389,7 +389,7 @@ public class BossTests : Play
 			Frames(1);
 		}
 		Pound();
-		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(3, GameController.BossHp);
 		Assert.Equal(-1, boss.cmov);
 		Assert.True(boss.hitblink > 0);
 		var mesh = boss.anio.renderer;
@@ -397,7 +397,7 @@ public class BossTests : Play
 		for (int i = 0; i < 30; i++) { Frames(1); hidden |= !mesh.enabled; }
 		Assert.True(hidden);
 		Pound();
-		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(3, GameController.BossHp);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -409,11 +409,11 @@ public class BossTests : Play
 		Level("lvl9d", () => boss = Last());
 		Frames(70);
 		GameController.SetVal("boss3", 2);
-		GameController.BossHpMax = 6;
+		GameController.BossHp = 6;
 		var hurt = GameObject.Find("Hurt").transform;
 		GameController.player.position = hurt.position + new Vector3(-2, 0, 0);
 		Spin();
-		Assert.Equal(6, GameController.BossHpMax);
+		Assert.Equal(6, GameController.BossHp);
 		Assert.Contains("Doesn't hurt", GameController.dtext);
 		GameController.player.position = new Vector3(60, 3, 0);
 		Frames(60);
@@ -425,10 +425,10 @@ public class BossTests : Play
 		Frames(1);
 		Assert.Equal(2, GameController.cmov);
 		Assert.True(GameController.motor.isvel.y > 0);
-		Assert.Equal(6, GameController.BossHpMax);
+		Assert.Equal(6, GameController.BossHp);
 		Frames(1);
 		Assert.True(GameController.motor.isvel.y < 0);
-		Assert.Equal(5, GameController.BossHpMax);
+		Assert.Equal(5, GameController.BossHp);
 		Assert.Equal(-1, boss.cmov);
 		Assert.Empty(Engine.errors);
 	}
@@ -440,7 +440,7 @@ public class BossTests : Play
 		Level("lvl9d", () => Last());
 		Frames(70);
 		GameController.SetVal("boss3", 2);
-		GameController.BossHpMax = 6;
+		GameController.BossHp = 6;
 		var hurt = GameObject.Find("Hurt").transform;
 		for (int i = 0; i < 2; i++)
 		{
@@ -462,7 +462,7 @@ public class BossTests : Play
 		Level("lvl9f", () => boss = Sec());
 		Frames(40);
 		GameController.SetVal("boss4", 2);
-		GameController.BossHpMax = 5;
+		GameController.BossHp = 5;
 		float x = boss.transform.position.x;
 		void Blast(float ahead)
 		{
@@ -472,14 +472,14 @@ public class BossTests : Play
 			Frames(1);
 		}
 		Blast(14);
-		Assert.Equal(5, GameController.BossHpMax);
+		Assert.Equal(5, GameController.BossHp);
 		Blast(17);
-		Assert.Equal(4, GameController.BossHpMax);
+		Assert.Equal(4, GameController.BossHp);
 		Blast(17);
-		Assert.Equal(4, GameController.BossHpMax);
+		Assert.Equal(4, GameController.BossHp);
 		Frames(90);
 		Blast(17);
-		Assert.Equal(3, GameController.BossHpMax);
+		Assert.Equal(3, GameController.BossHp);
 		Assert.True(boss.transform.position.x > x);
 	}
 

@@ -440,7 +440,7 @@ public class FlowTests : Play
 		Assert.Contains("12", Engine.labels);
 		Assert.DoesNotContain(gc.skull, Engine.textures);
 		Assert.DoesNotContain(gc.win, Engine.textures);
-		GameController.BossHpMax = 3;
+		GameController.BossHp = 3;
 		GameController.bgtimer = 50;
 		GameController.dtext = "A banner";
 		Frames(1);
