@@ -110,11 +110,11 @@ public class CamFol : MonoBehaviour
             if ( transform.position.x > M.LevelMaxX - 14 && M.LevelMaxX != 0 ){
                 SetX(transform, M.LevelMaxX - 14);
             }
-            if ( transform.position.y > M.LevelMinY - 9 && M.LevelMinY != 0 ){
-                SetY(transform, M.LevelMinY - 9);
+            if ( transform.position.y > M.LevelTopY - 9 && M.LevelTopY != 0 ){
+                SetY(transform, M.LevelTopY - 9);
             }
-            if ( transform.position.y < M.LevelMaxY + 9 && M.LevelMaxY != 0 ){
-                SetY(transform, M.LevelMaxY + 9);
+            if ( transform.position.y < M.LevelBottomY + 9 && M.LevelBottomY != 0 ){
+                SetY(transform, M.LevelBottomY + 9);
             }
             M.GoX = 0;
             M.GoY = 0;

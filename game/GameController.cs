@@ -61,9 +61,9 @@ public class GameController : MonoBehaviour
 	
 	public static Transform lastplat;
 	
-	public static int LevelMinY;
+	public static int LevelTopY;
 	
-	public static int LevelMaxY;
+	public static int LevelBottomY;
 	
 	public static int LevelMinX;
 	
@@ -1166,23 +1166,23 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = (int)levelxmin;
 			LevelMaxX = 162;
-			LevelMinY = (int)levelymax;
-			LevelMaxY = -31;
+			LevelTopY = (int)levelymax;
+			LevelBottomY = -31;
 		}
 		// This overrides the block above: left of x = 68 the lower bound is -55, not -31.
 		if (((Application.loadedLevelName == "lvl2b") && (player.position.x <= 68)))
 		{
 			LevelMinX = (int)levelxmin;
 			LevelMaxX = 162;
-			LevelMinY = (int)levelymax;
-			LevelMaxY = -55;
+			LevelTopY = (int)levelymax;
+			LevelBottomY = -55;
 		}
 		if ((Application.loadedLevelName == "lvl3"))
 		{
 			LevelMinX = -12;
 			LevelMaxX = 202;
-			LevelMinY = 52;
-			LevelMaxY = 6;
+			LevelTopY = 52;
+			LevelBottomY = 6;
 		}
 		if (Application.loadedLevelName == "lvl3")
 		{
@@ -1204,15 +1204,15 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = -12;
 			LevelMaxX = 202;
-			LevelMinY = 62;
-			LevelMaxY = 5;
+			LevelTopY = 62;
+			LevelBottomY = 5;
 		}
 		if ((Application.loadedLevelName == "lvl4"))
 		{
 			LevelMinX = -1;
 			LevelMaxX = 402;
-			LevelMinY = 51;
-			LevelMaxY = 3;
+			LevelTopY = 51;
+			LevelBottomY = 3;
 		}
 		if (Application.loadedLevelName == "lvl4")
 		{
@@ -1226,8 +1226,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = 0;
 			LevelMaxX = 416;
-			LevelMinY = 58;
-			LevelMaxY = -1;
+			LevelTopY = 58;
+			LevelBottomY = -1;
 		}
 		if (Application.loadedLevelName == "lvl5")
 		{
@@ -1249,8 +1249,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = 2;
 			LevelMaxX = 360;
-			LevelMinY = 64;
-			LevelMaxY = -2;
+			LevelTopY = 64;
+			LevelBottomY = -2;
 		}
 		if (Application.loadedLevelName == "lvl6")
 		{
@@ -1272,15 +1272,15 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = 2;
 			LevelMaxX = 200;
-			LevelMinY = 55;
-			LevelMaxY = -103;
+			LevelTopY = 55;
+			LevelBottomY = -103;
 		}
 		if ((Application.loadedLevelName == "lvl8"))
 		{
 			LevelMinX = 1;
 			LevelMaxX = 392;
-			LevelMinY = 55;
-			LevelMaxY = -1;
+			LevelTopY = 55;
+			LevelBottomY = -1;
 		}
 		if (Application.loadedLevelName == "lvl8")
 		{
@@ -1294,8 +1294,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = 1;
 			LevelMaxX = 291;
-			LevelMinY = 55;
-			LevelMaxY = 1;
+			LevelTopY = 55;
+			LevelBottomY = 1;
 		}
 		if (Application.loadedLevelName == "lvl9")
 		{
@@ -1309,8 +1309,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = -16;
 			LevelMaxX = 96;
-			LevelMinY = 23;
-			LevelMaxY = -29;
+			LevelTopY = 23;
+			LevelBottomY = -29;
 		}
 		if (Application.loadedLevelName == "lvl9b")
 		{
@@ -1324,8 +1324,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = -16;
 			LevelMaxX = 500;
-			LevelMinY = 20;
-			LevelMaxY = -20;
+			LevelTopY = 20;
+			LevelBottomY = -20;
 		}
 		if (Application.loadedLevelName == "lvl9c")
 		{
@@ -1339,8 +1339,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = -1;
 			LevelMaxX = 333;
-			LevelMinY = 74;
-			LevelMaxY = -2;
+			LevelTopY = 74;
+			LevelBottomY = -2;
 		}
 		if (Application.loadedLevelName == "lvl9d")
 		{
@@ -1354,8 +1354,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = -1;
 			LevelMaxX = 369;
-			LevelMinY = 50;
-			LevelMaxY = -1;
+			LevelTopY = 50;
+			LevelBottomY = -1;
 		}
 		if (Application.loadedLevelName == "lvl9e")
 		{
@@ -1369,8 +1369,8 @@ public class GameController : MonoBehaviour
 		{
 			LevelMinX = -10;
 			LevelMaxX = 481;
-			LevelMinY = 39;
-			LevelMaxY = -119;
+			LevelTopY = 39;
+			LevelBottomY = -119;
 		}
 		if (Application.loadedLevelName == "lvl9f")
 		{
@@ -2249,8 +2249,8 @@ public class GameController : MonoBehaviour
 		explode = 0;
 		edist = 0;
 		InnFlag = 0;
-		LevelMinY = 0;
-		LevelMaxY = 0;
+		LevelTopY = 0;
+		LevelBottomY = 0;
 		LevelMinX = 0;
 		LevelMaxX = 0;
 		overstop = 0;
