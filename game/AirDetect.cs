@@ -50,7 +50,7 @@ public class AirDetect : MonoBehaviour
 							{
 								M.blowx = blowx;
 							}
-							M.InnFlag = 1;
+							M.InWind = 1;
 						}
 						if (blowy != 0)
 						{
@@ -72,7 +72,7 @@ public class AirDetect : MonoBehaviour
 						{
 							M.blowy = blowy;
 						}
-						M.InnFlag = 1;
+						M.InWind = 1;
 					}
 				}
 			}

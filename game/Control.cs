@@ -145,8 +145,8 @@ public class Control : MonoBehaviour
 			transform.position = pos;
 		}
 		
-		// Wind decays toward 0 at 11 per second. While M.InnFlag is set, the ±0.8 snap to 0 is
-		// skipped; M.InnFlag is cleared every frame, so a wind source must set it again each frame.
+		// Wind decays toward 0 at 11 per second. While M.InWind is set, the ±0.8 snap to 0 is
+		// skipped; M.InWind is cleared every frame, so a wind source must set it again each frame.
 		if (!(M.blowy <= 0))
 		{
 			M.blowy -= 11 * Time.deltaTime;
@@ -167,17 +167,17 @@ public class Control : MonoBehaviour
 			M.blowx += 11 * Time.deltaTime;
 		}
 		
-		if ((!(M.blowx >= 0.8f) && !(M.blowx <= -0.8f) && M.InnFlag == 0))
+		if ((!(M.blowx >= 0.8f) && !(M.blowx <= -0.8f) && M.InWind == 0))
 		{
 			M.blowx = 0;
 		}
 		
-		if ((!(M.blowy >= 0.8f) && !(M.blowy <= -0.8f) && M.InnFlag == 0))
+		if ((!(M.blowy >= 0.8f) && !(M.blowy <= -0.8f) && M.InWind == 0))
 		{
 			M.blowy = 0;
 		}
 		
-		M.InnFlag = 0;
+		M.InWind = 0;
 		
 		// Wind, water and gravity above are still applied while paused.
 		if (M.pause >= 1)

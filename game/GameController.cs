@@ -43,7 +43,7 @@ public class GameController : MonoBehaviour
 	
 	public static Transform bubble;
 	
-	public static int InnFlag;
+	public static int InWind;
 	
 	public static int[] coins = new int[300];
 	
@@ -2248,7 +2248,7 @@ public class GameController : MonoBehaviour
 		shake = 0;
 		explode = 0;
 		edist = 0;
-		InnFlag = 0;
+		InWind = 0;
 		LevelTopY = 0;
 		LevelBottomY = 0;
 		LevelMinX = 0;
