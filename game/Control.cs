@@ -1440,7 +1440,6 @@ public class Control : MonoBehaviour
 	{
 		
 		int  windnum = 0;
-		windnum = 0;
 		
 		if (!(M.blowy <= 0))
 		{

@@ -82,7 +82,6 @@ public class EleBoss : MonoBehaviour
           M.diag = 60;
           M.dtimer = 60;
           M.BossHp = 4;
-          M.BossHp = 4;
          }
 
     // The fight runs only while boss1 is 2; ai1 gains 10 per second here on every frame, in every
