@@ -10,14 +10,12 @@ public class FallBye : MonoBehaviour
     public void Update ()
     {
         // Move along x first, then y, each by its velocity scaled to the frame time.
-        float coord = transform.position.x + xx * Time.deltaTime;
         Vector3 pos = transform.position;
-        pos.x = coord;
+        pos.x = transform.position.x + xx * Time.deltaTime;
         transform.position = pos;
 
-        coord = transform.position.y + yy * Time.deltaTime;
         pos = transform.position;
-        pos.y = coord;
+        pos.y = transform.position.y + yy * Time.deltaTime;
         transform.position = pos;
         
         if (xx > 0) transform.Rotate(0,0, 200 * Time.deltaTime);

@@ -30,46 +30,38 @@ public class Mook : MonoBehaviour {
 		// the saved rotation. Awake leaves the model's pose unchanged.
 		var startrot = ani.transform.rotation;
 		
-		var yaw = 160;
-		
 		var rot = ani.transform.rotation;
 		
 		var eul = rot.eulerAngles;
-		eul.y = yaw;
+		eul.y = 160;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
 		righty = ani.transform.rotation;
 		
-		yaw = -160;
-		
 		rot = ani.transform.rotation;
 		
 		eul = rot.eulerAngles;
-		eul.y = yaw;
+		eul.y = -160;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
 		lefty = ani.transform.rotation;
 		ani.transform.rotation = startrot;
 		
-		yaw = 180;
-		
 		rot = ani.transform.rotation;
 		
 		eul = rot.eulerAngles;
-		eul.y = yaw;
+		eul.y = 180;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
 		fronty = ani.transform.rotation;
 
-		yaw = 0;
-		
 		rot = ani.transform.rotation;
 		
 		eul = rot.eulerAngles;
-		eul.y = yaw;
+		eul.y = 0;
 		rot.eulerAngles = eul;
 		
 		ani.transform.rotation = rot;
@@ -240,14 +232,12 @@ public class Mook : MonoBehaviour {
 					// shots use 45, -45, 135 and -135, forming an X.
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					var shotz = 0;
 					var pos = pshot.position;
-					pos.z = shotz;
+					pos.z = 0;
 					pshot.position = pos;
 					
-					var shoty = pshot.position.y+2;
 					var raisedpos = pshot.position;
-					raisedpos.y = shoty;
+					raisedpos.y = pshot.position.y+2;
 					pshot.position = raisedpos;
 					
 					
@@ -262,14 +252,12 @@ public class Mook : MonoBehaviour {
 					
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					shotz = 0;
 					pos = pshot.position;
-					pos.z = shotz;
+					pos.z = 0;
 					pshot.position = pos;
 					
-					shoty = pshot.position.y+2;
 					raisedpos = pshot.position;
-					raisedpos.y = shoty;
+					raisedpos.y = pshot.position.y+2;
 					pshot.position = raisedpos;
 					
 					
@@ -283,14 +271,12 @@ public class Mook : MonoBehaviour {
 					
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					shotz = 0;
 					pos = pshot.position;
-					pos.z = shotz;
+					pos.z = 0;
 					pshot.position = pos;
 					
-					shoty = pshot.position.y+2;
 					raisedpos = pshot.position;
-					raisedpos.y = shoty;
+					raisedpos.y = pshot.position.y+2;
 					pshot.position = raisedpos;
 					
 					
@@ -304,14 +290,12 @@ public class Mook : MonoBehaviour {
 					
 					pshot = ((Transform) Instantiate(shot1,transform.position,transform.rotation));
 					pshot.localScale = new Vector3(1.7f,1.7f,1.7f);
-					shotz = 0;
 					pos = pshot.position;
-					pos.z = shotz;
+					pos.z = 0;
 					pshot.position = pos;
 					
-					shoty = pshot.position.y+2;
 					raisedpos = pshot.position;
-					raisedpos.y = shoty;
+					raisedpos.y = pshot.position.y+2;
 					pshot.position = raisedpos;
 					
 					

@@ -23,34 +23,30 @@ public class NPC : MonoBehaviour {
 	public virtual void Awake () {
 		ani = transform.FindChild(aniname).gameObject;
 		Quaternion oldrot = ani.transform.rotation;
-		int yaw = 137;
 		Quaternion rot = ani.transform.rotation;
 		Vector3 euler = rot.eulerAngles;
-		euler.y = yaw;
+		euler.y = 137;
 		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		righty = ani.transform.rotation;
-		yaw = -137;
 		rot = ani.transform.rotation;
 		euler = rot.eulerAngles;
-		euler.y = yaw;
+		euler.y = -137;
 		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		lefty = ani.transform.rotation;
 		
 		ani.transform.rotation = oldrot;
 
-		yaw = 180;
 		rot = ani.transform.rotation;
 		euler = rot.eulerAngles;
-		euler.y = yaw;
+		euler.y = 180;
 		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		fronty = ani.transform.rotation;
-		yaw = 0;
 		rot = ani.transform.rotation;
 		euler = rot.eulerAngles;
-		euler.y = yaw;
+		euler.y = 0;
 		rot.eulerAngles = euler;
 		ani.transform.rotation = rot;
 		backy = ani.transform.rotation;

@@ -47,31 +47,27 @@ public class SmallFairy : MonoBehaviour
         Quaternion rot = ani.transform.rotation;
         Quaternion start = ani.transform.rotation;
 
-        int yaw = 140;
         Vector3 euler = ani.transform.rotation.eulerAngles;
-        euler.y = yaw;
+        euler.y = 140;
         rot.eulerAngles = euler;
         ani.transform.rotation = rot;
         righty = ani.transform.rotation;
 
-        yaw = -140;
         euler = ani.transform.rotation.eulerAngles;
-        euler.y = yaw;
+        euler.y = -140;
         rot.eulerAngles = euler;
         ani.transform.rotation = rot;
         lefty = ani.transform.rotation;
 
         ani.transform.rotation = start;
-        yaw = 180;
         euler = ani.transform.rotation.eulerAngles;
-        euler.y = yaw;
+        euler.y = 180;
         rot.eulerAngles = euler;
         ani.transform.rotation = rot;
         fronty = ani.transform.rotation;
 
-        yaw = 0;
         euler = ani.transform.rotation.eulerAngles;
-        euler.y = yaw;
+        euler.y = 0;
         rot.eulerAngles = euler;
         ani.transform.rotation = rot;
         backy = ani.transform.rotation;
